@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class ShowUIAction : GuideBaseAction {
+
+    public ShowUIAction() 
+    {
+    }
+
+    public override void InitGuideAttr(GuideAttr attr)
+    {
+        guideAttr = attr;
+    }
+
+    /// <summary>
+    /// param is a comma-separated list of paths under the UI root; names that are not found are
+    /// skipped.
+    /// </summary>
+    public override void PerformAction(string param)
+    {
+        base.PerformAction(param);
+        string[] uis = param.Split(',');
+        for (int i=0;i<uis.Length;i++)
+        {
+            GameObject ui = GameObject.Find(GuideDefine.GUIDEUI_ROOT_PATH + uis[i]);
+            if (ui != null)
+            {
+                ui.SetActive(true);
+            }
+        }
+    }
+
+    public override void FreeAction()
+    {
+        base.FreeAction();
+    }
+}
