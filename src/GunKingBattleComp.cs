@@ -91,25 +91,25 @@ public class GunKingBattleComp:ModeCompBase
             entityList.Add(one);
         }
 
-        Messenger.AddListener(Message.MSG_BATTLEUI_INITED, onMSG_BATTLEUI_INITED);
-        Messenger.AddListener<Agent, AgentActionDeath>(Message.MSG_ENEMY_DEATH, onMSG_ENEMY_DEATH);
-        Messenger.AddListener<Agent, AgentActionDeath>(Message.MSG_PLAYER_DEATH, onMSG_PLAYER_DEATH);
-        Messenger.AddListener<bool, long>(Message.MSG_FOUCS_TIME, OnFocusGame);
-        Messenger.AddListener<LevelType>(Message.MSG_BATTLE_SET_EXT, OnBattleSetExit);
+        Messenger.AddListener(MSG_DEFINE.MSG_BATTLEUI_INITED, onMSG_BATTLEUI_INITED);
+        Messenger.AddListener<Agent, AgentActionDeath>(MSG_DEFINE.MSG_ENEMY_DEATH, onMSG_ENEMY_DEATH);
+        Messenger.AddListener<Agent, AgentActionDeath>(MSG_DEFINE.MSG_PLAYER_DEATH, onMSG_PLAYER_DEATH);
+        Messenger.AddListener<bool, long>(MSG_DEFINE.MSG_FOUCS_TIME, OnFocusGame);
+        Messenger.AddListener<LevelType>(MSG_DEFINE.MSG_BATTLE_SET_EXT, OnBattleSetExit);
         //监听角色复活
-        Messenger.AddListener<Agent>(Message.MSG_PLAYER_REALIVE, OnPlayerRealive);
+        Messenger.AddListener<Agent>(MSG_DEFINE.MSG_PLAYER_REALIVE, OnPlayerRealive);
     }
 
     public override void Uninitialize()
     {
         elapse.End();
         base.Uninitialize();
-        Messenger.RemoveListener(Message.MSG_BATTLEUI_INITED, onMSG_BATTLEUI_INITED);
-        Messenger.RemoveListener<Agent, AgentActionDeath>(Message.MSG_ENEMY_DEATH, onMSG_ENEMY_DEATH);
-        Messenger.RemoveListener<Agent, AgentActionDeath>(Message.MSG_PLAYER_DEATH, onMSG_PLAYER_DEATH);
-        Messenger.RemoveListener<bool, long>(Message.MSG_FOUCS_TIME, OnFocusGame);
-        Messenger.RemoveListener<LevelType>(Message.MSG_BATTLE_SET_EXT, OnBattleSetExit);
-        Messenger.RemoveListener<Agent>(Message.MSG_PLAYER_REALIVE, OnPlayerRealive);
+        Messenger.RemoveListener(MSG_DEFINE.MSG_BATTLEUI_INITED, onMSG_BATTLEUI_INITED);
+        Messenger.RemoveListener<Agent, AgentActionDeath>(MSG_DEFINE.MSG_ENEMY_DEATH, onMSG_ENEMY_DEATH);
+        Messenger.RemoveListener<Agent, AgentActionDeath>(MSG_DEFINE.MSG_PLAYER_DEATH, onMSG_PLAYER_DEATH);
+        Messenger.RemoveListener<bool, long>(MSG_DEFINE.MSG_FOUCS_TIME, OnFocusGame);
+        Messenger.RemoveListener<LevelType>(MSG_DEFINE.MSG_BATTLE_SET_EXT, OnBattleSetExit);
+        Messenger.RemoveListener<Agent>(MSG_DEFINE.MSG_PLAYER_REALIVE, OnPlayerRealive);
     }
 
     /// <summary>
@@ -368,7 +368,7 @@ public class GunKingBattleComp:ModeCompBase
         uiBattleInfo.sprMissionSuccess.SetActive(isOwnWin);
         uiBattleInfo.srpMissionDefeat.SetActive(!isOwnWin);
         // MSG_BATTLE_VICTORY is sent for losses too; LevelStorageComp grants level rewards on it.
-        Messenger.Broadcast<LevelType,int>(Message.MSG_BATTLE_VICTORY,LevelSys.Instance.GetLevelType(),LevelSys.Instance.GetCurLevelID());
+        Messenger.Broadcast<LevelType,int>(MSG_DEFINE.MSG_BATTLE_VICTORY,LevelSys.Instance.GetLevelType(),LevelSys.Instance.GetCurLevelID());
     }
 
     private void SortPVPEntity()

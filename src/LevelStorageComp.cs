@@ -18,8 +18,8 @@ public class LevelStorageComp : ModeCompBase
     {
         m_type = ModeComponentType.COMP_STORAGE;
 
-        Messenger.AddListener<LevelType, int>(Message.MSG_BATTLE_VICTORY, OnBattleVictory);
-        Messenger.AddListener<GoodsFactory.GoodsStandard>(Message.MSG_LEVEL_ENEMY_DROP, OnMSG_LEVEL_ENEMY_DROP);
+        Messenger.AddListener<LevelType, int>(MSG_DEFINE.MSG_BATTLE_VICTORY, OnBattleVictory);
+        Messenger.AddListener<GoodsFactory.GoodsStandard>(MSG_DEFINE.MSG_LEVEL_ENEMY_DROP, OnMSG_LEVEL_ENEMY_DROP);
         
         curLevelAttr = LevelSys.Instance.GetCurLevelAttr();
 
@@ -33,8 +33,8 @@ public class LevelStorageComp : ModeCompBase
 
     public override void Uninitialize()
     {
-        Messenger.RemoveListener<LevelType, int>(Message.MSG_BATTLE_VICTORY, OnBattleVictory);
-        Messenger.RemoveListener<GoodsFactory.GoodsStandard>(Message.MSG_LEVEL_ENEMY_DROP, OnMSG_LEVEL_ENEMY_DROP);
+        Messenger.RemoveListener<LevelType, int>(MSG_DEFINE.MSG_BATTLE_VICTORY, OnBattleVictory);
+        Messenger.RemoveListener<GoodsFactory.GoodsStandard>(MSG_DEFINE.MSG_LEVEL_ENEMY_DROP, OnMSG_LEVEL_ENEMY_DROP);
     }
 
     void OnBattleVictory(LevelType gameType,int levelID)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CodeStage.AntiCheat.Storage;
 using UnityEngine;
 using LuaInterface;
 

@@ -4,7 +4,6 @@ using Net;
 using UnityEngine;
 using rallario;
 using Object = UnityEngine.Object;
-using CodeStage.AntiCheat.Storage;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Type = System.Type;
 

@@ -146,16 +146,16 @@ public class UIMainMenu : UIBase
     {
         Net.HttpHelper.HH.AddListener(CSCmdType.CS_RAND_NAME_RES, OnRandNameCallBack);
         Net.HttpHelper.HH.AddListener(CSCmdType.CS_GET_ACTIVE_CENTER_RES, ReceiveActiveCenter);
-        Messenger.AddListener(MessageDefine.MSG_DATA_UPDATE, OnDataUpdate);
-        Messenger.AddListener(MessageDefine.MSG_UP_TASK_UI, UpDataTaskGetCount);
+        Messenger.AddListener(MSG_DEFINE.MSG_DATA_UPDATE, OnDataUpdate);
+        Messenger.AddListener(MSG_DEFINE.MSG_UP_TASK_UI, UpDataTaskGetCount);
     }
 
     private void OnDisable()
     {
         Net.HttpHelper.HH.RemoveListener(CSCmdType.CS_RAND_NAME_RES, OnRandNameCallBack);
         Net.HttpHelper.HH.RemoveListener(CSCmdType.CS_GET_ACTIVE_CENTER_RES, ReceiveActiveCenter);
-        Messenger.RemoveListener(MessageDefine.MSG_DATA_UPDATE, OnDataUpdate);
-        Messenger.RemoveListener(MessageDefine.MSG_UP_TASK_UI, UpDataTaskGetCount);
+        Messenger.RemoveListener(MSG_DEFINE.MSG_DATA_UPDATE, OnDataUpdate);
+        Messenger.RemoveListener(MSG_DEFINE.MSG_UP_TASK_UI, UpDataTaskGetCount);
     }
 
     #endregion
@@ -1138,7 +1138,7 @@ public class UIMainMenu : UIBase
         model.Save();
         Timer.Instance.Add(0.2f, 1, () =>
         {
-            Messenger.Broadcast<string>(MessageDefine.MSG_PVP, MessageDefine.MSG_PVP);
+            Messenger.Broadcast<string>(MSG_DEFINE.MSG_PVP, MSG_DEFINE.MSG_PVP);
         });
         LevelSys.Instance.GotoScene(LevelID.normalL210301);
     }

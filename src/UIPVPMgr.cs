@@ -3,7 +3,6 @@ using rallario;
 using Net;
 using System;
 using CodeStage.AntiCheat.ObscuredTypes;
-using CodeStage.AntiCheat.Storage;
 
 /// <summary>
 /// Singleton that owns the shared PVP level screen plus one mode-specific info panel, chosen by

@@ -1,0 +1,4 @@
+public interface ITable
+{
+	int id { get; set; }
+}

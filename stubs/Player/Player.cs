@@ -1,0 +1,102 @@
+// The Player's engine side: the scene list, the boot scene, and the commands it reads
+// (frames, show, quit). Tests drive the game through this class as the console does.
+using System;
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+namespace PlayerHost
+{
+    public class Player
+    {
+        public const string BootScene = "Launch";
+
+        public Player(string dataFolder)
+        {
+            if (!string.IsNullOrEmpty(dataFolder)) Application.persistentDataPath = Path.GetFullPath(dataFolder);
+            EngineHost.Scenes.Clear();
+            EngineHost.Scenes.Add(BootScene);
+            EngineHost.SceneSetup = BuildScene;
+        }
+
+        /// <summary>Loads the boot scene, as the player does when the app opens.</summary>
+        public void Start() { EngineHost.Boot(BootScene); }
+
+        static void BuildScene(string scene)
+        {
+            if (scene == BootScene) new GameObject("Boot");
+        }
+
+        public void Frames(int count) { for (int i = 0; i < count; i++) EngineHost.Frame(); }
+
+        /// <summary>Runs one command line; false once the Player should stop.</summary>
+        public bool Execute(string line, TextWriter output)
+        {
+            string[] parts = line.Trim().Split(new[] { ' ' }, 2);
+            string arg = parts.Length > 1 ? parts[1].Trim() : "";
+            switch (parts[0])
+            {
+                case "": return true;
+                case "frames": Frames(int.Parse(arg)); return true;
+                case "show": output.Write(Show(arg)); return true;
+                case "quit": return false;
+                default: output.WriteLine("unknown command: " + parts[0]); return true;
+            }
+        }
+
+        public void Quit() { EngineHost.Shutdown(); }
+
+        /// <summary>The active hierarchy under a path (all roots when empty), one object a line.</summary>
+        public static string Show(string path)
+        {
+            var sb = new StringBuilder();
+            if (string.IsNullOrEmpty(path))
+            {
+                foreach (GameObject root in EngineHost.Roots()) if (root.activeInHierarchy) Append(sb, root.transform, 0);
+                return sb.ToString();
+            }
+            GameObject go = Find(path);
+            if (go == null) return "not found: " + path + "\n";
+            Append(sb, go.transform, 0);
+            return sb.ToString();
+        }
+
+        /// <summary>The active object at a slash path of names from a root.</summary>
+        public static GameObject Find(string path)
+        {
+            string[] names = path.Trim('/').Split(new[] { '/' }, 2);
+            foreach (GameObject root in EngineHost.Roots())
+            {
+                if (root.name != names[0] || !root.activeInHierarchy) continue;
+                if (names.Length == 1) return root;
+                Transform t = FindActive(root.transform, names[1].Split('/'), 0);
+                if (t != null) return t.gameObject;
+            }
+            return null;
+        }
+
+        static Transform FindActive(Transform from, string[] names, int index)
+        {
+            if (index == names.Length) return from;
+            foreach (Transform child in from)
+            {
+                if (child.name != names[index] || !child.gameObject.activeInHierarchy) continue;
+                Transform t = FindActive(child, names, index + 1);
+                if (t != null) return t;
+            }
+            return null;
+        }
+
+        static void Append(StringBuilder sb, Transform t, int depth)
+        {
+            sb.Append(' ', depth * 2).Append(t.name);
+            var kinds = new StringBuilder();
+            foreach (Component c in t.GetComponents<Component>())
+                if (!(c is Transform)) kinds.Append(kinds.Length == 0 ? "" : ",").Append(c.GetType().Name);
+            if (kinds.Length > 0) sb.Append(" [").Append(kinds).Append(']');
+            sb.Append('\n');
+            foreach (Transform child in t)
+                if (child.gameObject.activeSelf) Append(sb, child, depth + 1);
+        }
+    }
+}
