@@ -4,7 +4,6 @@ using UnityEngine;
 using rallario;
 using Net;
 using CodeStage.AntiCheat.ObscuredTypes;
-using WeldaNix.ClientClass;
 
 /// <summary>
 /// 在线奖励模式

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using GoodsFactory;
+using static GoodsFactory;
 
 public class BossAchieveComp : ModeCompBase
 {

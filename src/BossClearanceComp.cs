@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Collections;
 using CodeStage.AntiCheat.ObscuredTypes;
-using GoodsFactory;
+using static GoodsFactory;
 using rallario;
 
 /// <summary>

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 using rallario;
-using DeviceExtension;
 
 public class ClearanceSucc : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
-using WELVIREX.Database;
 
 /// <summary>
 /// Holds a character's weapons keyed by weapon id. EquipWeapons also groups them by the name of

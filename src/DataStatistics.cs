@@ -1,8 +1,5 @@
-using Js.SDK;
-using MenuItem = Js.SDK.MenuItem;
 using System.Text;
 using System.Collections.Generic;
-using MySpace;
 using UnityEngine;
 
 public class DataStatistics

@@ -1,4 +1,4 @@
 public interface ITable
 {
-	int id { get; set; }
+	int id { get; }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Mfunc;
 
 /// <summary>
 /// Lazy singleton. The draw table is read and split into libraries 1–6 on first access.

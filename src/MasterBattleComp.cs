@@ -3,7 +3,6 @@ using DG.Tweening;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Usercenter;
 
 /// <summary>
 /// Match controller for the kill-target mode: keeps one PVPEntity per MasterActor, ranks entities

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Net;
 using rallario;
-using dc;
 using System;
 /// <summary>
 /// Static entry point for popups. The rename dialog is the only type.
@@ -32,7 +31,7 @@ public class POPMgr
                         uiChangeName.SetName(args[0]);
                         // On close, callBack runs and the reference is cleared so the next call
                         // loads a fresh dialog.
-                        uiChangeName.OnUIClosed = (ui) => {
+                        uiChangeName.OnUIClosed += (ui) => {
                            if(callBack!=null)
                             {
                                 callBack();

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Net;
 using rallario;
-using Config;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 public class PVPBattleComp : ModeCompBase

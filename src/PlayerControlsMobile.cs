@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using WELVIREX.Database;
 using System;
 using DG.Tweening;
 

@@ -1,5 +1,3 @@
-using GameEnum;
-using GameEvent;
 using System.Collections.Generic;
 using UnityEngine;
 

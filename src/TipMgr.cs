@@ -1,5 +1,4 @@
 using UnityEngine;
-using Debugger;
 
 /// <summary>
 /// Single toast tip. The first request loads the prefab asynchronously, and later requests reuse
@@ -85,6 +84,14 @@ public class TipMgr
             tip.gameObject.SetActive(false);
         });
         ta.delay = 1.25f;
+    }
+
+    /// <summary>
+    /// Every tip kind shows as a plain tip.
+    /// </summary>
+    public void setTipInfo(string info, TipType type)
+    {
+        setTipInfo(info);
     }
 
     public void setTipInfo(string info, int size)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameEvent;
 
 public class UIBackpack : UIBase
 {   

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Client;
 
 public class UIBattleSelectGun : MonoBehaviour
 {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using LitJson;
-using tfw.Localization;
 using rallario;
 using DG.Tweening;
 using SimpleSQL;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using KXSGCodec;
 
 /// <summary>
 /// End-of-match screen: win, defeat or rank title, the team tables, rewards, score and drops.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using rallario;
 using Net;
 using System;
-using GUIFramework;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
-using Client;
 using ProtoBuf;
 
 /// <summary>

@@ -5,7 +5,6 @@ using System.Text;
 using CodeStage.AntiCheat.ObscuredTypes;
 using DG.Tweening;
 using UnityEngine;
-using SimpleJSON;
 
 public class UIStoryLevelMgr
 {

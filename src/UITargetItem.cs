@@ -1,6 +1,5 @@
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
-using SimpleJSON;
 
 public class UITargetItem : MonoBehaviour
 {

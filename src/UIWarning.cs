@@ -1,4 +1,3 @@
-using SdkConfigData;
 using System;
 using UnityEngine;
 

@@ -98,7 +98,17 @@ namespace rallario
         /// and take value 7, and the marker then moves to 8, which changes its wire value.
         /// </summary>
         [global::ProtoBuf.ProtoEnum(Name = @"EnmRankMax", Value = 7)]
-        EnmRankMax = 7
+        EnmRankMax = 7,
+
+        /// <summary>
+        /// Other names of real kinds, so they share their wire values: the event ranking is the
+        /// cool-summer one, and the historic best points are the PVP ranking.
+        /// </summary>
+        [global::ProtoBuf.ProtoEnum(Name = @"EnmRankTypeActive", Value = 4)]
+        EnmRankTypeActive = 4,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"HISTORYMAXPOINT", Value = 1)]
+        HISTORYMAXPOINT = 1
     }
 
     /// <summary>
@@ -165,12 +175,48 @@ namespace rallario
         
         [global::ProtoBuf.ProtoEnum(Name = @"EnmActiveTypeTimedChallengeKill", Value = 18)]
         EnmActiveTypeTimedChallengeKill = 18,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"EnmActiveFirstRecharge", Value = 19)]
+        EnmActiveFirstRecharge = 19,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"EnmActiveConsume", Value = 20)]
+        EnmActiveConsume = 20,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"EnmActiveLevelRank", Value = 21)]
+        EnmActiveLevelRank = 21,
             
         /// <summary>
         /// This is an end marker like EnmRankMax. Inserting a new kind here moves it off 19.
         /// </summary>
-        [global::ProtoBuf.ProtoEnum(Name = @"EnmActiveTypeMax", Value = 19)]
-        EnmActiveTypeMax = 19
+        [global::ProtoBuf.ProtoEnum(Name = @"EnmActiveTypeMax", Value = 22)]
+        EnmActiveTypeMax = 22,
+
+        /// <summary>
+        /// Other names of the kinds above, sharing their wire values.
+        /// </summary>
+        [global::ProtoBuf.ProtoEnum(Name = @"EnmActiveCollection", Value = 1)]
+        EnmActiveCollection = 1,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"TFreeCollectActive", Value = 1)]
+        TFreeCollectActive = 1,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"TOnlineRewardsActive", Value = 4)]
+        TOnlineRewardsActive = 4,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"EnmActiveTreasure", Value = 7)]
+        EnmActiveTreasure = 7,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"TFireTreasureActive", Value = 7)]
+        TFireTreasureActive = 7,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"EnmActiveCheckin", Value = 11)]
+        EnmActiveCheckin = 11,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"EnmActiveTimedChallenge", Value = 17)]
+        EnmActiveTimedChallenge = 17,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"EnmActiveType_Kill", Value = 18)]
+        EnmActiveType_Kill = 18
     }
 
     /// <summary>
@@ -201,5 +247,44 @@ namespace rallario
     {
         [global::ProtoBuf.ProtoEnum(Name = @"EnmChargingPointIDMigu", Value = 1)]
         EnmChargingPointIDMigu = 1
+    }
+
+    /// <summary>
+    /// Older names of the result, ranking, event and price kinds above, with the same values: 0 is
+    /// success, RandPvp and RandW3 are EnmRankPvp and EnmRankScuffle, the two event kinds are
+    /// EnmActivePvpRank and EnmDraw, and RMB is the price unit of goods bought with money.
+    /// </summary>
+    [global::ProtoBuf.ProtoContract(Name = @"EnmStatusCode")]
+    public enum EnmStatusCode
+    {
+        [global::ProtoBuf.ProtoEnum(Name = @"SUCCESS", Value = 0)]
+        SUCCESS = 0
+    }
+
+    [global::ProtoBuf.ProtoContract(Name = @"RankType")]
+    public enum RankType
+    {
+        [global::ProtoBuf.ProtoEnum(Name = @"RandPvp", Value = 1)]
+        RandPvp = 1,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"RandW3", Value = 3)]
+        RandW3 = 3
+    }
+
+    [global::ProtoBuf.ProtoContract(Name = @"ACTIVE_TYPE")]
+    public enum ACTIVE_TYPE
+    {
+        [global::ProtoBuf.ProtoEnum(Name = @"ACTIVE_TYPE_PVPSERVICERANK", Value = 2)]
+        ACTIVE_TYPE_PVPSERVICERANK = 2,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"ACTIVE_TYPE_GAMBLE", Value = 10)]
+        ACTIVE_TYPE_GAMBLE = 10
+    }
+
+    [global::ProtoBuf.ProtoContract(Name = @"EPayType")]
+    public enum EPayType
+    {
+        [global::ProtoBuf.ProtoEnum(Name = @"RMB", Value = 8)]
+        RMB = 8
     }
 }

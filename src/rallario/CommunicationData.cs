@@ -415,6 +415,9 @@ namespace rallario {
 			get { return _goods_info_list; }
 		}
 
+		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+		{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+
 		/// <summary>
 		/// This nested GoodsInfo is a separate type from CSScuffleDailyRewardRes.GoodsInfo even
 		/// though the fields are the same, so an instance cannot be moved between the two lists.
@@ -572,6 +575,9 @@ namespace rallario {
 		{
 			get { return _goods_info_list; }
 		}
+
+		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+		{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 
 		/// <summary>
 		/// Same layout as CSGetScoreRewardRes.GoodsInfo, but a distinct type; all three fields are

@@ -26,6 +26,14 @@ namespace UnityEngine
         public static string version { get { return "1.0.0"; } }
         public static bool isQuitting { get; private set; }
 
+        public static SystemLanguage systemLanguage { get { return SystemLanguage.ChineseSimplified; } }
+        /// <summary>Raised for every line logged through Debug.</summary>
+        public static event LogCallback logMessageReceived;
+        internal static void RaiseLog(string condition, string stackTrace, LogType type)
+        {
+            if (logMessageReceived != null) logMessageReceived(condition, stackTrace, type);
+        }
+
         public static void Quit() { isQuitting = true; }
 
         public static int loadedLevel { get { return EngineHost.Scenes.IndexOf(EngineHost.CurrentScene); } }
@@ -33,6 +41,10 @@ namespace UnityEngine
         public static void LoadLevel(string name) { EngineHost.RequestScene(name); }
         public static void LoadLevel(int index) { EngineHost.RequestScene(EngineHost.Scenes[index]); }
     }
+
+    public delegate void LogCallback(string condition, string stackTrace, LogType type);
+    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+    public enum SystemLanguage { Chinese = 6, English = 10, Russian = 30, ChineseSimplified = 40 }
 
     public enum RuntimePlatform
     {

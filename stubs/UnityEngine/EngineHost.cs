@@ -17,6 +17,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> destroyLater = new List<KeyValuePair<Object, float>>();
         static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly List<Action> posts = new List<Action>();
         static string pendingScene;
 
         class InvokeEntry { public MonoBehaviour Owner; public string Method; public float Time; public float Repeat; }
@@ -28,7 +29,14 @@ namespace UnityEngine
         /// <summary>Exceptions that the engine caught and logged from the game's scripts.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
         /// <summary>Whether a Find or GetComponent that misses inside a loaded view fills in a blank.</summary>
-        public static Func<Type, bool> IsPlaceholderType = t => false;
+        /// <summary>By default the concrete art components and NGUI's widgets (types based on a UIWidget).</summary>
+        public static Func<Type, bool> IsPlaceholderType = t =>
+        {
+            if (typeof(Renderer).IsAssignableFrom(t) || typeof(Collider).IsAssignableFrom(t) || t == typeof(ParticleSystem) || t == typeof(Animation)
+                || t == typeof(Animator) || t == typeof(AudioSource) || t == typeof(Light) || t == typeof(TextMesh)) return true;
+            for (Type b = t.BaseType; b != null; b = b.BaseType) if (b.Name == "UIWidget") return true;
+            return false;
+        };
         public static string CurrentScene = "";
         public static int FrameCount;
 
@@ -182,6 +190,10 @@ namespace UnityEngine
             }
             ForEachLive("FixedUpdate");
             Input.BeginFrame();
+            Action[] posted = posts.ToArray();
+            posts.Clear();
+            foreach (Action a in posted) a();
+            NavMeshAgent.TickAll();
             ForEachLive("Update");
             RunInvokes();
             ResumeCoroutines(false);
@@ -207,6 +219,8 @@ namespace UnityEngine
             }
         }
         internal static void QueueDestroy(Object o) { destroyQueue.Add(o); }
+        /// <summary>Runs an action on the next frame, before Update (as the player delivers UnitySendMessage).</summary>
+        internal static void Post(Action action) { posts.Add(action); }
         internal static void DestroyLater(Object o, float when) { destroyLater.Add(new KeyValuePair<Object, float>(o, when)); }
 
         // ---- coroutines and invokes -----------------------------------------------------------
@@ -308,6 +322,7 @@ namespace UnityEngine
             pendingScene = null;
             foreach (GameObject go in roots.ToArray()) if (!go.dontDestroyOnLoad) go.DestroyNow();
             CurrentScene = name;
+            Time.LevelLoaded();
             if (SceneSetup != null) SceneSetup(name);
             int index = Scenes.IndexOf(name);
             foreach (MonoBehaviour mb in LiveScripts()) Invoke(mb, "OnLevelWasLoaded", index);
@@ -326,7 +341,10 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour mb in LiveScripts()) Invoke(mb, "OnApplicationQuit", null);
             foreach (GameObject go in roots.ToArray()) go.DestroyNow();
-            all.Clear(); roots.Clear(); coroutines.Clear(); destroyQueue.Clear(); destroyLater.Clear(); invokes.Clear();
+            all.Clear(); roots.Clear(); coroutines.Clear(); destroyQueue.Clear(); destroyLater.Clear(); invokes.Clear(); posts.Clear();
+            Random.Reset();
+            Resources.Forget();
+            AndroidJavaObject.AnswerPaid = false;
             pendingScene = null;
             CurrentScene = "";
             FrameCount = 0;
@@ -356,11 +374,20 @@ namespace UnityEngine
                 {
                     var go = new GameObject(part) { fromView = true, layer = t.gameObject.layer };
                     go.transform.SetParentRaw(t);
+                    if (t.gameObject.asset) MakeAsset(go);
                     next = go.transform;
                 }
                 t = next;
             }
             return t;
+        }
+
+        /// <summary>Takes a loaded hierarchy out of the scene: it becomes an asset that only Instantiate uses.</summary>
+        internal static void MakeAsset(GameObject go)
+        {
+            go.asset = true;
+            Unregister(go);
+            foreach (Transform child in go.transform.children) MakeAsset(child.gameObject);
         }
 
         internal static Component MissingComponent(GameObject go, Type type)
@@ -377,8 +404,8 @@ namespace UnityEngine
             GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
             if (srcGo == null)
             {
-                Object copy = (Object)CloneObject(original);
-                copy.NewIdentity();
+                var copy = (Object)Activator.CreateInstance(original.GetType(), true);
+                CopyFields(original, copy, new Dictionary<Object, Object> { { original, copy } });
                 copy.name = original.name + "(Clone)";
                 return copy;
             }
@@ -423,41 +450,55 @@ namespace UnityEngine
             return go;
         }
 
-        static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
+        /// <summary>Copies the fields that Unity serializes: public or [SerializeField] ones (any field
+        /// of a stand-in type, whose state lives in properties), not [NonSerialized], of a kind Unity
+        /// keeps. The rest keep the values the new object's constructor gave them.</summary>
+        static void CopyFields(object src, object dst, Dictionary<Object, Object> map)
         {
-            for (Type t = src.GetType(); t != null && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
+            for (Type t = src.GetType(); t != null && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.DeclaringType == typeof(MonoBehaviour) || f.DeclaringType == typeof(Behaviour)) continue;
-                    f.SetValue(dst, Remap(f.GetValue(src), map));
+                    if (f.IsInitOnly || f.IsNotSerialized || !Serialized(f.FieldType)) continue;
+                    if (f.IsPublic || f.IsDefined(typeof(SerializeField), true) || t.Assembly == typeof(EngineHost).Assembly)
+                        f.SetValue(dst, Remap(f.GetValue(src), map));
                 }
             }
             if (src is Behaviour sb) ((Behaviour)dst).SetEnabledRaw(sb.enabled);
         }
 
+        static bool Serialized(Type t)
+        {
+            if (t.IsArray) return Serialized(t.GetElementType());
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serialized(t.GetGenericArguments()[0]);
+            return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
+                || (t.IsClass && t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t) && !(t.Namespace ?? "").StartsWith("System"));
+        }
+
+        /// <summary>A copy of a serialized value: references into the cloned hierarchy point into the
+        /// clone, arrays, lists and [Serializable] classes are copied, other objects are shared.</summary>
         static object Remap(object value, Dictionary<Object, Object> map)
         {
             if (value is Object o) { Object m; return map.TryGetValue(o, out m) ? m : value; }
-            if (value is Array arr && typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()))
+            if (value is Array arr)
             {
                 Array copy = (Array)arr.Clone();
                 for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
                 return copy;
             }
-            if (value is IList list && value.GetType().IsGenericType && typeof(Object).IsAssignableFrom(value.GetType().GetGenericArguments()[0]))
+            if (value is IList list && value.GetType().IsGenericType)
             {
                 var copy = (IList)Activator.CreateInstance(value.GetType());
                 foreach (object item in list) copy.Add(Remap(item, map));
                 return copy;
             }
+            if (value != null && !(value is string) && value.GetType().IsClass)
+            {
+                object copy = Activator.CreateInstance(value.GetType(), true);
+                CopyFields(value, copy, map);
+                return copy;
+            }
             return value;
-        }
-
-        static object CloneObject(object o)
-        {
-            MethodInfo clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
-            return clone.Invoke(o, null);
         }
     }
 }

@@ -12,6 +12,8 @@ namespace UnityEngine
         internal bool dontDestroyOnLoad;
         /// <summary>Part of a loaded view: what it does not list is filled in with blanks.</summary>
         internal bool fromView;
+        /// <summary>A loaded asset (a prefab), outside every scene: never active, it only serves Instantiate.</summary>
+        internal bool asset;
         Transform transformValue;
 
         public GameObject() : this("New Game Object") { }
@@ -36,7 +38,7 @@ namespace UnityEngine
         {
             get
             {
-                if (destroyed || !activeSelfValue) return false;
+                if (destroyed || asset || !activeSelfValue) return false;
                 Transform p = transformValue.parent;
                 return p == null || p.gameObject.activeInHierarchy;
             }

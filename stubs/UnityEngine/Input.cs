@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Input: keys held or released by the Player's `key` command; a key
-// counts as pressed down (or up) in the frame after its change.
+// counts as pressed down (or up) in the frame after its change. Keys are named as KeyCode names
+// them, in any case ("Escape", "W", "Mouse0"); mouse button n is "Mouse<n>".
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -29,5 +30,16 @@ namespace UnityEngine
         public static bool GetKey(string name) { return held.Contains(name.ToLowerInvariant()); }
         public static bool GetKeyDown(string name) { return down.Contains(name.ToLowerInvariant()); }
         public static bool GetKeyUp(string name) { return up.Contains(name.ToLowerInvariant()); }
+        public static bool GetKey(KeyCode key) { return GetKey(key.ToString()); }
+        public static bool GetKeyDown(KeyCode key) { return GetKeyDown(key.ToString()); }
+        public static bool GetMouseButtonUp(int button) { return GetKeyUp("Mouse" + button); }
+    }
+
+    public enum KeyCode
+    {
+        None = 0, Escape = 27, Space = 32, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51,
+        A = 97, D = 100, Q = 113, R = 114, S = 115, W = 119, Y = 121,
+        World0 = 160, World1 = 161, World2 = 162, World11 = 171, World12 = 172, World14 = 174,
+        LeftShift = 304, Mouse0 = 323, Mouse5 = 328, Mouse6 = 329
     }
 }

@@ -5,7 +5,7 @@ namespace UnityEngine
     public static class Time
     {
         public const float Step = 1f / 30f;
-        static float timeScaleValue = 1f;
+        static float timeScaleValue = 1f, levelLoadTime;
 
         public static float time { get; private set; }
         public static float deltaTime { get { return Step * timeScaleValue; } }
@@ -15,7 +15,7 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = Step;
         public static float fixedTime { get { return time; } }
         public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float timeSinceLevelLoad { get { return time; } }
+        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
         public static int frameCount { get { return EngineHost.FrameCount; } }
         public static float timeScale { get { return timeScaleValue; } set { timeScaleValue = value < 0f ? 0f : value; } }
 
@@ -24,6 +24,7 @@ namespace UnityEngine
             time += deltaTime;
             unscaledTime += Step;
         }
-        internal static void Reset() { time = 0f; unscaledTime = 0f; timeScaleValue = 1f; }
+        internal static void LevelLoaded() { levelLoadTime = time; }
+        internal static void Reset() { time = 0f; unscaledTime = 0f; timeScaleValue = 1f; levelLoadTime = 0f; }
     }
 }

@@ -1,0 +1,32 @@
+using System;
+using SimpleSQL;
+
+/// <summary>
+/// 商品表：unit 加上钻石类型即支付货币（0 钻石，1 金币，7 人民币），rewardId 为购得的 Reward 行。
+/// </summary>
+public class Goods : ICloneable,ITable
+{
+	public static string tableName="Goods";
+
+	[PrimaryKey]
+	public int id { get; set; }
+
+	public string describe { get; set; }
+
+	public int unit { get; set; }
+
+	public int price { get; set; }
+
+	public int rewardId { get; set; }
+
+	public int buyLimit { get; set; }
+
+	public string SdkBuy { get; set; }
+
+
+	public object Clone()
+	{
+		return this.MemberwiseClone ();
+	}
+
+}

@@ -1,0 +1,20 @@
+using System;
+using SimpleSQL;
+
+/// <summary>
+/// 竞技机器人 AI 表。
+/// </summary>
+public class PvpEnemyAi : ICloneable,ITable
+{
+	public static string tableName="PvpEnemyAi";
+
+	[PrimaryKey]
+	public int id { get; set; }
+
+
+	public object Clone()
+	{
+		return this.MemberwiseClone ();
+	}
+
+}

@@ -1,0 +1,1 @@
+public class StorageGunModel : StorageModel { public System.Collections.Generic.List<StorageGunData> Datas; }

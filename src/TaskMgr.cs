@@ -1,0 +1,1 @@
+public class TaskMgr { public static TaskMgr Instance; }

@@ -1,0 +1,77 @@
+// Stand-in for the game server. It listens on this machine's loopback address over HTTP and
+// answers each protobuf request of the client (Net.HttpHelper) with the reply type the client
+// listens for, built from the request and from what earlier requests stored (Server.cs). It also
+// answers the gift-code GETs of HttpConfig.CdKey_Get_URL and CdKey_Report_URL with JSON.
+//   dotnet run --project stubs/GameServer [-- --port N] [--cdkey CODE=type:id:num[,type:id:num]]...
+// The port defaults to GAME_SERVER_PORT, else 18086, the port HttpConfig defaults to. Requests are
+// served one at a time, so the state needs no locks. "listening on URL" is printed once ready.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+
+namespace GameServer
+{
+    static class Program
+    {
+        static int Main(string[] args)
+        {
+            string port = Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
+            if (string.IsNullOrEmpty(port)) port = "18086";
+            var cdkeys = new Dictionary<string, string>();
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                if (args[i] == "--port") port = args[i + 1];
+                else if (args[i] == "--cdkey" && args[i + 1].Contains("=")) cdkeys[args[i + 1].Split('=')[0]] = args[i + 1].Split('=')[1];
+                else { Console.Error.WriteLine("unknown option " + args[i]); return 2; }
+            }
+            var server = new Server(cdkeys);
+            var listener = new HttpListener();
+            string url = string.Format("http://{0}:{1}/", IPAddress.Loopback, port);
+            listener.Prefixes.Add(url);
+            listener.Start();
+            Console.WriteLine("listening on " + url);
+            while (true)
+            {
+                HttpListenerContext context = listener.GetContext();
+                try
+                {
+                    Serve(server, context);
+                }
+                catch (Exception e)
+                {
+                    Console.Error.WriteLine(e);
+                    context.Response.StatusCode = 500;
+                    context.Response.Close();
+                }
+            }
+        }
+
+        static void Serve(Server server, HttpListenerContext context)
+        {
+            string path = context.Request.Url.AbsolutePath;
+            byte[] reply;
+            if (path.StartsWith("/cdkey/"))
+            {
+                reply = Encoding.UTF8.GetBytes(server.CdKey(path.Substring(7), context.Request.QueryString["key"]));
+            }
+            else
+            {
+                var body = new MemoryStream();
+                context.Request.InputStream.CopyTo(body);
+                reply = server.Answer(body.ToArray());
+            }
+            if (reply == null)
+            {
+                context.Response.StatusCode = 404;
+            }
+            else
+            {
+                context.Response.ContentLength64 = reply.Length;
+                context.Response.OutputStream.Write(reply, 0, reply.Length);
+            }
+            context.Response.Close();
+        }
+    }
+}

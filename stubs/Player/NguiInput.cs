@@ -1,0 +1,83 @@
+// The Player's touch input for NGUI screens, standing in for the finger and UICamera's event
+// delivery: a tap on the object at a hierarchy path, text typed into an input, and what each
+// object shows (for the `show` command).
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace PlayerHost
+{
+    public static class NguiInput
+    {
+        /// <summary>Taps the active object at the path (root name / child / ...), as UICamera
+        /// delivers a tap: OnPress(true), OnPress(false), then OnClick to each of its scripts in
+        /// order (UIEventListener, UIButton, UIToggle and the game's own). False when there is no
+        /// such object or it takes no events (its layer is masked off, its button or collider off).</summary>
+        public static bool Click(string path)
+        {
+            GameObject go = Find(path);
+            if (go == null) return false;
+            UICamera handler = UICamera.eventHandler;
+            if (handler != null && (handler.eventReceiverMask & (1 << go.layer)) == 0) return false;
+            foreach (Collider col in go.GetComponents<Collider>()) if (!col.enabled) return false;
+            foreach (UIButton button in go.GetComponents<UIButton>()) if (!button.isEnabled) return false;
+
+            UICamera.currentCamera = handler != null ? handler.cachedCamera : null;
+            var touch = new UICamera.MouseOrTouch { current = go, pressed = go };
+            if (UICamera.currentCamera != null) touch.pos = UICamera.currentCamera.WorldToScreenPoint(go.transform.position);
+            UICamera.currentTouch = touch;
+            go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+            if (go) go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+            if (go && go.activeInHierarchy) go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+            UICamera.currentTouch = null;
+            return true;
+        }
+
+        /// <summary>Sets the text of the UIInput at the path and submits it.</summary>
+        public static bool Type(string path, string text)
+        {
+            GameObject go = Find(path);
+            UIInput[] inputs = go == null ? new UIInput[0] : go.GetComponents<UIInput>();
+            if (inputs.Length == 0) return false;
+            inputs[0].value = text;
+            inputs[0].Submit();
+            return true;
+        }
+
+        /// <summary>What the object shows: its label's text, its sprite's name, its toggle's state.</summary>
+        public static string Describe(GameObject go)
+        {
+            var parts = new List<string>();
+            foreach (UILabel label in go.GetComponents<UILabel>()) parts.Add("\"" + label.text.Replace("\n", "\\n") + "\"");
+            foreach (UISprite sprite in go.GetComponents<UISprite>())
+                if (!string.IsNullOrEmpty(sprite.spriteName)) parts.Add("sprite=" + sprite.spriteName);
+            foreach (UIToggle toggle in go.GetComponents<UIToggle>()) parts.Add(toggle.value ? "on" : "off");
+            return string.Join(" ", parts);
+        }
+
+        /// <summary>The active object at a slash path of names from a root (without filling in
+        /// blanks, as a Find inside a view would).</summary>
+        static GameObject Find(string path)
+        {
+            string[] names = path.Trim('/').Split('/');
+            foreach (GameObject root in EngineHost.Roots())
+            {
+                if (root.name != names[0] || !root.activeInHierarchy) continue;
+                Transform t = FindActive(root.transform, names, 1);
+                if (t != null) return t.gameObject;
+            }
+            return null;
+        }
+
+        static Transform FindActive(Transform from, string[] names, int index)
+        {
+            if (index == names.Length) return from;
+            foreach (Transform child in from)
+            {
+                if (child.name != names[index] || !child.gameObject.activeSelf) continue;
+                Transform t = FindActive(child, names, index + 1);
+                if (t != null) return t;
+            }
+            return null;
+        }
+    }
+}
