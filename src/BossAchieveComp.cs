@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using static GoodsFactory;
+using rallario;
 
 public class BossAchieveComp : ModeCompBase
 {

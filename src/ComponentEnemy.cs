@@ -9,6 +9,11 @@ using UnityEngine;
 /// </summary>
 public class ComponentEnemy : MonoBehaviour
 {
+    private static readonly GOAPActionType[] actionTypes =
+    {
+        GOAPActionType.Wait, GOAPActionType.Goto, GOAPActionType.GotoTarget, GOAPActionType.Reload, GOAPActionType.Attack,
+    };
+
     protected Agent Owner { get; private set; }
 
     protected virtual void Awake()
@@ -38,11 +43,13 @@ public class ComponentEnemy : MonoBehaviour
 
     protected void SetupGOAP()
     {
-        Owner.AddGOAPAction(GOAPActionType.Wait);
-        Owner.AddGOAPAction(GOAPActionType.Goto);
-        Owner.AddGOAPAction(GOAPActionType.GotoTarget);
-        Owner.AddGOAPAction(GOAPActionType.Reload);
-        Owner.AddGOAPAction(GOAPActionType.Attack);
+        for (int i = 0; i < actionTypes.Length; i++)
+        {
+            if (Owner.GetAction(actionTypes[i]) == null)
+            {
+                Owner.AddGOAPAction(actionTypes[i]);
+            }
+        }
         Owner.AddGOAPGoal(GOAPGoalType.Wait);
         Owner.AddGOAPGoal(GOAPGoalType.KillTarget);
         Owner.AddGOAPGoal(GOAPGoalType.Alert);

@@ -30,13 +30,13 @@ public class EndlessAchieveComp : ModeCompBase
     {
         base.Initialize();
         m_type = ModeComponentType.COMP_STATISTICS;
-        LocalScore = LocalStorageMgr.Instance.GetLocalData<StorageModel>((int)GoodsFactory.Types.TFire_Max_Score);
+        LocalScore = LocalStorageMgr.Instance.GetLocalData<StorageModel>(GoodsFactory.Types.TFire_Max_Score);
         // An empty stored value counts as 0; a non-numeric one makes the parse throw.
         MaxScore = !string.IsNullOrEmpty((string)LocalScore.SaveValue) ? float.Parse((string)LocalScore.SaveValue) : 0;
 
-        MaxWave = LocalStorageMgr.Instance.GetLocalData<StorageModel>((int)GoodsFactory.Types.TFire_Max_Wave);
+        MaxWave = LocalStorageMgr.Instance.GetLocalData<StorageModel>(GoodsFactory.Types.TFire_Max_Wave);
         maxWave = !string.IsNullOrEmpty((string)MaxWave.SaveValue) ? int.Parse((string)MaxWave.SaveValue) : 0;
-        EnterWave = LocalStorageMgr.Instance.GetLocalData<StorageModel>((int)GoodsFactory.Types.TFire_Enter_Wave);
+        EnterWave = LocalStorageMgr.Instance.GetLocalData<StorageModel>(GoodsFactory.Types.TFire_Enter_Wave);
         // With no stored value the entry wave defaults to 1, unlike the other counters, which
         // default to 0.
         enterWave = !string.IsNullOrEmpty((string)EnterWave.SaveValue) ? int.Parse((string)EnterWave.SaveValue) : 1;
@@ -138,11 +138,11 @@ public class EndlessAchieveComp : ModeCompBase
 
         // Re-read from storage on clearance so tasks 1002 and 1004 get the bests saved for this
         // run.
-        LocalScore = LocalStorageMgr.Instance.GetLocalData<StorageModel>((int)GoodsFactory.Types.TFire_Max_Score);
+        LocalScore = LocalStorageMgr.Instance.GetLocalData<StorageModel>(GoodsFactory.Types.TFire_Max_Score);
         MaxScore = !string.IsNullOrEmpty((string)LocalScore.SaveValue) ? float.Parse((string)LocalScore.SaveValue) : 0;
         TaskMgr.Instance.SetMissionTypeDate(1002, (int)MaxScore);
 
-        MaxWave = LocalStorageMgr.Instance.GetLocalData<StorageModel>((int)GoodsFactory.Types.TFire_Max_Wave);
+        MaxWave = LocalStorageMgr.Instance.GetLocalData<StorageModel>(GoodsFactory.Types.TFire_Max_Wave);
         maxWave = !string.IsNullOrEmpty((string)MaxWave.SaveValue) ? int.Parse((string)MaxWave.SaveValue) : 0;
         TaskMgr.Instance.SetMissionTypeDate(1004, maxWave);
     }

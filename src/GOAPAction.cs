@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// A step the planner can put in a plan: what must hold before it (WorldPreconditions), what holds
 /// after it (WorldEffects) and what it costs. Once planned it drives the agent through AgentActions
@@ -91,7 +93,7 @@ public abstract class GOAPAction
     /// <summary>
     /// Queues a walk to pos, at a run when running is set.
     /// </summary>
-    protected AgentActionGoTo GoTo(UnityEngine.Vector3 pos, bool running)
+    protected AgentActionGoTo GoTo(Vector3 pos, bool running)
     {
         AgentActionGoTo action = AgentActionFactory.Create(AgentActionFactory.Type.Goto) as AgentActionGoTo;
         action.FinalPosition = pos;

@@ -92,8 +92,9 @@ public class GOAPGoal
             case GOAPGoalType.Patrol:
                 Vector3[] points = Owner.BlackBoard.PatrolPoint;
                 patrolIndex = (patrolIndex + 1) % points.Length;
-                Vector2 offset = Random.insideUnitCircle * Owner.BlackBoard.PatrolRadius;
-                Owner.WorldState.SetProperty(PropertyKey.TargetNode, points[patrolIndex] + new Vector3(offset.x, 0, offset.y));
+                // A random spot within PatrolRadius of the point.
+                Vector3 offset = Quaternion.Euler(0, Random.Range(0f, 360f), 0) * Vector3.forward * Random.Range(0f, Owner.BlackBoard.PatrolRadius);
+                Owner.WorldState.SetProperty(PropertyKey.TargetNode, points[patrolIndex] + offset);
                 Owner.WorldState.SetProperty(PropertyKey.AtTargetPos, false);
                 break;
         }

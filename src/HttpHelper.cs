@@ -13,9 +13,10 @@ namespace Net
 {
     /// <summary>
     /// Talks to the game server. A request goes out as an HTTP POST to HttpConfig.URL, after the ones
-    /// sent before it: its MsgHead, length-prefixed, then the encoded body. Replies are handed out in Update, on the frame
-    /// after the send and in the order sent, to the request's own handler if it has one, else to the
-    /// listeners of the reply's code. A failed, refused or late reply reaches them as null.
+    /// sent before it: its MsgHead, length-prefixed, then the encoded body. Replies are handed out in
+    /// Update, on the frame after the send and in the order sent, to the request's own handler if it
+    /// has one, else to the listeners of the reply's code. A failed, refused or late reply reaches
+    /// them as null.
     /// </summary>
     public class HttpHelper : MonoBehaviour
     {
@@ -30,7 +31,8 @@ namespace Net
         }
 
         private static HttpHelper hh;
-        private static readonly HttpClient client = new HttpClient();
+        // The game server is reached directly, never through a proxy of the environment.
+        private static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = false });
         private static Task<byte[]> lastReply = Task.FromResult<byte[]>(null);
 
         private Dictionary<int, HandlerDelegate> listeners = new Dictionary<int, HandlerDelegate>();

@@ -37,7 +37,7 @@ public class LevelAttr : ICloneable,ITable
 
 	public int randomReward { get; set; }
 
-	public int activityReward { get; set; }
+	public float activityReward { get; set; }
 
 	public int rewardGold { get; set; }
 

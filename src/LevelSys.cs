@@ -296,7 +296,7 @@ public class LevelSys : IUpdateable
         List<Agent> list = this.GetAllAliveNPC();
         for (int i = 0; i < list.Count; i++)
         {
-            if (list[i].Team == Team.None)
+            if (list[i].Team == TeamType.None)
             {
                 continue;
             }

@@ -137,7 +137,7 @@ public class NormalClearanceComp : ModeCompBase
     private void onMSG_BATTLE_VICTORY(LevelType type, int curLevelID)
     {
         StopTimer();
-        Hero hero = LevelSys.Instance.GetHero();
+        Agent hero = LevelSys.Instance.GetHero();
 
         // Marking the hero as reviving and disabling auto fire keeps it from acting during the win
         // slow-motion.

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using rallario;
-using Net.HttpHelper;
 using Net;
 using LuaInterface;
 

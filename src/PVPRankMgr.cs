@@ -2,7 +2,6 @@ using UnityEngine;
 using LuaInterface;
 using System.Collections.Generic;
 using rallario;
-using Net.HttpHelper;
 using Net;
 
 /// <summary>

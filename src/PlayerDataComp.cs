@@ -8,7 +8,6 @@ using System.Collections.Generic;
 public class PlayerDataComp : ActorDataComp
 {
     private int configID;
-    private ulong id;
     private readonly Dictionary<PlayerAttribute, int> intValues = new Dictionary<PlayerAttribute, int>();
 
     public void SetConfigID(int roleID)
@@ -27,7 +26,7 @@ public class PlayerDataComp : ActorDataComp
     /// </summary>
     public ulong GetID()
     {
-        return id;
+        return 0;
     }
 
     public PlayerAttr GetPlayerConfigAttr()

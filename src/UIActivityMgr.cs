@@ -394,7 +394,7 @@ public class UIActivityMgr
         //先将可以领取的
         for (int i = activeList.Count - 1; i >= 0; i--)
         {
-            if ((EnmActiveMissionState)activeModel.GetLocalDataMissionState(selectSimpleActive.id, activeList[i].id) == EnmActiveMissionState.TActive)
+            if ((EnmActiveMissionState)(int)activeModel.GetLocalDataMissionState(selectSimpleActive.id, activeList[i].id) == EnmActiveMissionState.TActive)
             {
                 orderList.Add(activeList[i]);
             }
@@ -402,7 +402,7 @@ public class UIActivityMgr
         //再将不可领取
         for (int i = activeList.Count - 1; i >= 0; i--)
         {
-            if ((EnmActiveMissionState)activeModel.GetLocalDataMissionState(selectSimpleActive.id, activeList[i].id) == EnmActiveMissionState.TNoActive)
+            if ((EnmActiveMissionState)(int)activeModel.GetLocalDataMissionState(selectSimpleActive.id, activeList[i].id) == EnmActiveMissionState.TNoActive)
             {
                 orderList.Add(activeList[i]);
             }
@@ -410,7 +410,7 @@ public class UIActivityMgr
         //最后后台已领取
         for (int i = activeList.Count - 1; i >= 0; i--)
         {
-            if ((EnmActiveMissionState)activeModel.GetLocalDataMissionState(selectSimpleActive.id, activeList[i].id) == EnmActiveMissionState.TIsGet)
+            if ((EnmActiveMissionState)(int)activeModel.GetLocalDataMissionState(selectSimpleActive.id, activeList[i].id) == EnmActiveMissionState.TIsGet)
             {
                 orderList.Add(activeList[i]);
             }

@@ -54,7 +54,7 @@ public class UIBackpack : UIBase
         {
             UIHelper.AddClickCallbackSelf(BagType[i].transform, OnToggleType);
         }
-        BagType[(int)BagCategory.Weapon].Set(true,true);
+        BagType[(int)BackpackMgr.BackPackType.Gun].Set(true,true);
 
         subTypeList = new List<UISubtypeItem>();
         itemList = new List<UIBagItem>();
@@ -194,7 +194,7 @@ public class UIBackpack : UIBase
 
         // Needs at least one pooled item, because itemList[0] is shown even when count is 0. Show
         // handles missing ItemData by blanking the panel.
-        if(BackpackMgr.Instance.CurType != BagCategory.Weapon)
+        if(BackpackMgr.Instance.CurType != BackpackMgr.BackPackType.Gun)
         {
             firstShowclick = false;
             Show(itemList[0].gameObject);
@@ -244,7 +244,7 @@ public class UIBackpack : UIBase
 
         curBagItem = go.GetComponent<UIBagItem>();
         curBagItem.GetComponent<UIToggle>().Set(true, true);
-        if (BackpackMgr.Instance.CurType == BagCategory.Weapon)
+        if (BackpackMgr.Instance.CurType == BackpackMgr.BackPackType.Gun)
         {
             weaponInfo.gameObject.SetActive(true);
             // Weapon details replace the list, buttons and bag weapons while shown.

@@ -201,7 +201,7 @@ using rallario;
                         }
                         else
                         {
-                            TipMgr.Instance.SetNetTipInfo((rallario.CSError)res.RetCode);
+                            TipMgr.Instance.SetNetTipInfo(res.RetCode);
                         }
                     }
                 }

@@ -20,7 +20,7 @@ public class UIGambleItem : MonoBehaviour {
 		if (goodsData.GoodsType == GoodsFactory.Types.TFire_Gun) {
             //特殊处理
             UIHelper.SetTexture(icon, GoodsFactory.GetIconName(goodsData), 200, 100);
-        } else if (goodsData.GoodsType == GoodsFactory.Types.TFire_Item && DataCenter.Instance.ItemsDB[goodsData.GoodsID].type == (int)ItemsDB.Types.Fashion) {
+        } else if (goodsData.GoodsType == GoodsFactory.Types.TFire_Item && DataCenter.Instance.ItemsDB[goodsData.GoodsID].type == (int)ProductType.TYPE_FASHION) {
             UIHelper.SetTexture(icon, GoodsFactory.GetIconName(goodsData), 200, 100);
         } else {
             UIHelper.SetTexture(icon, GoodsFactory.GetIconName(goodsData), true);
@@ -49,7 +49,7 @@ public class UIGambleItem : MonoBehaviour {
 		if (goodsData.GoodsType == GoodsFactory.Types.TFire_Gun) {
             //特殊处理
             UIHelper.SetTexture(icon, GoodsFactory.GetIconName(goodsData), 200, 100);
-        } else if (goodsData.GoodsType == GoodsFactory.Types.TFire_Item && DataCenter.Instance.ItemsDB[goodsData.GoodsID].type == (int)ItemsDB.Types.Fashion) {
+        } else if (goodsData.GoodsType == GoodsFactory.Types.TFire_Item && DataCenter.Instance.ItemsDB[goodsData.GoodsID].type == (int)ProductType.TYPE_FASHION) {
             UIHelper.SetTexture(icon, GoodsFactory.GetIconName(goodsData), 200, 100);
         }
         else

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 [AddComponentMenu("Weapon/WeaponBase")]
 [RequireComponent(typeof (AudioSource))]
-public class WeaponBase : MonoBehaviour
+public class WeaponBase : MonoBehaviour, IGun
 {
   [System.Serializable]
   public class SoundsInfo

@@ -80,7 +80,7 @@ public class WeaponLauncher : WeaponBase
         SetFiring(fireTime);
       }
 
-      if (Owner.IsOwner && Owner.AgentType == AgentType.Player)
+      if (Owner.IsOwner && Owner.AgentType == EAgentType.Player)
       {
         direction = Owner.BlackBoard.Desires.Rotation* Vector3.forward;
       }

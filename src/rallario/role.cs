@@ -186,7 +186,7 @@ namespace rallario {
     }
     [global::ProtoBuf.ProtoContract(Name=@"DataType")]
     public enum DataType {
-      [global::ProtoBuf.ProtoEnum(Name=@"EnmHonor", Value=8888)]
+      [global::ProtoBuf.ProtoEnum(Name=@"EnmHonor")]
       EnmHonor = 8888
     }
     private global::ProtoBuf.IExtension extensionObject;

@@ -17,7 +17,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, OutQuad, InCubic, InOutElastic }
+    public enum Ease { Linear, OutQuad, InCubic, InOutElastic }
 
     public abstract class Tween
     {

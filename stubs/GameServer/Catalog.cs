@@ -43,6 +43,7 @@ namespace GameServer
             new Active { Id = 111, Type = (int)EnmActiveType.EnmActiveTypeCoolSummer, Pos = 11, Label = 1, Name = "清凉一夏", Rule = "活动积分排名领取奖励" },
             new Active { Id = 112, Type = (int)EnmActiveType.EnmActiveTypeTimedChallengeHeadshot, Pos = 12, Label = 3, Name = "爆头挑战", Rule = "限时内完成爆头数" },
             new Active { Id = 113, Type = (int)EnmActiveType.EnmActiveTypeTimedChallengeKill, Pos = 13, Label = 3, Name = "击杀挑战", Rule = "限时内完成击杀数" },
+            new Active { Id = 114, Type = (int)EnmActiveType.EnmActiveTypePvpRank, Pos = 14, Label = 2, Name = "竞技冲榜", Rule = "活动结束时按竞技积分排名发放奖励" },
         };
 
         /// <summary>Collect event: id, exchanges allowed, reward, and the materials each exchange costs.</summary>

@@ -2,9 +2,10 @@
 // answers each protobuf request of the client (Net.HttpHelper) with the reply type the client
 // listens for, built from the request and from what earlier requests stored (Server.cs). It also
 // answers the gift-code GETs of HttpConfig.CdKey_Get_URL and CdKey_Report_URL with JSON.
-//   dotnet run --project stubs/GameServer [-- --port N] [--cdkey CODE=type:id:num[,type:id:num]]...
+//   dotnet run --project stubs/GameServer [-- --port N] [--cdkey CODE=type:id:num[,type:id:num]]... [--log]
 // The port defaults to GAME_SERVER_PORT, else 18086, the port HttpConfig defaults to. Requests are
-// served one at a time, so the state needs no locks. "listening on URL" is printed once ready.
+// served one at a time, so the state needs no locks. "listening on URL" is printed once ready;
+// --log also prints a line for each request served.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,13 +21,15 @@ namespace GameServer
             string port = Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
             if (string.IsNullOrEmpty(port)) port = "18086";
             var cdkeys = new Dictionary<string, string>();
-            for (int i = 0; i + 1 < args.Length; i += 2)
+            bool log = false;
+            for (int i = 0; i < args.Length; i++)
             {
-                if (args[i] == "--port") port = args[i + 1];
-                else if (args[i] == "--cdkey" && args[i + 1].Contains("=")) cdkeys[args[i + 1].Split('=')[0]] = args[i + 1].Split('=')[1];
+                if (args[i] == "--log") log = true;
+                else if (args[i] == "--port" && i + 1 < args.Length) port = args[++i];
+                else if (args[i] == "--cdkey" && i + 1 < args.Length && args[i + 1].Contains("=")) { i++; cdkeys[args[i].Split('=')[0]] = args[i].Split('=')[1]; }
                 else { Console.Error.WriteLine("unknown option " + args[i]); return 2; }
             }
-            var server = new Server(cdkeys);
+            var server = new Server(cdkeys, log);
             var listener = new HttpListener();
             string url = string.Format("http://{0}:{1}/", IPAddress.Loopback, port);
             listener.Prefixes.Add(url);

@@ -23,6 +23,7 @@ namespace GameServer
 
         readonly Dictionary<int, Func<Stream, IExtensible>> handlers = new Dictionary<int, Func<Stream, IExtensible>>();
         readonly Dictionary<string, string> cdkeys;
+        readonly bool log;
         readonly HashSet<string> usedCdkeys = new HashSet<string>();
         readonly Random random = new Random(1);
         readonly uint start = Now - 86400;
@@ -44,9 +45,10 @@ namespace GameServer
         uint End { get { return start + 31 * 86400; } }
         static int Today { get { return (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400); } }
 
-        public Server(Dictionary<string, string> cdkeys)
+        public Server(Dictionary<string, string> cdkeys, bool log)
         {
             this.cdkeys = cdkeys;
+            this.log = log;
             On<CSRandNameReq>(CSCmdType.CS_RAND_NAME_REQ, RandName);
             On<CSCreateRoleReq>(CSCmdType.CS_CREATE_ROLE_REQ, CreateRole);
             On<CSUploadScoreReq>(CSCmdType.CS_UPLOAD_SCORE_REQ, UploadScore);
@@ -96,7 +98,7 @@ namespace GameServer
             Func<Stream, IExtensible> handler;
             if (head == null || !handlers.TryGetValue(head.cmd, out handler)) return null;
             IExtensible body = handler(stream);
-            Console.WriteLine("{0} -> {1} {2}", (CSCmdType)head.cmd, (CSCmdType)(head.cmd + 1), RetCodeOf(body));
+            if (log) Console.WriteLine("{0} -> {1} {2}", (CSCmdType)head.cmd, (CSCmdType)(head.cmd + 1), RetCodeOf(body));
             var reply = new MemoryStream();
             Serializer.SerializeWithLengthPrefix(reply, new MsgHead { cmd = head.cmd + 1, timestamp = Now }, PrefixStyle.Base128);
             Serializer.NonGeneric.Serialize(reply, body);
@@ -423,6 +425,7 @@ namespace GameServer
                     }
                     break;
                 case EnmActiveType.EnmActivePvpRank:
+                case EnmActiveType.EnmActiveTypePvpRank:
                 case EnmActiveType.EnmActiveTypeCoolSummer:
                     res.pvp_rank_info = RankActive(a);
                     break;
@@ -534,8 +537,12 @@ namespace GameServer
         {
             var res = new CSGetActiveRewardRes();
             Active a = ActiveOf(req.active_type, req.active_id);
-            if (a == null || (a.Type != (int)EnmActiveType.EnmActivePvpRank && a.Type != (int)EnmActiveType.EnmActiveTypeCoolSummer)) { res.RetCode = Code(RetCode.EnmParmError); return res; }
-            RankInfo mine = MyRow(a.Type == (int)EnmActiveType.EnmActivePvpRank ? 1 : 4);
+            if (a == null || (a.Type != (int)EnmActiveType.EnmActivePvpRank && a.Type != (int)EnmActiveType.EnmActiveTypePvpRank && a.Type != (int)EnmActiveType.EnmActiveTypeCoolSummer))
+            {
+                res.RetCode = Code(RetCode.EnmParmError);
+                return res;
+            }
+            RankInfo mine = MyRow(a.Type == (int)EnmActiveType.EnmActiveTypeCoolSummer ? 4 : 1);
             res.rank_num = mine.rank;
             res.score = mine.score;
             res.receive_reward_rule = "按排名发放奖励";

@@ -1,5 +1,5 @@
 // The Player's engine side: the scene list, the boot scene, and the commands it reads
-// (frames, show, quit). Tests drive the game through this class as the console does.
+// (frames, click, type, key, show, quit). Tests drive the game through this class as the console does.
 using System;
 using System.IO;
 using System.Text;
@@ -38,6 +38,15 @@ namespace PlayerHost
             {
                 case "": return true;
                 case "frames": Frames(int.Parse(arg)); return true;
+                case "click": if (!NguiInput.Click(arg)) output.WriteLine("no click: " + arg); return true;
+                case "type":
+                    string[] pathText = arg.Split(new[] { ' ' }, 2);
+                    if (!NguiInput.Type(pathText[0], pathText.Length > 1 ? pathText[1] : "")) output.WriteLine("no input: " + pathText[0]);
+                    return true;
+                case "key":
+                    string[] keyState = arg.Split(' ');
+                    Input.SetKey(keyState[0], keyState.Length < 2 || keyState[1] != "up");
+                    return true;
                 case "show": output.Write(Show(arg)); return true;
                 case "quit": return false;
                 default: output.WriteLine("unknown command: " + parts[0]); return true;
@@ -94,6 +103,8 @@ namespace PlayerHost
             foreach (Component c in t.GetComponents<Component>())
                 if (!(c is Transform)) kinds.Append(kinds.Length == 0 ? "" : ",").Append(c.GetType().Name);
             if (kinds.Length > 0) sb.Append(" [").Append(kinds).Append(']');
+            string state = NguiInput.Describe(t.gameObject);
+            if (!string.IsNullOrEmpty(state)) sb.Append(' ').Append(state);
             sb.Append('\n');
             foreach (Transform child in t)
                 if (child.gameObject.activeSelf) Append(sb, child, depth + 1);

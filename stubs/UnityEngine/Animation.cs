@@ -18,7 +18,6 @@ namespace UnityEngine
         /// <summary>The length of every placeholder clip, in seconds.</summary>
         public const float PlaceholderLength = 1f;
         public float length { get; set; } = PlaceholderLength;
-        public WrapMode wrapMode { get; set; }
     }
 
     public class AudioClip : Object
@@ -42,7 +41,6 @@ namespace UnityEngine
     public sealed class AnimationState
     {
         internal Playback playback;
-        WrapMode wrap;
 
         internal AnimationState(AnimationClip clip) { this.clip = clip; playback.Speed = 1f; }
 
@@ -50,12 +48,9 @@ namespace UnityEngine
         public string name { get { return clip.name; } }
         public float length { get { return clip.length; } }
         public int layer { get; set; }
-        public float weight { get; set; }
-        public WrapMode wrapMode { get { return wrap == WrapMode.Default ? clip.wrapMode : wrap; } set { wrap = value; } }
-        public float speed { get { return playback.Speed; } set { playback.Speed = value; } }
+        public WrapMode wrapMode { get; set; }
         public float time { get { return playback.Time; } set { playback.Seek(value); } }
-        public float normalizedTime { get { return length == 0f ? 0f : time / length; } set { time = value * length; } }
-        public bool enabled { get { return playback.playing; } set { if (value) playback.Start(time); else playback.Stop(); } }
+        public float normalizedTime { get { return length == 0f ? 0f : time / length; } }
 
         /// <summary>Playing and not yet past its end (a looping or clamped clip never ends).</summary>
         internal bool Running
@@ -90,20 +85,16 @@ namespace UnityEngine
         public bool isPlaying { get { return states.Exists(s => s.Running); } }
         public bool IsPlaying(string name) { return this[name].Running; }
 
-        public bool Play() { return Play(PlayMode.StopSameLayer); }
-        public bool Play(PlayMode mode) { return Play(clip != null ? clip.name : name, mode); }
+        public bool Play() { return Play(clip != null ? clip.name : name); }
         public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
         public bool Play(string animation, PlayMode mode)
         {
             AnimationState state = this[animation];
             foreach (AnimationState s in states)
                 if (s != state && (mode == PlayMode.StopAll || s.layer == state.layer)) { s.playback.Stop(); s.time = 0f; }
-            state.weight = 1f;
             state.playback.Start(0f);
             return true;
         }
-        public void CrossFade(string animation) { Play(animation); }
-        public void CrossFade(string animation, float fadeLength) { Play(animation); }
         public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
         public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue)
         {

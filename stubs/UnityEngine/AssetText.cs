@@ -16,16 +16,18 @@
 // token with spaces is written in double quotes ("Label (1)"). In a view the name is a path:
 // "." is the root, "a/b" a child (created on first mention); each Type is a component added to
 // that object (found by name or full name in the loaded assemblies, with what it requires);
-// "key=value" sets a field of the line's components (the first that has it), or the object's own
-// "tag", "layer" (number or layer name) and "active" (false: starts inactive). A field of type
-// GameObject, Transform or a component takes a path in the view (the object, its transform, or
-// its component of the field's type); an art field (Texture, AudioClip, Material ...) takes a
-// name and gets a blank placeholder; a list or array takes comma-separated values; numbers,
-// strings, bools and enums are written plainly; a struct takes its fields comma-separated
-// (Vector3: x,y,z) or the one value it converts from (ObscuredInt: 5).
+// "key=value" sets a field (or property) of the line's components (the first that has it), or the object's
+// own "tag", "layer" (number or layer name, for the object and all under it) and "active"
+// (false: starts inactive). A field of type GameObject, Transform or a component takes a path
+// in the view (the object, its transform, or its component of the field's type); another asset
+// field (Texture, AudioClip, Material ...) takes a Resources path (missing art is a placeholder,
+// see below); a list or array takes comma-separated values; numbers, strings, bools and enums
+// are written plainly; a struct takes its fields comma-separated (Vector3: x,y,z) or the one
+// value it converts from (ObscuredInt: 5). Fields are set in line order, after every line's
+// objects exist.
 // In a .asset file each line is one ScriptableObject: its name, its one Type and its fields; a
-// reference field names another line's object. The line named "." (or else the first) is the
-// main object.
+// reference field names another line's object, or else a Resources path. The line named "." (or
+// else the first) is the main object.
 // Objects of a loaded view are marked fromView: a Find of an unlisted path yields a blank child
 // and GetComponent of an unlisted art or widget type adds it, standing in for the prefab's art.
 // Missing art (any asset but data) is a blank placeholder: an empty view for a GameObject, an
@@ -188,7 +190,7 @@ namespace UnityEngine
                     if (c == null) Debug.LogWarning("View " + name + ": " + path + " has no " + type.Name);
                     return c;
                 }
-                return Placeholder(path, type);
+                return Resources.Load(path, type);
             };
             foreach (KeyValuePair<GameObject, List<string>> line in fields)
             {
@@ -197,7 +199,7 @@ namespace UnityEngine
                 {
                     string key = assign.Substring(0, assign.IndexOf('=')), value = assign.Substring(key.Length + 1);
                     if (key == "tag") { go.tag = value; continue; }
-                    if (key == "layer") { int l; go.layer = int.TryParse(value, out l) ? l : LayerMask.NameToLayer(value); continue; }
+                    if (key == "layer") { int l; SetLayer(go, int.TryParse(value, out l) ? l : LayerMask.NameToLayer(value)); continue; }
                     if (key == "active") { go.activeSelfValue = bool.Parse(value); continue; }
                     var targets = new List<object>(comps[go]);
                     foreach (Component c in go.components) if (!targets.Contains(c)) targets.Add(c);
@@ -206,6 +208,12 @@ namespace UnityEngine
             }
             EngineHost.MakeAsset(root);
             return root;
+        }
+
+        static void SetLayer(GameObject go, int layer)
+        {
+            go.layer = layer;
+            foreach (Transform child in go.transform.children) SetLayer(child.gameObject, layer);
         }
 
         static ScriptableObject BuildData(string content)
@@ -225,7 +233,7 @@ namespace UnityEngine
             Func<string, Type, object> resolve = (n, type) =>
             {
                 ScriptableObject o;
-                return objects.TryGetValue(n, out o) ? (object)Cast(o, type) : Placeholder(n, type);
+                return objects.TryGetValue(n, out o) ? (object)Cast(o, type) : Resources.Load(n, type);
             };
             foreach (List<string> tokens in lines)
             {
@@ -255,8 +263,10 @@ namespace UnityEngine
             foreach (object target in targets)
             {
                 FieldInfo f = Field(target.GetType(), key);
-                if (f == null) continue;
-                f.SetValue(target, Parse(f.FieldType, value, resolve));
+                PropertyInfo p = f != null ? null : target.GetType().GetProperty(key, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (f != null) f.SetValue(target, Parse(f.FieldType, value, resolve));
+                else if (p != null && p.CanWrite) p.SetValue(target, Parse(p.PropertyType, value, resolve));
+                else continue;
                 return;
             }
             Debug.LogError("Asset file " + where + ": no field " + key);

@@ -404,8 +404,17 @@ namespace UnityEngine
             GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
             if (srcGo == null)
             {
-                var copy = (Object)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, copy, new Dictionary<Object, Object> { { original, copy } });
+                Object copy;
+                if (original.GetType().GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
+                {
+                    copy = (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
+                    copy.NewIdentity();
+                }
+                else
+                {
+                    copy = (Object)Activator.CreateInstance(original.GetType(), true);
+                    CopyFields(original, copy, new Dictionary<Object, Object> { { original, copy } });
+                }
                 copy.name = original.name + "(Clone)";
                 return copy;
             }

@@ -77,7 +77,6 @@ namespace UnityEngine
         static readonly string[] layers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
         int mask;
 
-        public int value { get { return mask; } set { mask = value; } }
         public static implicit operator int(LayerMask m) { return m.mask; }
         public static implicit operator LayerMask(int i) { return new LayerMask { mask = i }; }
         public static int NameToLayer(string layerName) { return string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(layers, layerName); }
@@ -87,9 +86,8 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
         public float distance { get; internal set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
+        internal Vector3 normal;
     }
 
     public class Collider : Behaviour
@@ -116,7 +114,7 @@ namespace UnityEngine
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
         public float skinWidth { get; set; } = 0.08f;
-        public bool isGrounded { get; private set; }
+        bool isGrounded;
         internal override Bounds bounds { get { return Bounds.OfBox(transform, center, new Vector3(radius * 2f, height, radius * 2f)); } }
 
         /// <summary>Moves by the motion; a fall stops on the nearest collider below. With no collider

@@ -24,10 +24,7 @@ namespace UnityEngine
         public float farClipPlane = 1000f;
         public bool orthographic;
         public float orthographicSize = 5f;
-        public float depth;
-        public int cullingMask = -1;
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 
         /// <summary>The first enabled camera tagged MainCamera, as Unity finds it.</summary>
         public static Camera main
@@ -39,9 +36,7 @@ namespace UnityEngine
                 return null;
             }
         }
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
-        public float aspect { get { return (float)pixelWidth / pixelHeight; } }
+        static float aspect { get { return (float)Screen.width / Screen.height; } }
 
         // Half the view's height and width at one unit of depth (perspective) or in world units (orthographic).
         float HalfHeight { get { return orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }
@@ -49,19 +44,19 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 v = WorldToViewportPoint(position);
-            return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
+            return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
         }
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            return ViewportToWorldPoint(new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z));
+            return ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
         }
-        public Vector3 WorldToViewportPoint(Vector3 position)
+        Vector3 WorldToViewportPoint(Vector3 position)
         {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
             float h = HalfHeight, scale = orthographic || local.z == 0f ? 1f : local.z;
             return new Vector3(0.5f + local.x / scale / (h * aspect) * 0.5f, 0.5f + local.y / scale / h * 0.5f, local.z);
         }
-        public Vector3 ViewportToWorldPoint(Vector3 position)
+        Vector3 ViewportToWorldPoint(Vector3 position)
         {
             float h = HalfHeight, scale = orthographic ? 1f : position.z;
             var local = new Vector3((position.x - 0.5f) * 2f * h * aspect * scale, (position.y - 0.5f) * 2f * h * scale, position.z);
@@ -100,18 +95,19 @@ namespace UnityEngine
 
     public class Renderer : Behaviour
     {
-        Material materialValue;
+        Material shared, own;
 
-        public Material sharedMaterial { get; set; }
+        /// <summary>The material the art shares; blank art has a blank one.</summary>
+        public Material sharedMaterial
+        {
+            get { return shared ?? (shared = new Material((Shader)null) { name = "Default-Material" }); }
+            set { shared = value; }
+        }
         /// <summary>This renderer's own material, copied from the shared one on first use.</summary>
         public Material material
         {
-            get
-            {
-                if (materialValue == null) materialValue = sharedMaterial == null ? new Material((Shader)null) : new Material(sharedMaterial);
-                return materialValue;
-            }
-            set { materialValue = value; }
+            get { return own ?? (own = new Material(sharedMaterial)); }
+            set { own = value; }
         }
         public ShadowCastingMode shadowCastingMode { get; set; } = ShadowCastingMode.On;
         public bool receiveShadows { get; set; } = true;
@@ -126,6 +122,8 @@ namespace UnityEngine
         readonly Dictionary<string, object> properties = new Dictionary<string, object>();
         readonly HashSet<string> keywords = new HashSet<string>();
 
+        readonly Shader shader;
+
         public Material(Shader shader) { this.shader = shader; }
         public Material(Material source)
         {
@@ -136,19 +134,18 @@ namespace UnityEngine
             keywords.UnionWith(source.keywords);
         }
 
-        public Shader shader { get; set; }
         public int renderQueue { get; set; } = 2000;
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
         T Get<T>(string name) { object v; return properties.TryGetValue(name, out v) && v is T ? (T)v : default(T); }
         public void SetColor(string name, Color value) { properties[name] = value; }
-        public Color GetColor(string name) { return Get<Color>(name); }
+        Color GetColor(string name) { return Get<Color>(name); }
         public void SetFloat(string name, float value) { properties[name] = value; }
         public float GetFloat(string name) { return Get<float>(name); }
         public void SetVector(string name, Vector4 value) { properties[name] = value; }
         public void SetTexture(string name, Texture value) { properties[name] = value; }
-        public Texture GetTexture(string name) { return Get<Texture>(name); }
+        Texture GetTexture(string name) { return Get<Texture>(name); }
         public void SetTextureOffset(string name, Vector2 value) { properties[name + "_ST"] = value; }
         public void EnableKeyword(string keyword) { keywords.Add(keyword); }
     }
@@ -179,8 +176,6 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public int cullingMask = -1;
-        public Color color = Color.white;
-        public float intensity = 1f;
     }
 
     public static class RenderSettings

@@ -1,0 +1,7 @@
+/// <summary>
+/// CSGetActiveInfoRes.state：2 为进行中。
+/// </summary>
+public enum ActiveState
+{
+    Running = 2,
+}

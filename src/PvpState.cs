@@ -1,0 +1,9 @@
+/// <summary>
+/// PVP 对局的统计节点。
+/// </summary>
+public enum PvpState
+{
+    Enter,
+    Success,
+    Failer,
+}
