@@ -1,8 +1,8 @@
 /// <summary>
-/// 第一次失败面板上玩家的选择。
+/// 第一次失败面板上玩家的选择，即 MessageBox 回调的按钮序号。
 /// </summary>
-public enum FirstFailType
+public static class FirstFailType
 {
-    Revive,     //复活
-    Exit,       //放弃
+    public const int Exit = 0;      //放弃
+    public const int Revive = 1;    //复活
 }

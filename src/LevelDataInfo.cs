@@ -75,13 +75,11 @@ public enum TriggerBirth
 }
 
 /// <summary>
-/// 一个触发器触发几次（数值即次数），超过 1000 的为无限次
+/// 一个触发器在第一次之后再触发几次（数值即重复次数），超过 1000 的为不停重复
 /// </summary>
 public enum TriggerType
 {
-    Once = 1,
-    Twice = 2,
-    Thrice = 3,
+    Once = 0,
     Endless = 10000,
 }
 

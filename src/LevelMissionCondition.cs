@@ -2,17 +2,16 @@ using UnityEngine;
 
 /// <summary>
 /// 关卡的一个三星任务（LevelAttr.missionN 和 missionNParm）：number 是当前进度，达到 finishNumber
-/// 即完成。
+/// 即完成。胜利后进度不再变。
 /// </summary>
 public class LevelMissionCondition
 {
     public enum ConditionType
     {
         None = 0,
-        KillEnemy = 1,      //主角杀怪 parm 个
-        HeadShot = 2,       //主角爆头击杀 parm 个
-        KeepHealth = 3,     //血量保持在 parm% 以上
-        TimeLimit = 4,      //parm 秒内通关
+        Clearance = 1,      //通关
+        TimeLimit = 2,      //parm 秒内通关
+        KeepHealth = 3,     //通关时血量不低于 parm%
     }
 
     public ConditionType conditionID;
@@ -20,6 +19,7 @@ public class LevelMissionCondition
     public int finishNumber;
     private int param;
     private float beginTime;
+    private bool isOver;
 
     public LevelMissionCondition(int id, int parm)
     {
@@ -30,53 +30,54 @@ public class LevelMissionCondition
     public void Init()
     {
         beginTime = Time.timeSinceLevelLoad;
+        isOver = false;
         number = 0;
         finishNumber = param;
-        if (conditionID == ConditionType.KeepHealth)
+        if (conditionID == ConditionType.Clearance)
         {
-            number = 100;
+            finishNumber = 1;
         }
         // 限时任务：进度是剩余秒数，不小于 0 即完成
         else if (conditionID == ConditionType.TimeLimit)
         {
-            number = param;
             finishNumber = 0;
         }
-        Messenger.AddListener<Agent, AgentActionDeath>("MSG_ENEMY_DEATH", OnEnemyDeath);
+        Update();
+        Messenger.AddListener<LevelType, int>("MSG_BATTLE_VICTORY", OnBattleVictory);
     }
 
     public void UnInit()
     {
-        Messenger.RemoveListener<Agent, AgentActionDeath>("MSG_ENEMY_DEATH", OnEnemyDeath);
+        Messenger.RemoveListener<LevelType, int>("MSG_BATTLE_VICTORY", OnBattleVictory);
     }
 
     public void Update()
     {
-        if (conditionID == ConditionType.KeepHealth)
+        if (isOver)
+        {
+            return;
+        }
+        if (conditionID == ConditionType.TimeLimit)
+        {
+            number = param - (int)(Time.timeSinceLevelLoad - beginTime);
+        }
+        else if (conditionID == ConditionType.KeepHealth)
         {
             Agent hero = LevelSys.Instance.GetHero();
             if (hero != null && hero.BlackBoard.BaseSetup.MaxHealth > 0)
             {
-                // 记最低的血量
-                number = Mathf.Min(number, (int)(hero.BlackBoard.Health * 100 / hero.BlackBoard.BaseSetup.MaxHealth));
+                number = (int)(hero.BlackBoard.Health * 100 / hero.BlackBoard.BaseSetup.MaxHealth);
             }
-        }
-        else if (conditionID == ConditionType.TimeLimit)
-        {
-            number = param - (int)(Time.timeSinceLevelLoad - beginTime);
         }
     }
 
-    private void OnEnemyDeath(Agent enemy, AgentActionDeath info)
+    private void OnBattleVictory(LevelType type, int levelID)
     {
-        if (info == null || info.Attacker == null || !info.Attacker.IsOwner)
+        Update();
+        if (conditionID == ConditionType.Clearance)
         {
-            return;
+            number = 1;
         }
-        if (conditionID == ConditionType.KillEnemy
-            || (conditionID == ConditionType.HeadShot && info.BodyPart == BodyPart.Head))
-        {
-            number++;
-        }
+        isOver = true;
     }
 }

@@ -53,7 +53,7 @@ public class OperateCenter
         lastID = !string.IsNullOrEmpty((string)TreasureActID.SaveValue) ? int.Parse((string)TreasureActID.SaveValue):0;
 
         CheckinGetCounts = LocalStorageMgr.Instance.GetLocalData<StorageModel>(GoodsFactory.Types.TFire_CheckinGetCounts);
-        CheckinGetTimes = LocalStorageMgr.Instance.GetLocalData<StorageModel>(GoodsFactory.Types.TFire_ActiveGetTimes);
+        CheckinGetTimes = LocalStorageMgr.Instance.GetLocalData<StorageModel>(GoodsFactory.Types.TFire_CheckinGetTimes);
         moneyModel = LocalStorageMgr.Instance.GetLocalData<StorageActiveMoneyModel>(GoodsFactory.Types.TFire_ActiveCostMoney);
 
         // Dispose removes this listener; without it a discarded instance would keep receiving

@@ -11,7 +11,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         ObscuredInt(int value) { this.value = value; }
         public static implicit operator ObscuredInt(int value) { return new ObscuredInt(value); }
         public static implicit operator int(ObscuredInt value) { return value.value; }
-        public static explicit operator uint(ObscuredInt value) { return (uint)value.value; }
         public static ObscuredInt operator ++(ObscuredInt a) { return new ObscuredInt(a.value + 1); }
         public static ObscuredInt operator --(ObscuredInt a) { return new ObscuredInt(a.value - 1); }
         public bool Equals(ObscuredInt other) { return value == other.value; }

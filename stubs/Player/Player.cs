@@ -38,7 +38,12 @@ namespace PlayerHost
             {
                 case "": return true;
                 case "frames": Frames(int.Parse(arg)); return true;
-                case "click": if (!NguiInput.Click(arg)) output.WriteLine("no click: " + arg); return true;
+                case "click":
+                    // A touch also reads as the mouse button going down and up on the next frame.
+                    Input.SetKey("Mouse0", true);
+                    Input.SetKey("Mouse0", false);
+                    if (!NguiInput.Click(arg)) output.WriteLine("no click: " + arg);
+                    return true;
                 case "type":
                     string[] pathText = arg.Split(new[] { ' ' }, 2);
                     if (!NguiInput.Type(pathText[0], pathText.Length > 1 ? pathText[1] : "")) output.WriteLine("no input: " + pathText[0]);

@@ -16,15 +16,15 @@
 // token with spaces is written in double quotes ("Label (1)"). In a view the name is a path:
 // "." is the root, "a/b" a child (created on first mention); each Type is a component added to
 // that object (found by name or full name in the loaded assemblies, with what it requires);
-// "key=value" sets a field (or property) of the line's components (the first that has it), or the object's
-// own "tag", "layer" (number or layer name, for the object and all under it) and "active"
-// (false: starts inactive). A field of type GameObject, Transform or a component takes a path
-// in the view (the object, its transform, or its component of the field's type); another asset
-// field (Texture, AudioClip, Material ...) takes a Resources path (missing art is a placeholder,
-// see below); a list or array takes comma-separated values; numbers, strings, bools and enums
-// are written plainly; a struct takes its fields comma-separated (Vector3: x,y,z) or the one
-// value it converts from (ObscuredInt: 5). Fields are set in line order, after every line's
-// objects exist.
+// "key=value" sets a field (or property) of the line's components (the first that has it), or
+// the object's own "tag", "layer" (number or layer name, for the object and all under it) and
+// "active" (false: starts inactive). A field of type GameObject, Transform or a component takes
+// a path in the view (the object, its transform, or its component of the field's type); another
+// asset field (Texture, AudioClip, Material ...) takes a Resources path (missing art is a
+// placeholder, see below); a list or array takes comma-separated values; numbers, strings, bools
+// and enums are written plainly; a struct takes its fields comma-separated (Vector3: x,y,z) or
+// the one value it converts from (ObscuredInt: 5). Fields are set in line order, after every
+// line's objects exist.
 // In a .asset file each line is one ScriptableObject: its name, its one Type and its fields; a
 // reference field names another line's object, or else a Resources path. The line named "." (or
 // else the first) is the main object.

@@ -87,6 +87,7 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
+        public Transform transform { get { return collider == null ? null : collider.transform; } }
         internal Vector3 normal;
     }
 
