@@ -300,7 +300,7 @@ public class ActivePVPRankMode : IActiveMode
     /// </summary>
     private void UpLoadPhone(GameObject go)
     {
-        UIActiveMgr.Instance.UploadPhone( "领取奖励", OnClickCommit );
+        UIActiveMgr.Instance.UploadPhone( "领取奖励", OnClickCommit, null );
     }
 
     private void OnClickCommit(string phoneNumber, string address)

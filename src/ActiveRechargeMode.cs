@@ -136,7 +136,7 @@ public class ActiveRechargeMode : IActiveMode {
             rechargeModel.SetLocalData(activeData.recharge_info.active_id, obj.money,
                 (int) StorageActiveRewardModel.EnmState.GET);
             GoodsFactory.AddGoods(obj.rewards);
-            UIRewardMgr.Instance.LoadUIByReward(obj.rewards.ToArray());
+            UIRewardMgr.Instance.LoadUIByReward(obj.rewards.ToArray(), null, false, string.Empty, UIRewardMgr.ShowState.Get);
         }
     }
 

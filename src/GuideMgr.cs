@@ -51,6 +51,13 @@ public class GuideMgr
         Game, UI, Finish
     }
     /// <summary>
+    /// 指定开始的引导步骤。startpvp 先记下 102，start 只接受记录的下一步，所以竞技场引导从 103 开始
+    /// </summary>
+    public static class GuideID
+    {
+        public const int PVPStart = 103;
+    }
+    /// <summary>
     /// 所有关注的事件名称
     /// </summary>
     public string nowRegisterName = string.Empty;

@@ -86,7 +86,7 @@ public class HallSys
         Messenger.Broadcast<string>("MSG_LOAD_MAIN_FINISH", "MSG_LOAD_MAIN_FINISH");
     }
 
-    public void ShowMainUI(bool isReturn)
+    public void ShowMainUI(bool isReturn = true)
     {
         ReturnMain = isReturn;
         // isExist blocks a second MainMenu load while one is loaded or pending. Only CloseMainUI

@@ -2,19 +2,11 @@ using System;
 using SimpleSQL;
 
 /// <summary>
-/// 道具表：type 1 为可携带道具，2 为武器碎片（id 同武器），3 为时装。
+/// 道具表：type 1 为可携带道具，2 为武器碎片（id 同武器）与时装（宽图），4 为材料。
 /// </summary>
 public class Items : ICloneable,ITable
 {
 	public static string tableName="Items";
-
-	/// <summary>
-	/// 道具类别（type 列）
-	/// </summary>
-	public enum Types
-	{
-		Fashion = 3,
-	}
 
 	[PrimaryKey]
 	public int id { get; set; }

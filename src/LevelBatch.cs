@@ -215,7 +215,7 @@ public class LevelBatch
             tempEnemy = flock.Enemy[i];
             // Only by_init_passive enemies are spawned here; any other birth type is logged and
             // skipped.
-            if (tempEnemy.BirthType == AgentBirthType.by_init_passive)
+            if (tempEnemy.BirthType == EnemyBirthType.by_init_passive)
             {
                 agentNew = m_LevelBatchDataCenter.CreateEnemy(tempEnemy.RoleID, tempEnemy.normalAttr.Position, tempEnemy.normalAttr.Rotate, tempEnemy.normalAttr.Scale);
                 if (agentNew != null)

@@ -274,7 +274,7 @@ public class LevelBatchDataCenter
     /// A null parent falls back to the flocks root. Only ids that pass IsEnemy return an agent;
     /// other ids are created by position and return null.
     /// </summary>
-    public Agent CreateEnemy(int RoleID, Vector3 Position, Vector3 Rotate, Vector3 Scale, Transform parent)
+    public Agent CreateEnemy(int RoleID, Vector3 Position, Vector3 Rotate, Vector3 Scale, Transform parent = null)
     {
         Agent member = null;
         if (parent == null)

@@ -120,13 +120,13 @@ public class LevelObjectMgr
     #endregion
 
     #region enemy object
-    public Agent CreateMontserObject(int RoleID, Vector3 Position, Vector3 Rotate, Vector3 Scale, bool isServerControl = false, Transform parent = null)
+    public Agent CreateMontserObject(int RoleID, Vector3 Position, Vector3 Rotate, Vector3 Scale, bool isServerControl = false, Transform parent = null, bool useCache = true)
     {
         GameObject enemyGO = null;
         // A pooled spawn is keyed by the role ID string and gets position, rotation and parent.
         // Scale is not applied and it is not grounded with AdjustCharacterToLand; only the
         // direct-creation path below does both.
-        if (m_enemyPool != null && m_enemyPool.prefabs.ContainsKey(RoleID.ToString()))
+        if (useCache && m_enemyPool != null && m_enemyPool.prefabs.ContainsKey(RoleID.ToString()))
         {
             Transform temp = m_enemyPool.Spawn(RoleID.ToString(), Position, Quaternion.Euler(Rotate), parent);
 		    if (null != temp)

@@ -315,7 +315,7 @@ public class LevelRewardActionMgr
                 }
                 SetActionTypeState (ActionType.LevelAction, ActionState.Close, goodInfor.goods_id, (GoodsFactory.Types)goodInfor.goods_type);
                 CloseSelf ();
-                UIRewardMgr.Instance.LoadUIByReward (standardList, null);
+                UIRewardMgr.Instance.LoadUIByReward (standardList, null, false, string.Empty, UIRewardMgr.ShowState.Get);
             }
         } 
     }

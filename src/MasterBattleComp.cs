@@ -427,7 +427,7 @@ public class MasterBattleComp : ModeCompBase
         // the bonus twice. It runs once per match because CanShowClearance is cleared right after.
         curLevelAttr.rewardGold = (int)(curLevelAttr.rewardGold + LevelSys.Instance.GetBonus(isOwnWin, ownerKillCount));
         curLevelAttr.rewardExp = (int)(curLevelAttr.rewardExp + LevelSys.Instance.GetBonus(isOwnWin, ownerKillCount));
-        GoodsFactory.AddGoods(GoodsFactory.Goods(GoodsFactory.Types.TFire_Gold, gID:2222, value:curLevelAttr.rewardGold));
+        GoodsFactory.AddGoods(GoodsFactory.Goods(GoodsFactory.Types.TFire_Gold, id:2222, num:curLevelAttr.rewardGold));
         ExpLevelMgr.Instance.AddExp(curLevelAttr.rewardExp);
         // The current leader is marked MVP before the clearance list is built.
         entityList[0].MVP = true;

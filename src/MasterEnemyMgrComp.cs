@@ -182,7 +182,7 @@ public class MasterEnemyMgrComp : ModeCompBase
         NormalAttr pos = birthPoints[UnityEngine.Random.Range(0, birthPoints.Count)];
         birthPoints.Remove(pos);
 
-        RoleAttr modelInstance = RoleAttr.Create(masterActor.modelID).Clone() as RoleAttr;
+        RoleAttr modelInstance = RoleAttr.Create(masterActor.modelID, false).Clone() as RoleAttr;
         // Enemy stats scale off the player's max health and defense, truncated. For example,
         // hpFactor 1.5 on 200 health gives 300.
         modelInstance.EAttr.hp = (int)(masterActor.hpFactor * player.BlackBoard.BaseSetup.MaxHealth);

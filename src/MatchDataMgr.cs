@@ -22,6 +22,8 @@ public class MatchDataMgr
         Melee = 2,//近身肉搏战
         GunKing = 3,//枪王之王
         Master = 4,//大师挑战
+        Practice = Robot,//练习赛即单机机器人赛，也是未选模式时的默认值
+        None = Robot,
     }
 
     /// <summary>

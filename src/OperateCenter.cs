@@ -11,6 +11,16 @@ public class OperateCenter
         private set;
     }
 
+    /// <summary>
+    /// 活动页签角标，对应 ActiveInfo.label_type，0 为无角标
+    /// </summary>
+    public enum eActiveTagType
+    {
+        Hot = 1,
+        New = 2,
+        Limit = 3,
+    }
+
     public uint curTimeStamp
     {
         get;

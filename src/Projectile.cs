@@ -196,7 +196,7 @@ public class Projectile : MonoBehaviour
             }
             if (SpawnHitEffects)
             {
-                CombatEffectsManager.Instance.PlayHitEffect(target.gameObject, HitPosition, s_hits[i].normal, ProjType, Agent);
+                CombatEffectsManager.Instance.PlayHitEffect(target.gameObject, HitPosition, -dir, ProjType, Agent);
             }
             return true;
         }

@@ -2,7 +2,7 @@ using System;
 using SimpleSQL;
 
 /// <summary>
-/// 竞技机器人 AI 表。
+/// 竞技机器人 AI 表：视野与射程。
 /// </summary>
 public class PvpEnemyAi : ICloneable,ITable
 {
@@ -10,6 +10,10 @@ public class PvpEnemyAi : ICloneable,ITable
 
 	[PrimaryKey]
 	public int id { get; set; }
+
+	public float guardRange { get; set; }
+
+	public float attackRange { get; set; }
 
 
 	public object Clone()

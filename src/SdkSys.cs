@@ -378,7 +378,7 @@ public class SdkSys
     /// <summary>
     /// 请求游戏弹窗
     /// </summary>
-    public void RequestPop(string pointID, string position, string level, int type)
+    public void RequestPop(string pointID, string position, string level, int type = 0)
     {
         curShowType = ShowType.pay;
         if (Time.realtimeSinceStartup - recordTime >= 3)

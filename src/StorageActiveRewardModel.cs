@@ -10,6 +10,13 @@ public class StorageActiveRewardModel : StorageModel
 	public ObscuredInt SaveCount;
 	public List<StorageActiveRewardData> Datas = new List<StorageActiveRewardData>();
 
+	public enum EnmState
+	{
+		CAN_NOT_GET = 0,
+		CAN_GET = 1,
+		GET = 2,
+	}
+
 	public StorageActiveRewardModel()
     { }
 

@@ -17,6 +17,9 @@ public class StorageLevelRewardActionModel : StorageModel
         NoGet,
         CanGet,
         Got,
+        Doing = NoGet,
+        Get = CanGet,
+        Complate = Got,
     }
 
     public enum PhoneState

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>UI帮助类</summary>
-public class UIHelper
+public static class UIHelper
 {
     /// <summary>找子对象</summary>
     /// <param name="trans">父亲</param>
@@ -44,7 +44,7 @@ public class UIHelper
     /// <summary>获取组件</summary>
     /// <param name="trans">父亲</param>
     /// <param name="childPath">要访问子对象名称</param>
-    public static T SubComponentGet<T>(Transform trans, string childPath) where T : UnityEngine.Component
+    public static T SubComponentGet<T>(this Transform trans, string childPath) where T : UnityEngine.Component
     {
         T retComp = null;
 

@@ -35,6 +35,20 @@ public static class UnGfx
         return null;
     }
 
+    /// <summary>
+    /// 已有 T 时直接返回，否则添加
+    /// </summary>
+    public static T GetSafeComponent<T>(this GameObject go) where T : Component
+    {
+        T comp = go.GetComponent<T>();
+        return comp != null ? comp : go.AddComponent<T>();
+    }
+
+    public static T Must<T>(this GameObject go) where T : Component
+    {
+        return go.GetSafeComponent<T>();
+    }
+
     public static T GetComponentInChildren<T>(GameObject go, string name) where T : Component
     {
         Transform node = FindNode(go.transform, name);

@@ -9,12 +9,12 @@ INSERT INTO Shop VALUES
 (4,2,1,'火箭筒',NULL,'UI/Texture/shop_4','UI/Texture/shopkuang_2',0,8,1200,1201,0,0,NULL,113,-1,0),
 (5,3,1,'血瓶',NULL,'UI/Texture/shop_5','UI/Texture/shopkuang_3',0,8,0,1001,0,0,NULL,121,-1,0),
 (6,3,1,'强化芯片',NULL,'UI/Texture/shop_6','UI/Texture/shopkuang_3',0,8,0,5001,0,0,NULL,122,-1,0),
-(7,4,1,'10000金币',NULL,'UI/Texture/shop_7','UI/Texture/shopkuang_4',0,8,0,0,0,0,NULL,3,-1,0),
+(7,4,1,'10000金币',NULL,'UI/Texture/shop_7','UI/Texture/shopkuang_4',0,8,0,0,0,0,NULL,26,-1,0),
 (8,4,1,'2000金币',NULL,'UI/Texture/shop_8','UI/Texture/shopkuang_4',0,8,0,0,0,0,NULL,131,-1,0),
-(9,5,1,'60钻石',NULL,'UI/Texture/shop_9','UI/Texture/shopkuang_5',0,8,0,0,0,0,NULL,1,-1,0),
+(9,5,1,'60钻石',NULL,'UI/Texture/shop_9','UI/Texture/shopkuang_5',0,8,0,0,0,0,NULL,9,-1,0),
 (10,5,1,'300钻石',NULL,'UI/Texture/shop_10','UI/Texture/shopkuang_5',0,8,0,0,0,0,NULL,2,-1,0),
-(11,6,1,'首充礼包','限时特惠','UI/Texture/shop_11','UI/Texture/shopkuang_6',1,8,0,0,0,0,NULL,4,-1,0),
-(12,6,1,'VIP礼包',NULL,'UI/Texture/shop_12','UI/Texture/shopkuang_6',0,8,0,0,0,0,NULL,18,-1,0);
+(11,6,1,'首充礼包','限时特惠','UI/Texture/shop_11','UI/Texture/shopkuang_6',1,8,0,0,0,0,NULL,8,-1,0),
+(12,6,1,'VIP礼包',NULL,'UI/Texture/shop_12','UI/Texture/shopkuang_6',0,8,0,0,0,0,NULL,1,-1,0);
 CREATE TABLE SignIn (id INTEGER PRIMARY KEY, rewardDay INTEGER, rewardId INTEGER, rewardPic TEXT, text TEXT, id2 INTEGER);
 INSERT INTO SignIn VALUES
 (1,1,100012,'UI/Texture/jinbi','第1天奖励',1),
@@ -42,25 +42,25 @@ INSERT INTO WeaponConfig VALUES
 (9901,'手雷',99,1,1,1,'UI/Texture/gun_9901','Weapon/gun_9901','投掷武器',0,0,3,1,0,0,0,3,0,0,0,0,NULL);
 CREATE TABLE Goods (id INTEGER PRIMARY KEY, describe TEXT, unit INTEGER, price INTEGER, rewardId INTEGER, buyLimit INTEGER, SdkBuy TEXT);
 INSERT INTO Goods VALUES
-(1,'60钻石',7,6,100001,-1,'x001'),
+(1,'VIP礼包',7,30,100010,1,'x001'),
 (2,'300钻石',7,30,100002,-1,'x002'),
-(3,'10000金币',0,50,100003,-1,'-1'),
-(4,'首充礼包',7,6,100004,1,'x004'),
-(5,'首次复活',7,1,0,-1,'x005'),
-(6,'枪王报名',0,50,0,-1,'-1'),
-(7,'寒冰礼包',7,10,100009,1,'x007'),
-(8,'一键满级装备',7,30,100011,1,'x008'),
-(9,'装备部位满级',0,100,0,-1,'-1'),
-(10,'武器满级',0,100,0,-1,'-1'),
-(11,'武器满阶',0,200,0,-1,'-1'),
-(12,'天赋满级',0,200,0,-1,'-1'),
-(13,'移动月卡',7,20,0,-1,'x013'),
-(14,'联通月卡',7,10,0,-1,'x014'),
-(15,'剃刀礼包',7,20,100017,1,'x015'),
-(16,'复活礼包',7,2,0,-1,'x016'),
-(17,'暴风枪',7,20,100016,1,'x017'),
-(18,'VIP礼包',7,30,100010,1,'x018'),
-(19,'黑龙礼包',7,30,100005,1,'x019'),
+(3,'武器满级',0,100,0,-1,'-1'),
+(4,'武器满阶',0,200,0,-1,'-1'),
+(5,'一键满级装备',7,30,100011,1,'x005'),
+(6,'装备部位满级',0,100,0,-1,'-1'),
+(7,'联通月卡',7,10,0,-1,'x007'),
+(8,'首充礼包',7,6,100004,1,'x008'),
+(9,'60钻石',7,6,100001,-1,'x009'),
+(10,'剃刀礼包',7,20,100017,1,'x010'),
+(11,'黑龙礼包',7,30,100005,1,'x011'),
+(12,'暴风枪',7,20,100016,1,'x012'),
+(13,'寒冰礼包',7,10,100009,1,'x013'),
+(14,'移动月卡',7,20,0,-1,'x014'),
+(26,'10000金币',0,50,100003,-1,'-1'),
+(31,'首次复活',7,1,0,-1,'x031'),
+(32,'复活礼包',7,2,0,-1,'x032'),
+(51,'天赋满级',0,200,0,-1,'-1'),
+(65,'枪王报名',0,50,0,-1,'-1'),
 (101,'角色杰克',0,0,100021,1,'-1'),
 (102,'角色露西',0,300,100006,1,'-1'),
 (111,'M4A1',0,100,100020,1,'-1'),
@@ -158,6 +158,8 @@ INSERT INTO MissionConfig VALUES
 (16,6,6,3,30,'第二天：击杀30名敌人',100013,0,0,1,0);
 CREATE TABLE Items (id INTEGER PRIMARY KEY, name TEXT, type INTEGER, pic TEXT, describe TEXT, special INTEGER, get TEXT, source TEXT, equivalent INTEGER);
 INSERT INTO Items VALUES
+(1,'铜宝箱',4,'UI/Texture/item_1','一番寻宝宝箱',0,NULL,NULL,0),
+(2,'银宝箱',4,'UI/Texture/item_2','一番寻宝宝箱',0,NULL,NULL,0),
 (1001,'血瓶',1,'UI/Texture/item_1001','战斗中恢复生命',0,NULL,NULL,0),
 (1101,'M4A1碎片',2,'UI/Texture/piece_1101','集齐可合成M4A1',0,'110101,110102','剧情关卡',5),
 (1102,'AK47碎片',2,'UI/Texture/piece_1102','集齐可合成AK47',0,'110103,140101','剧情关卡',5),
@@ -165,7 +167,9 @@ INSERT INTO Items VALUES
 (1301,'暴风枪碎片',2,'UI/Texture/piece_1301','集齐可合成暴风枪',0,'140101,170101','剧情关卡',5),
 (1401,'狙击枪碎片',2,'UI/Texture/piece_1401','集齐可合成狙击枪',0,'160101,180101','剧情关卡',5),
 (2005,'夺宝徽章',4,'UI/Texture/item_2005','活动兑换用',0,NULL,NULL,0),
-(3001,'迷彩时装',3,'UI/Texture/item_3001','外观',0,NULL,NULL,0),
+(3001,'铜质零件',4,'UI/Texture/item_3001','活动兑换材料',0,NULL,NULL,0),
+(3002,'银质零件',4,'UI/Texture/item_3002','活动兑换材料',0,NULL,NULL,0),
+(3101,'迷彩时装',2,'UI/Texture/item_3101','外观',0,NULL,NULL,0),
 (4001,'天赋点',4,'UI/Texture/item_4001','提升天赋',0,NULL,NULL,0),
 (5001,'强化芯片',4,'UI/Texture/item_5001','装备进阶材料',1,'110101','剧情掉落',0),
 (6001,'夺宝钥匙',4,'UI/Texture/item_6001','抽奖用',0,NULL,NULL,0);
@@ -183,8 +187,8 @@ INSERT INTO PVPGrad VALUES
 (6,'王者','UI/Texture/grad_6',1500,-1);
 CREATE TABLE PVPMate (id INTEGER PRIMARY KEY, pointDowm INTEGER, pointUp INTEGER, pointDownAi INTEGER, pointUpAi INTEGER, hpDown INTEGER, hpUp INTEGER, damageDowm INTEGER, damageUp INTEGER, lvDowm INTEGER, lvUp INTEGER, aiId TEXT, gun TEXT, roleBandit TEXT, rolePolice TEXT);
 INSERT INTO PVPMate VALUES
-(1,0,499,0,299,400,600,10,20,1,5,'1,2','1101001:60,1102001:40','30002:100','30001:100'),
-(2,500,99999,300,1200,600,900,15,30,5,10,'1,2','1102001:60,1101001:40','30002:100','30001:100');
+(1,0,499,0,299,400,600,10,20,1,5,'1,2','1101001:60,1102001:40','200002:100','200001:100'),
+(2,500,99999,300,1200,600,900,15,30,5,10,'1,2','1102001:60,1101001:40','200002:100','200001:100');
 CREATE TABLE ModelRes (id INTEGER PRIMARY KEY, resPath TEXT, pic_pvp TEXT);
 INSERT INTO ModelRes VALUES
 (10001,'Prefabs/Role/hero_10001','UI/Texture/head_10001'),
@@ -194,8 +198,8 @@ INSERT INTO ModelRes VALUES
 (20003,'Prefabs/Enemy/enemy_20003','UI/Texture/head_20003'),
 (20004,'Prefabs/Enemy/boss_20004','UI/Texture/head_20004'),
 (20005,'Prefabs/Enemy/boss_20005','UI/Texture/head_20005'),
-(30001,'Prefabs/Role/police_1','UI/Texture/head_30001'),
-(30002,'Prefabs/Role/bandit_1','UI/Texture/head_30002');
+(200001,'Prefabs/Role/police_1','UI/Texture/head_200001'),
+(200002,'Prefabs/Role/bandit_1','UI/Texture/head_200002');
 CREATE TABLE LevelTarget (id INTEGER PRIMARY KEY, levelID INTEGER, triggerType TEXT, triggerParam1 TEXT, triggerParam2 TEXT, behaviorType TEXT, behaviorParam1 TEXT, behaviorParam2 TEXT);
 INSERT INTO LevelTarget VALUES
 (1,110101,'KillWaveEnemy','1',NULL,'ShowNoFrameTip','第一波敌人已消灭','2'),
@@ -236,20 +240,23 @@ INSERT INTO EnemyAttr VALUES
 (20003,'炮台',3,20003,2,300,20,3,1,5,2,'1301001',1,0,0,0,0,300001,0,200,0,NULL),
 (20004,'机甲巨兽',2,20004,5,3000,30,5,1,5,2,'1301001',0,1,0,0,0,300002,0,1000,1,'UI/Texture/boss_20004'),
 (20005,'钢铁毒蝎',2,20005,6,4000,35,6,1,5,2,'1201001',0,1,0,0,0,300002,0,1200,1,'UI/Texture/boss_20005'),
-(30001,'警察',1,30001,1,500,10,2,1,5,2,'1101001',0,0,0,0,0,0,0,100,0,NULL),
-(30002,'匪徒',1,30002,1,500,10,2,1,5,2,'1102001',0,0,0,0,0,0,0,100,0,NULL);
+(200001,'警察',1,200001,1,500,10,2,1,5,2,'1101001',0,0,0,0,0,0,0,100,0,NULL),
+(200002,'匪徒',1,200002,1,500,10,2,1,5,2,'1102001',0,0,0,0,0,0,0,100,0,NULL);
 CREATE TABLE DropConfig (id INTEGER PRIMARY KEY, type1 INTEGER, id1 INTEGER, num1 INTEGER, weight1 INTEGER, type2 INTEGER, id2 INTEGER, num2 INTEGER, weight2 INTEGER, type3 INTEGER, id3 INTEGER, num3 INTEGER, weight3 INTEGER, type4 INTEGER, id4 INTEGER, num4 INTEGER, weight4 INTEGER, type5 INTEGER, id5 INTEGER, num5 INTEGER, weight5 INTEGER, type6 INTEGER, id6 INTEGER, num6 INTEGER);
 INSERT INTO DropConfig VALUES
 (100001,4,1101,1,50,4,5001,2,50,0,0,0,0,0,0,0,0,0,0,0,0,2,0,100),
 (100002,4,1102,1,40,4,4001,1,30,4,6001,1,30,0,0,0,0,0,0,0,0,2,0,200),
 (130000,4,2005,1,100,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,4,2005,1),
 (300001,2,0,10,80,1,0,1,20,0,0,0,0,0,0,0,0,0,0,0,0,2,0,5),
-(300002,1,0,20,50,4,1201,2,50,0,0,0,0,0,0,0,0,0,0,0,0,2,0,500);
+(300002,4,1201,2,50,4,5001,3,50,0,0,0,0,0,0,0,0,0,0,0,0,2,0,500);
 CREATE TABLE EnemyAi (id INTEGER PRIMARY KEY, guardRange REAL, attackRange REAL, attackTime TEXT, attackInterval TEXT);
 INSERT INTO EnemyAi VALUES
 (1,25,20,'1,1.5','2,2.5');
 CREATE TABLE ItemsUse (id INTEGER PRIMARY KEY);
-CREATE TABLE PvpEnemyAi (id INTEGER PRIMARY KEY);
+CREATE TABLE PvpEnemyAi (id INTEGER PRIMARY KEY, guardRange REAL, attackRange REAL);
+INSERT INTO PvpEnemyAi VALUES
+(1,30,25),
+(2,40,30);
 CREATE TABLE SkillSeq (id INTEGER PRIMARY KEY, skills TEXT, seq TEXT, delay TEXT);
 INSERT INTO SkillSeq VALUES
 (1,'10001,10002','10001,10002,10001','0,2,2');
@@ -279,9 +286,9 @@ INSERT INTO Cost VALUES
 (500001,1,4,5001,3,0,0,0,0,0,0,0,0,0,0,0,0);
 CREATE TABLE HonorShop (id INTEGER PRIMARY KEY, name TEXT, goodsType INTEGER, pic TEXT, objectFrame TEXT);
 INSERT INTO HonorShop VALUES
-(1,'AK47',1,'UI/Texture/gun_1102','UI/Texture/shopkuang_2'),
-(2,'血瓶',2,'UI/Texture/item_1001','UI/Texture/shopkuang_3'),
-(3,'强化芯片',2,'UI/Texture/item_5001','UI/Texture/shopkuang_3');
+(1,'钻石',2,'UI/Texture/zuanshi','UI/Texture/shopkuang_5'),
+(2,'金币',2,'UI/Texture/jinbi','UI/Texture/shopkuang_4'),
+(3,'铜质零件',2,'UI/Texture/item_3001','UI/Texture/shopkuang_3');
 CREATE TABLE CommonConfig (id INTEGER PRIMARY KEY, param1 TEXT, param2 TEXT);
 INSERT INTO CommonConfig VALUES
 (1,'3','10,20,30');
@@ -385,18 +392,18 @@ INSERT INTO DrawReward VALUES
 (8,4,4,6001,1,40);
 CREATE TABLE EquipConfig (id INTEGER PRIMARY KEY, equipID INTEGER, type INTEGER, level INTEGER, maxLevel INTEGER, name TEXT, border TEXT, upCost INTEGER, cost INTEGER, DiamondCost INTEGER, addHp INTEGER, addf INTEGER, addfight INTEGER, reloadspeed REAL, precision REAL, magazineSize INTEGER, speed REAL);
 INSERT INTO EquipConfig VALUES
-(11,101,1,1,3,'战术弹夹','pinzhi_1',500,0,0,10,2,20,0,0,2,0),
-(12,101,1,2,3,'战术弹夹','pinzhi_1',1000,0,0,20,4,40,0,0,4,0),
-(13,102,1,3,3,'战术弹夹','pinzhi_2',1500,500001,50,30,6,60,0,0,6,0),
-(21,201,2,1,3,'瞄准框架','pinzhi_1',500,0,0,10,2,20,0,0.02,0,0),
-(22,201,2,2,3,'瞄准框架','pinzhi_1',1000,0,0,20,4,40,0,0.04,0,0),
-(23,202,2,3,3,'瞄准框架','pinzhi_2',1500,500001,50,30,6,60,0,0.06,0,0),
-(31,301,3,1,3,'战术护膝','pinzhi_1',500,0,0,10,2,20,0,0,0,0.1),
-(32,301,3,2,3,'战术护膝','pinzhi_1',1000,0,0,20,4,40,0,0,0,0.2),
-(33,302,3,3,3,'战术护膝','pinzhi_2',1500,500001,50,30,6,60,0,0,0,0.3),
-(41,401,4,1,3,'防弹背心','pinzhi_1',500,0,0,10,2,20,0.05,0,0,0),
-(42,401,4,2,3,'防弹背心','pinzhi_1',1000,0,0,20,4,40,0.1,0,0,0),
-(43,402,4,3,3,'防弹背心','pinzhi_2',1500,500001,50,30,6,60,0.15,0,0,0);
+(11,101,1,1,3,'瞄准框架','pinzhi_1',500,0,0,10,2,20,0.05,0.02,2,0.1),
+(12,101,1,2,3,'瞄准框架','pinzhi_1',1000,0,0,20,4,40,0.1,0.04,4,0.2),
+(13,102,1,3,3,'瞄准框架','pinzhi_2',1500,500001,50,30,6,60,0.15,0.06,6,0.3),
+(21,201,2,1,3,'防弹背心','pinzhi_1',500,0,0,10,2,20,0.05,0.02,2,0.1),
+(22,201,2,2,3,'防弹背心','pinzhi_1',1000,0,0,20,4,40,0.1,0.04,4,0.2),
+(23,202,2,3,3,'防弹背心','pinzhi_2',1500,500001,50,30,6,60,0.15,0.06,6,0.3),
+(31,301,3,1,3,'扩容弹夹','pinzhi_1',500,0,0,10,2,20,0.05,0.02,2,0.1),
+(32,301,3,2,3,'扩容弹夹','pinzhi_1',1000,0,0,20,4,40,0.1,0.04,4,0.2),
+(33,302,3,3,3,'扩容弹夹','pinzhi_2',1500,500001,50,30,6,60,0.15,0.06,6,0.3),
+(41,401,4,1,3,'战术护膝','pinzhi_1',500,0,0,10,2,20,0.05,0.02,2,0.1),
+(42,401,4,2,3,'战术护膝','pinzhi_1',1000,0,0,20,4,40,0.1,0.04,4,0.2),
+(43,402,4,3,3,'战术护膝','pinzhi_2',1500,500001,50,30,6,60,0.15,0.06,6,0.3);
 CREATE TABLE LevelTreasureDrop (id INTEGER PRIMARY KEY, type1 INTEGER, id1 INTEGER, num1 INTEGER, weight1 INTEGER, type2 INTEGER, id2 INTEGER, num2 INTEGER, weight2 INTEGER, type3 INTEGER, id3 INTEGER, num3 INTEGER, weight3 INTEGER, type4 INTEGER, id4 INTEGER, num4 INTEGER, weight4 INTEGER, type5 INTEGER, id5 INTEGER, num5 INTEGER, weight5 INTEGER, type6 INTEGER, id6 INTEGER, num6 INTEGER, weight6 INTEGER);
 INSERT INTO LevelTreasureDrop VALUES
 (100001,2,0,200,50,4,6001,1,30,1,0,10,20,0,0,0,0,0,0,0,0,0,0,0,0),
@@ -482,8 +489,8 @@ INSERT INTO Lottery VALUES
 CREATE TABLE ActiveCenter (id INTEGER PRIMARY KEY);
 CREATE TABLE Master (id INTEGER PRIMARY KEY, hpDown REAL, hpUp REAL, defenseDowm REAL, defenseUp REAL, lvDown REAL, lvUp REAL, aiId TEXT, role TEXT);
 INSERT INTO Master VALUES
-(1,1,1.5,1,1.2,1,2,'1;2','30001:50;30002:50'),
-(2,1.5,2,1.2,1.5,2,3,'1;2','30001:50;30002:50');
+(1,1,1.5,1,1.2,1,2,'1;2','200001:50;200002:50'),
+(2,1.5,2,1.2,1.5,2,3,'1;2','200001:50;200002:50');
 CREATE TABLE MasterRule (id INTEGER PRIMARY KEY, killNum INTEGER, weaponId TEXT, "drop" INTEGER);
 INSERT INTO MasterRule VALUES
 (1,0,'1101101;1102101',100002),
