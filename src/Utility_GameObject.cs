@@ -51,10 +51,10 @@ public class Utility_GameObject
     }
 
     /// <summary>
-    /// 角色 id 按十万位分段：1xxxxx 为玩家，2xxxxx 为敌人（见 RoleAttr.CreateTest）
+    /// 敌人表（EnemyAttr）中有这一行的角色即为敌人
     /// </summary>
     public static bool IsEnemy(int roleID)
     {
-        return roleID / 100000 == 2;
+        return DataCenter.Instance.EnemyAttrDB[roleID] != null;
     }
 }

@@ -24,7 +24,20 @@ namespace PlayerHost
 
         static void BuildScene(string scene)
         {
-            if (scene == BootScene) new GameObject("Boot");
+            if (scene == BootScene) BuildBootScene();
+        }
+
+        /// <summary>
+        /// The boot scene as the player deserializes it: the Client object with the config
+        /// database and the UI root under it, fields bound before anything wakes.
+        /// </summary>
+        static void BuildBootScene()
+        {
+            var client = new GameObject("Client");
+            client.SetActive(false);
+            var sqlite = client.AddComponent<SimpleSQL.SimpleSQLManager>();
+            client.AddComponent<Client>().sqlite = sqlite;
+            client.SetActive(true);
         }
 
         public void Frames(int count) { for (int i = 0; i < count; i++) EngineHost.Frame(); }

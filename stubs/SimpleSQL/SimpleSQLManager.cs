@@ -22,6 +22,9 @@ namespace SimpleSQL
             {
                 if (db != null) return db;
                 var conn = new SQLiteConnection(":memory:");
+                // SQLite builds of the device take "..." as a string where no column has that name.
+                int dqs;
+                SQLitePCL.raw.sqlite3_db_config(conn.Handle, SQLitePCL.raw.SQLITE_DBCONFIG_DQS_DML, 1, out dqs);
                 if (SQLitePCL.raw.sqlite3_exec(conn.Handle, File.ReadAllText(scriptPath)) != SQLitePCL.raw.SQLITE_OK)
                 {
                     string error = SQLitePCL.raw.sqlite3_errmsg(conn.Handle).utf8_to_string();
