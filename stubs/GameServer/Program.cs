@@ -14,7 +14,7 @@ using System.Text;
 
 namespace GameServer
 {
-    static class Program
+    public static class Program
     {
         static int Main(string[] args)
         {
@@ -35,6 +35,13 @@ namespace GameServer
             listener.Prefixes.Add(url);
             listener.Start();
             Console.WriteLine("listening on " + url);
+            Listen(server, listener);
+            return 0;
+        }
+
+        /// <summary>Serves the listener's requests one at a time, for good (the Player runs it on a thread).</summary>
+        public static void Listen(Server server, HttpListener listener)
+        {
             while (true)
             {
                 HttpListenerContext context = listener.GetContext();

@@ -13,7 +13,7 @@ using rallario;
 
 namespace GameServer
 {
-    class Server
+    public class Server
     {
         class Entry
         {

@@ -1,8 +1,12 @@
 // The Player's engine side: the scene list, the boot scene, and the commands it reads
 // (frames, click, type, key, show, quit). Tests drive the game through this class as the console does.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using UnityEngine;
 
 namespace PlayerHost
@@ -10,26 +14,64 @@ namespace PlayerHost
     public class Player
     {
         public const string BootScene = "Launch";
+        /// <summary>The scenes in build order after the boot scene: the hall, then the battle scenes.</summary>
+        static readonly string[] GameScenes =
+        {
+            "Main", "scene_suburb", "scene_street", "scene_factory", "scene_port", "scene_stronghold", "scene_endless",
+            "scene_crossroads", "scene_corridor", "scene_freighter", "scene_subway", "scene_pool", "scene_boss",
+        };
+        /// <summary>The models that the boot scene's "PreLoad" pool holds (Resources paths), as the
+        /// game spawns them for its screens: heroes, bosses and guns.</summary>
+        static readonly string[] PreLoadModels =
+        {
+            "Prefabs/Role/hero_10001", "Prefabs/Role/hero_10002", "Prefabs/Role/police_1", "Prefabs/Role/bandit_1",
+            "Prefabs/Enemy/boss_20004", "Prefabs/Enemy/boss_20005", "Weapon/gun_1101", "Weapon/gun_1102",
+            "Weapon/gun_1201", "Weapon/gun_1301", "Weapon/gun_1401", "Weapon/gun_9901",
+        };
+        static string serverPort;
 
         public Player(string dataFolder)
         {
             if (!string.IsNullOrEmpty(dataFolder)) Application.persistentDataPath = Path.GetFullPath(dataFolder);
+            StartServer();
             EngineHost.Scenes.Clear();
             EngineHost.Scenes.Add(BootScene);
+            EngineHost.Scenes.AddRange(GameScenes);
             EngineHost.SceneSetup = BuildScene;
+        }
+
+        /// <summary>Starts the stand-in game server once per process, on a free loopback port,
+        /// and points the game at it (HttpConfig reads GAME_SERVER_PORT).</summary>
+        static void StartServer()
+        {
+            if (serverPort != null) return;
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            serverPort = ((IPEndPoint)probe.LocalEndpoint).Port.ToString();
+            probe.Stop();
+            var listener = new HttpListener();
+            listener.Prefixes.Add(string.Format("http://{0}:{1}/", IPAddress.Loopback, serverPort));
+            listener.Start();
+            var server = new GameServer.Server(new Dictionary<string, string>(), false);
+            new Thread(() => GameServer.Program.Listen(server, listener)) { IsBackground = true }.Start();
+            Environment.SetEnvironmentVariable("GAME_SERVER_PORT", serverPort);
         }
 
         /// <summary>Loads the boot scene, as the player does when the app opens.</summary>
         public void Start() { EngineHost.Boot(BootScene); }
 
+        /// <summary>What each scene holds: the boot scene its objects, the hall nothing extra,
+        /// a battle scene its GameAppInstaller.</summary>
         static void BuildScene(string scene)
         {
             if (scene == BootScene) BuildBootScene();
+            else if (scene != "Main") new GameObject("GameAppInstaller").AddComponent<GameAppInstaller>();
         }
 
         /// <summary>
         /// The boot scene as the player deserializes it: the Client object with the config
-        /// database and the UI root under it, fields bound before anything wakes.
+        /// database and the UI root under it (with the UI camera), and the "PreLoad" pool of
+        /// models; fields bound before anything wakes.
         /// </summary>
         static void BuildBootScene()
         {
@@ -37,6 +79,19 @@ namespace PlayerHost
             client.SetActive(false);
             var sqlite = client.AddComponent<SimpleSQL.SimpleSQLManager>();
             client.AddComponent<Client>().sqlite = sqlite;
+            var uiRoot = new GameObject("UI Root") { layer = LayerMask.NameToLayer("UI") };
+            uiRoot.transform.SetParent(client.transform, false);
+            var camera = new GameObject("Camera") { layer = uiRoot.layer };
+            camera.transform.SetParent(uiRoot.transform, false);
+            Camera cam = camera.AddComponent<Camera>();
+            cam.orthographic = true;
+            cam.orthographicSize = 1f;
+            camera.AddComponent<UICamera>();
+            var preLoad = new GameObject("PreLoad");
+            preLoad.transform.SetParent(client.transform, false);
+            var pool = preLoad.AddComponent<PathologicalGames.SpawnPool>();
+            foreach (string path in PreLoadModels)
+                pool._perPrefabPoolOptions.Add(new PathologicalGames.PrefabPool(Resources.Load<Transform>(path)));
             client.SetActive(true);
         }
 

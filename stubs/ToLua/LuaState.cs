@@ -1,9 +1,12 @@
 // Stand-in for ToLua's LuaState and LuaFunction, handing on to the MoonSharp interpreter: DoFile
 // runs a file that the loader reads (require goes through the same loader), GetFunction fetches a
-// global function, and a LuaFunction calls it with the arguments pushed since BeginPCall.
+// global function, and a LuaFunction calls it with the arguments pushed since BeginPCall. As ToLua's
+// generated bindings do, a global that Lua does not define names the C# class of that name
+// (UIManager.Instance:LoadUI(...)), reached through MoonSharp's userdata.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using MoonSharp.Interpreter;
 using MoonSharp.Interpreter.Loaders;
@@ -38,6 +41,20 @@ namespace LuaInterface
             script = new Script(CoreModules.Preset_Complete);
             script.Options.DebugPrint = s => Debugger.Log(s);
             script.Options.ScriptLoader = new Loader(loader);
+            UserData.RegistrationPolicy = MoonSharp.Interpreter.Interop.InteropRegistrationPolicy.Automatic;
+            script.Globals.MetaTable = new Table(script);
+            script.Globals.MetaTable["__index"] = DynValue.NewCallback((context, args) => ClassNamed(args[1].CastToString()));
+        }
+
+        /// <summary>The C# class of that full name as a Lua value, or nil.</summary>
+        static DynValue ClassNamed(string name)
+        {
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type type = name == null ? null : assembly.GetType(name);
+                if (type != null) return UserData.CreateStatic(type);
+            }
+            return DynValue.Nil;
         }
 
         public void DoFile(string fileName)

@@ -1,0 +1,39 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>Starts the program as the console Player does and drives it with the Player's commands.</summary>
+static class GameRun
+{
+    public static string NewDataFolder()
+    {
+        return Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+    }
+
+    /// <summary>Boots on the data folder and taps through the start screen into the hall.</summary>
+    public static PlayerHost.Player ToMainMenu(string data)
+    {
+        EngineHost.Shutdown();
+        var player = new PlayerHost.Player(data);
+        player.Start();
+        player.Frames(200);
+        Run(player, "click Client/UI Root/Warning/UserAgreement/BtnYes");
+        player.Frames(30);
+        Run(player, "click Client/UI Root/Warning/btn_enter/Enter");
+        player.Frames(30);
+        return player;
+    }
+
+    public static string Run(PlayerHost.Player player, string command)
+    {
+        var output = new StringWriter();
+        player.Execute(command, output);
+        return output.ToString();
+    }
+
+    public static T Get<T>(string path) where T : Component
+    {
+        GameObject go = PlayerHost.Player.Find(path);
+        return go == null ? null : go.GetComponent<T>();
+    }
+}
