@@ -1,12 +1,13 @@
 // Stand-in for BestHTTP's HTTPManager, HTTPRequest and HTTPResponse, handing on to
 // System.Net.Http: a request is sent in the background and its callback runs on the frame loop
 // (an update object that HTTPManager creates), as the real library does on Unity's main thread.
+// The frame after a send waits for the answer, so runs repeat whatever the wall clock does.
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 
 namespace BestHTTP
@@ -50,8 +51,8 @@ namespace BestHTTP
 
     public static class HTTPManager
     {
-        static readonly HttpClient client = new HttpClient { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
-        static readonly ConcurrentQueue<HTTPRequest> finished = new ConcurrentQueue<HTTPRequest>();
+        static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
+        static readonly List<KeyValuePair<HTTPRequest, Task>> pending = new List<KeyValuePair<HTTPRequest, Task>>();
         static CancellationTokenSource quit = new CancellationTokenSource();
         static HTTPUpdateDelegator updater;
 
@@ -63,11 +64,11 @@ namespace BestHTTP
                 GameObject.DontDestroyOnLoad(go);
                 updater = go.AddComponent<HTTPUpdateDelegator>();
             }
-            Run(request, quit.Token);
+            pending.Add(new KeyValuePair<HTTPRequest, Task>(request, Run(request, quit.Token)));
             return request;
         }
 
-        static async void Run(HTTPRequest request, CancellationToken abort)
+        static async Task Run(HTTPRequest request, CancellationToken abort)
         {
             var response = new HTTPResponse();
             try
@@ -94,15 +95,18 @@ namespace BestHTTP
                 response.Message = e.Message;
             }
             request.Response = response;
-            finished.Enqueue(request);
         }
 
-        /// <summary>Runs the callbacks of the requests that have finished; called once a frame.</summary>
+        /// <summary>Waits for the requests sent before this frame and runs their callbacks; called once a frame.</summary>
         internal static void OnUpdate()
         {
-            HTTPRequest request;
-            while (finished.TryDequeue(out request))
-                if (request.Callback != null) request.Callback(request, request.Response);
+            KeyValuePair<HTTPRequest, Task>[] sent = pending.ToArray();
+            pending.Clear();
+            foreach (KeyValuePair<HTTPRequest, Task> p in sent)
+            {
+                p.Value.Wait();
+                if (p.Key.Callback != null) p.Key.Callback(p.Key, p.Key.Response);
+            }
         }
 
         /// <summary>Aborts the requests in flight; their callbacks get a response without an answer.</summary>

@@ -113,8 +113,10 @@ namespace PlayerHost
                     if (!NguiInput.Click(arg)) output.WriteLine("no click: " + arg);
                     return true;
                 case "type":
-                    string[] pathText = arg.Split(new[] { ' ' }, 2);
-                    if (!NguiInput.Type(pathText[0], pathText.Length > 1 ? pathText[1] : "")) output.WriteLine("no input: " + pathText[0]);
+                    // Paths may hold spaces ("UI Root"): the path is the longest prefix that names an object.
+                    int cut = arg.Length;
+                    while (cut > 0 && Find(arg.Substring(0, cut)) == null) cut = arg.LastIndexOf(' ', cut - 1);
+                    if (cut <= 0 || !NguiInput.Type(arg.Substring(0, cut), arg.Substring(Math.Min(cut + 1, arg.Length)))) output.WriteLine("no input: " + arg);
                     return true;
                 case "key":
                     string[] keyState = arg.Split(' ');
