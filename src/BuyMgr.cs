@@ -82,7 +82,7 @@ public class BuyMgr{
         
         GoodsFactory.GoodsStandard needGoods = new GoodsFactory.GoodsStandard
         {
-            GoodsType = GoodsFactory.Types.TFire_Diamond + good.unit,
+            GoodsType = (GoodsFactory.Types)good.unit,
             Number = (int)good.price,
         };
         bool isCan = GoodsFactory.CanCostGoods(needGoods);
@@ -141,7 +141,7 @@ public class BuyMgr{
         equipList.Clear();
         GoodsFactory.GoodsStandard needGoods = new GoodsFactory.GoodsStandard
         {
-            GoodsType = GoodsFactory.Types.TFire_Diamond + good.unit,
+            GoodsType = (GoodsFactory.Types)good.unit,
             Number = (int)good.price,
         };
         bool isCan = GoodsFactory.CanCostGoods(needGoods);

@@ -3,8 +3,8 @@
 /// </summary>
 public enum EquipPartType
 {
-    Head = 1,
-    Cloth = 2,
-    Arm = 3,
-    Leg = 4,
+    Head = 2,
+    Cloth = 3,
+    Arm = 4,
+    Leg = 1,
 }

@@ -2,7 +2,7 @@ using System;
 using SimpleSQL;
 
 /// <summary>
-/// 商品表：unit 加上钻石类型即支付货币（0 钻石，1 金币，7 人民币），rewardId 为购得的 Reward 行。
+/// 商品表：unit 即支付货币的 GoodsFactory.Types 值（1 钻石，2 金币，8 人民币），rewardId 为购得的 Reward 行。
 /// </summary>
 public class Goods : ICloneable,ITable
 {

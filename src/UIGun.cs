@@ -24,7 +24,7 @@ public class UIGun
         foreach (var model in gunModels)
         {
             PreLoadPool.Despawn(model.Value.transform, PreLoadPool.transform);
-            model.Value.GetComponentInChildren<MeshRenderer>().transform.localEulerAngles = new Vector3(0f, -90f, -90f);
+            model.Value.GetComponentInChildren<MeshRenderer>(true).transform.localEulerAngles = new Vector3(0f, -90f, -90f);
             model.Value.transform.localPosition = Vector3.zero;
         }
     }

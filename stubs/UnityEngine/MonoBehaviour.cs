@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
-        internal bool awoken, started;
+        [System.NonSerialized] internal bool awoken, started;
 
         public bool useGUILayout { get; set; }
 

@@ -6,7 +6,7 @@ public class ConfigTests
 {
     static DataCenter OpenShippedConfig(out SimpleSQLManager sqlite)
     {
-        EngineHost.Shutdown();
+        GameRun.Restart();
         sqlite = new GameObject("Config").AddComponent<SimpleSQLManager>();
         new SqliteMgr(sqlite);
         var data = new DataCenter();

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>Starts the program as the console Player does and drives it with the Player's commands.</summary>
@@ -10,10 +11,22 @@ static class GameRun
         return Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
     }
 
+    /// <summary>
+    /// Ends the running game as a closed app does. The game's singletons live in statics, which a
+    /// new process would not have, so they are forgotten too.
+    /// </summary>
+    public static void Restart()
+    {
+        EngineHost.Shutdown();
+        foreach (Type type in typeof(Client).Assembly.GetTypes())
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (field.FieldType == type && !field.IsInitOnly && !type.IsValueType) field.SetValue(null, null);
+    }
+
     /// <summary>Boots on the data folder and taps through the start screen into the hall.</summary>
     public static PlayerHost.Player ToMainMenu(string data)
     {
-        EngineHost.Shutdown();
+        Restart();
         var player = new PlayerHost.Player(data);
         player.Start();
         player.Frames(200);

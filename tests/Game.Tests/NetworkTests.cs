@@ -8,7 +8,7 @@ public class NetworkTests
     [Fact]
     public void ListenerGetsTheDecodedReplyAndAnUnheardReplyIsDropped()
     {
-        EngineHost.Shutdown();
+        GameRun.Restart();
         new PlayerHost.Player(GameRun.NewDataFolder());
         int heard = 0;
         CSRandNameRes reply = null;

@@ -34,7 +34,7 @@ public class StartTests
     [Fact]
     public void TheHealthNoticeGivesWayAfterItsTimer()
     {
-        EngineHost.Shutdown();
+        GameRun.Restart();
         var player = new PlayerHost.Player(GameRun.NewDataFolder());
         player.Start();
         player.Frames(120);
