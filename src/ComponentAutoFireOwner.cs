@@ -39,6 +39,9 @@ public class ComponentAutoFireOwner : MonoBehaviour
 
     void Update()
     {
+        // The battle screen's switch only writes the setting, so it is read again every frame.
+        bool on = CVar.GetSafeCvar(GameSet.EnableAutoFire, true).Boolean;
+        if (on != autoFire) OnAutoFireControl(on);
         if (!autoFire || !Owner.IsOwner || !Owner.IsAlive || LevelSys.Instance == null)
         {
             return;

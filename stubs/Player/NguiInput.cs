@@ -1,6 +1,6 @@
 // The Player's touch input for NGUI screens, standing in for the finger and UICamera's event
-// delivery: a tap on the object at a hierarchy path, text typed into an input, and what each
-// object shows (for the `show` command).
+// delivery: a tap on the object at a hierarchy path, a finger held down on it and lifted, text
+// typed into an input, and what each object shows (for the `show` command).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -14,22 +14,43 @@ namespace PlayerHost
         /// such object or it takes no events (its layer is masked off, its button or collider off).</summary>
         public static bool Click(string path)
         {
-            GameObject go = Find(path);
+            GameObject go = Touch(path);
             if (go == null) return false;
-            UICamera handler = UICamera.eventHandler;
-            if (handler != null && (handler.eventReceiverMask & (1 << go.layer)) == 0) return false;
-            foreach (Collider col in go.GetComponents<Collider>()) if (!col.enabled) return false;
-            foreach (UIButton button in go.GetComponents<UIButton>()) if (!button.isEnabled) return false;
-
-            UICamera.currentCamera = handler != null ? handler.cachedCamera : null;
-            var touch = new UICamera.MouseOrTouch { current = go, pressed = go };
-            if (UICamera.currentCamera != null) touch.pos = UICamera.currentCamera.WorldToScreenPoint(go.transform.position);
-            UICamera.currentTouch = touch;
             go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
             if (go) go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             if (go && go.activeInHierarchy) go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
             UICamera.currentTouch = null;
             return true;
+        }
+
+        /// <summary>Puts a finger down on (or lifts it from) the active object at the path, as
+        /// UICamera delivers it: OnPress(true) (or OnPress(false)) to each of its scripts; what
+        /// happens while it is held is the scripts' own doing. False as for Click.</summary>
+        public static bool Press(string path, bool pressed)
+        {
+            GameObject go = Touch(path);
+            if (go == null) return false;
+            go.SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver);
+            UICamera.currentTouch = null;
+            return true;
+        }
+
+        /// <summary>The object a touch at the path lands on, with UICamera's current camera and
+        /// touch set to it; null when there is none or it takes no events.</summary>
+        static GameObject Touch(string path)
+        {
+            GameObject go = Find(path);
+            if (go == null) return null;
+            UICamera handler = UICamera.eventHandler;
+            if (handler != null && (handler.eventReceiverMask & (1 << go.layer)) == 0) return null;
+            foreach (Collider col in go.GetComponents<Collider>()) if (!col.enabled) return null;
+            foreach (UIButton button in go.GetComponents<UIButton>()) if (!button.isEnabled) return null;
+
+            UICamera.currentCamera = handler != null ? handler.cachedCamera : null;
+            var touch = new UICamera.MouseOrTouch { current = go, pressed = go };
+            if (UICamera.currentCamera != null) touch.pos = UICamera.currentCamera.WorldToScreenPoint(go.transform.position);
+            UICamera.currentTouch = touch;
+            return go;
         }
 
         /// <summary>Sets the text of the UIInput at the path and submits it.</summary>
@@ -71,9 +92,12 @@ namespace PlayerHost
         static Transform FindActive(Transform from, string[] names, int index)
         {
             if (index == names.Length) return from;
+            // "name#n" takes the n-th active child of that name (clones of one template share it).
+            int hash = names[index].LastIndexOf('#'), nth = 0;
+            string name = hash > 0 && int.TryParse(names[index].Substring(hash + 1), out nth) ? names[index].Substring(0, hash) : names[index];
             foreach (Transform child in from)
             {
-                if (child.name != names[index] || !child.gameObject.activeSelf) continue;
+                if (child.name != name || !child.gameObject.activeSelf || --nth > 0) continue;
                 Transform t = FindActive(child, names, index + 1);
                 if (t != null) return t;
             }

@@ -1,5 +1,5 @@
 // The Player's engine side: the scene list, the boot scene, and the commands it reads
-// (frames, click, type, key, show, quit). Tests drive the game through this class as the console does.
+// (frames, click, press, type, key, show, quit). Tests drive the game through this class as the console does.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -112,6 +112,13 @@ namespace PlayerHost
                     Input.SetKey("Mouse0", false);
                     if (!NguiInput.Click(arg)) output.WriteLine("no click: " + arg);
                     return true;
+                case "press":
+                    // "press PATH" puts a finger down on the object, "press PATH up" lifts it.
+                    bool lift = arg.EndsWith(" up");
+                    string pressPath = lift ? arg.Substring(0, arg.Length - 3) : arg;
+                    Input.SetKey("Mouse0", !lift);
+                    if (!NguiInput.Press(pressPath, !lift)) output.WriteLine("no press: " + pressPath);
+                    return true;
                 case "type":
                     // Paths may hold spaces ("UI Root"): the path is the longest prefix that names an object.
                     int cut = arg.Length;
@@ -162,9 +169,12 @@ namespace PlayerHost
         static Transform FindActive(Transform from, string[] names, int index)
         {
             if (index == names.Length) return from;
+            // "name#n" takes the n-th active child of that name (clones of one template share it).
+            int hash = names[index].LastIndexOf('#'), nth = 0;
+            string name = hash > 0 && int.TryParse(names[index].Substring(hash + 1), out nth) ? names[index].Substring(0, hash) : names[index];
             foreach (Transform child in from)
             {
-                if (child.name != names[index] || !child.gameObject.activeInHierarchy) continue;
+                if (child.name != name || !child.gameObject.activeInHierarchy || --nth > 0) continue;
                 Transform t = FindActive(child, names, index + 1);
                 if (t != null) return t;
             }

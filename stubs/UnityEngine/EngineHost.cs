@@ -87,7 +87,10 @@ namespace UnityEngine
         }
         internal static bool Send(MonoBehaviour mb, string name, object arg)
         {
-            if (Find(mb.GetType(), name) == null) return false;
+            MethodInfo m = Find(mb.GetType(), name);
+            if (m == null) return false;
+            // As Unity: a message without a value does not call a method that needs one.
+            if (arg == null && m.GetParameters().Length == 1) return false;
             Invoke(mb, name, arg);
             return true;
         }
@@ -173,7 +176,7 @@ namespace UnityEngine
         static void ForEachLive(string message)
         {
             foreach (MonoBehaviour mb in LiveScripts())
-                if (mb.isActiveAndEnabled && !mb.destroyed) Invoke(mb, message, null);
+                if (mb.isActiveAndEnabled && !mb.destroyed && mb.started) Invoke(mb, message, null);
         }
 
         /// <summary>Runs one frame: Start, FixedUpdate, Update, coroutines and invokes,
@@ -189,6 +192,7 @@ namespace UnityEngine
                 if (Invoke(mb, "Start", null) is IEnumerator routine) StartCoroutine(mb, routine, "Start");
             }
             ForEachLive("FixedUpdate");
+            Physics.SendTriggerMessages();
             Input.BeginFrame();
             Action[] posted = posts.ToArray();
             posts.Clear();

@@ -2,7 +2,9 @@
 // a unit box for a MeshCollider whose mesh is art, a capsule's bounding box for a
 // CharacterController), and the queries (ray, sphere and box casts, line casts) test those boxes
 // for every enabled collider on an active object whose layer is in the mask. No forces are
-// simulated: a Rigidbody holds its values.
+// simulated: a Rigidbody holds its values. Each frame after FixedUpdate, a trigger collider and a
+// character controller (or a collider under a Rigidbody) whose boxes start or stop overlapping get
+// OnTriggerEnter or OnTriggerExit.
 using System;
 using System.Collections.Generic;
 
@@ -149,6 +151,51 @@ namespace UnityEngine
 
     public static class Physics
     {
+        static HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
+
+        static bool Live(Collider c) { return c != null && c.enabled && c.gameObject.activeInHierarchy; }
+
+        /// <summary>Sends OnTriggerEnter (and OnTriggerExit) to both sides when a character
+        /// controller, or a collider under a Rigidbody, starts (or stops) overlapping the box of a
+        /// trigger collider. A side that was disabled, deactivated or destroyed gets no exit.</summary>
+        internal static void SendTriggerMessages()
+        {
+            var triggers = new List<Collider>();
+            var movers = new List<Collider>();
+            foreach (Object o in EngineHost.AllObjectsOfType(typeof(Collider)))
+            {
+                var c = (Collider)o;
+                if (!c.enabled) continue;
+                if (c.isTrigger) triggers.Add(c);
+                else if (c is CharacterController || c.GetComponentInParent<Rigidbody>() != null) movers.Add(c);
+            }
+            var now = new HashSet<KeyValuePair<Collider, Collider>>();
+            foreach (Collider t in triggers)
+            {
+                Bounds tb = t.bounds;
+                foreach (Collider m in movers)
+                {
+                    Bounds mb = m.bounds;
+                    bool overlap = true;
+                    for (int i = 0; i < 3; i++) overlap &= tb.min[i] <= mb.max[i] && mb.min[i] <= tb.max[i];
+                    if (overlap && t.gameObject != m.gameObject) now.Add(new KeyValuePair<Collider, Collider>(t, m));
+                }
+            }
+            KeyValuePair<Collider, Collider>[] before = new KeyValuePair<Collider, Collider>[touching.Count];
+            touching.CopyTo(before);
+            touching = now;
+            foreach (KeyValuePair<Collider, Collider> pair in now)
+                if (!Array.Exists(before, p => p.Equals(pair))) Send(pair, "OnTriggerEnter");
+            foreach (KeyValuePair<Collider, Collider> pair in before)
+                if (!now.Contains(pair) && Live(pair.Key) && Live(pair.Value)) Send(pair, "OnTriggerExit");
+        }
+
+        static void Send(KeyValuePair<Collider, Collider> pair, string message)
+        {
+            if (Live(pair.Key) && Live(pair.Value)) pair.Key.gameObject.SendMessage(message, pair.Value, SendMessageOptions.DontRequireReceiver);
+            if (Live(pair.Key) && Live(pair.Value)) pair.Value.gameObject.SendMessage(message, pair.Key, SendMessageOptions.DontRequireReceiver);
+        }
+
         static IEnumerable<Collider> Colliders(int layerMask, QueryTriggerInteraction triggers, Collider skip)
         {
             foreach (Object o in EngineHost.AllObjectsOfType(typeof(Collider)))

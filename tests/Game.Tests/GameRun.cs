@@ -12,15 +12,18 @@ static class GameRun
     }
 
     /// <summary>
-    /// Ends the running game as a closed app does. The game's singletons live in statics, which a
-    /// new process would not have, so they are forgotten too.
+    /// Ends the running game as a closed app does. The game's singletons and the Messenger's
+    /// listeners live in statics, which a new process would not have, so they are forgotten too.
     /// </summary>
     public static void Restart()
     {
         EngineHost.Shutdown();
+        const BindingFlags statics = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
         foreach (Type type in typeof(Client).Assembly.GetTypes())
-            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            foreach (FieldInfo field in type.GetFields(statics))
                 if (field.FieldType == type && !field.IsInitOnly && !type.IsValueType) field.SetValue(null, null);
+        foreach (FieldInfo field in typeof(Messenger).GetFields(statics))
+            if (field.GetValue(null) is System.Collections.IDictionary listeners) listeners.Clear();
     }
 
     /// <summary>Boots on the data folder and taps through the start screen into the hall.</summary>
