@@ -226,8 +226,8 @@ public class BattleMgr
         SetEndlessWave(wave);
         if (uiBattle != null)
         {
+            uiBattle.EndlessHint.GetComponentInChildren<UILabel>(true).text = wave.ToString();
             uiBattle.EndlessHint.SetActive(false);
-            uiBattle.EndlessHint.GetComponentInChildren<UILabel>().text = wave.ToString();
             uiBattle.EndlessHint.SetActive(true);
         }
     }

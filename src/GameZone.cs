@@ -25,6 +25,8 @@ public class GameZone
 
     public void AddEnemy(Agent enemy)
     {
+        // 上一关卸载场景时销毁的敌人不会经过 RemoveEnemy，在这里去掉
+        Enemies.RemoveAll(e => e == null);
         if (!Enemies.Contains(enemy))
         {
             Enemies.Add(enemy);

@@ -208,6 +208,7 @@ public class HallSys
                 }
                 else
                 {
+                    MatchDataMgr.Instance.SetNetBoard(rep);
                     MatchDataMgr.Instance.SetMatchType(MatchDataMgr.MatchType.PVP);
                     UIPVPMgr.Instance.LoadUI(null, UIPVPMgr.UIPVPType.PVP);
                 }

@@ -41,6 +41,8 @@ public class SceneMgr
         {
             LevelSys.Instance.Exit();
             BattleMgr.Ins.Close();
+            // The hold a battle's end puts on the AI ends with that battle.
+            AISystem.Instance.ResumeAllAI();
         }
         if (m_inHall)
         {

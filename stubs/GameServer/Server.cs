@@ -130,6 +130,7 @@ namespace GameServer
             if (name.Length == 0 || name.Length > 12) return new CSCreateRoleRes { RetCode = Code(RetCode.EnmParmError) };
             if (role != null) foreach (var rank in ranks.Values) rank.Remove(role.Name);
             role = new RoleData { Uid = nextUid++, Name = name };
+            honor = 0;
             return new CSCreateRoleRes { RoleData = new RoleData { Uid = role.Uid, Name = role.Name } };
         }
 
@@ -232,7 +233,7 @@ namespace GameServer
             {
                 string name;
                 do name = Catalog.Surnames[random.Next(Catalog.Surnames.Length)] + Catalog.MaleNames[random.Next(Catalog.MaleNames.Length)];
-                while (name == role.Name);
+                while (name == role.Name || res.bandit_ai_data_list.Concat(res.police_ai_data_list).Concat(res.general_ai_data_list).Any(a => a.name == name));
                 Entry robot;
                 if (!Rank(rankType).TryGetValue(name, out robot)) Rank(rankType)[name] = robot = new Entry { Name = name, Score = Math.Max(0, points + random.Next(-50, 51)) };
                 var ai = new AIData { name = name, score = robot.Score, hp = req.role_hp, damage = req.role_attack * random.Next(80, 111) / 100, level = req.role_level, ai_id = 1 };
@@ -252,7 +253,7 @@ namespace GameServer
             return new CSEnterFightRes();
         }
 
-        /// <summary>Ends the fight entered last. A win gives 20 points and one per kill, an MVP 5 more, a loss costs 10; type 2 is close range.</summary>
+        /// <summary>Ends the fight entered last. A win gives 20 points and one per kill, an MVP 5 more, a loss costs 10; type 2 is close range, whose score is the kills (the melee rank counts kills). Honor: 60 a win, 40 a loss (the price of the cheapest honor package).</summary>
         IExtensible EndFight(CSEndFightReq req)
         {
             if (role == null) return new CSEndFightRes { RetCode = Code(RetCode.EnmUnregistered), is_victory = req.is_victory };
@@ -260,12 +261,13 @@ namespace GameServer
             Entry mine = Mine(req.type == 2 ? 3 : 1);
             int score = req.is_victory ? 20 + req.kill_num : -10;
             if (req.is_mvp) score += 5;
+            if (req.type == 2) score = req.kill_num;
             score = Math.Max(score, -mine.Score);
             mine.Score += score;
             mine.Fights++;
             if (req.is_victory) mine.Wins++;
             if (req.is_mvp) mine.Mvps++;
-            honor += req.is_victory ? 10 : 3;
+            honor += req.is_victory ? 60 : 40;
             if (req.type == 2)
             {
                 if (scuffleDay != Today) { scuffleDay = Today; scuffleKills = 0; claims.RemoveWhere(c => c.StartsWith("box")); }

@@ -176,12 +176,14 @@ namespace UnityEngine
                 {
                     if (tokens[i].IndexOf('=') > 0) { assigns.Add(tokens[i]); continue; }
                     Type type = FindType(tokens[i], typeof(Component));
-                    if (type != null) comps[go].Add(Add(go, type));
+                    // A type named again on its line adds one more component of it (several sliders on one object).
+                    if (type != null) comps[go].Add(tokens.IndexOf(tokens[i]) < i ? go.AddComponentSilent(type) : Add(go, type));
                 }
                 fields.Add(new KeyValuePair<GameObject, List<string>>(go, assigns));
             }
             Func<string, Type, object> resolve = (path, type) =>
             {
+                if (type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type)) return Resources.Load(path, type);
                 Transform t = path == "." ? root.transform : root.transform.Find(path);
                 if (type == typeof(GameObject)) return t.gameObject;
                 if (typeof(Component).IsAssignableFrom(type))

@@ -4,7 +4,7 @@
 // for every enabled collider on an active object whose layer is in the mask. No forces are
 // simulated: a Rigidbody holds its values. Each frame after FixedUpdate, a trigger collider and a
 // character controller (or a collider under a Rigidbody) whose boxes start or stop overlapping get
-// OnTriggerEnter or OnTriggerExit.
+// OnTriggerEnter or OnTriggerExit, and OnTriggerStay each later frame they still overlap.
 using System;
 using System.Collections.Generic;
 
@@ -95,6 +95,7 @@ namespace UnityEngine
 
     public class Collider : Behaviour
     {
+        public Collider() { Physics.all.Add(this); }
         public bool isTrigger { get; set; }
         internal virtual Bounds bounds { get { return Bounds.OfBox(transform, Vector3.zero, Vector3.one); } }
         public Vector3 ClosestPointOnBounds(Vector3 position)
@@ -157,7 +158,7 @@ namespace UnityEngine
 
         /// <summary>Sends OnTriggerEnter (and OnTriggerExit) to both sides when a character
         /// controller, or a collider under a Rigidbody, starts (or stops) overlapping the box of a
-        /// trigger collider. A side that was disabled, deactivated or destroyed gets no exit.</summary>
+        /// trigger collider, and OnTriggerStay on each later frame of the overlap. A side that was disabled, deactivated or destroyed gets no exit.</summary>
         internal static void SendTriggerMessages()
         {
             var triggers = new List<Collider>();
@@ -185,7 +186,7 @@ namespace UnityEngine
             touching.CopyTo(before);
             touching = now;
             foreach (KeyValuePair<Collider, Collider> pair in now)
-                if (!Array.Exists(before, p => p.Equals(pair))) Send(pair, "OnTriggerEnter");
+                Send(pair, Array.Exists(before, p => p.Equals(pair)) ? "OnTriggerStay" : "OnTriggerEnter");
             foreach (KeyValuePair<Collider, Collider> pair in before)
                 if (!now.Contains(pair) && Live(pair.Key) && Live(pair.Value)) Send(pair, "OnTriggerExit");
         }
@@ -196,12 +197,15 @@ namespace UnityEngine
             if (Live(pair.Key) && Live(pair.Value)) pair.Value.gameObject.SendMessage(message, pair.Key, SendMessageOptions.DontRequireReceiver);
         }
 
+        /// <summary>Every collider made (a query skips those not in the scene).</summary>
+        internal static readonly List<Collider> all = new List<Collider>();
+
         static IEnumerable<Collider> Colliders(int layerMask, QueryTriggerInteraction triggers, Collider skip)
         {
-            foreach (Object o in EngineHost.AllObjectsOfType(typeof(Collider)))
+            all.RemoveAll(c => c.destroyed);
+            foreach (Collider c in all.ToArray())
             {
-                var c = (Collider)o;
-                if (c == skip || !c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                if (c == skip || !c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0 || !c.gameObject.activeInHierarchy) continue;
                 if (c.isTrigger && triggers == QueryTriggerInteraction.Ignore) continue;
                 yield return c;
             }

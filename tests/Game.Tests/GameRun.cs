@@ -12,8 +12,9 @@ static class GameRun
     }
 
     /// <summary>
-    /// Ends the running game as a closed app does. The game's singletons and the Messenger's
-    /// listeners live in statics, which a new process would not have, so they are forgotten too.
+    /// Ends the running game as a closed app does. The game keeps its singletons, events and the
+    /// Messenger's listeners in statics, which a new process would start without, so they are
+    /// forgotten too.
     /// </summary>
     public static void Restart()
     {
@@ -21,7 +22,8 @@ static class GameRun
         const BindingFlags statics = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
         foreach (Type type in typeof(Client).Assembly.GetTypes())
             foreach (FieldInfo field in type.GetFields(statics))
-                if (field.FieldType == type && !field.IsInitOnly && !type.IsValueType) field.SetValue(null, null);
+                if (!field.IsInitOnly && !type.IsValueType && (field.FieldType == type || typeof(Delegate).IsAssignableFrom(field.FieldType)))
+                    field.SetValue(null, null);
         foreach (FieldInfo field in typeof(Messenger).GetFields(statics))
             if (field.GetValue(null) is System.Collections.IDictionary listeners) listeners.Clear();
     }
