@@ -24,12 +24,7 @@ public class Utility_GameObject
     /// </summary>
     public static T AddMonoBehaviour<T>(GameObject go) where T : MonoBehaviour
     {
-        T comp = go.GetComponent<T>();
-        if (comp == null)
-        {
-            comp = go.AddComponent<T>();
-        }
-        return comp;
+        return go.GetSafeComponent<T>();
     }
 
     /// <summary>

@@ -39,7 +39,7 @@ namespace PlayerHost
         /// touch set to it; null when there is none or it takes no events.</summary>
         static GameObject Touch(string path)
         {
-            GameObject go = Find(path);
+            GameObject go = Player.Find(path);
             if (go == null) return null;
             UICamera handler = UICamera.eventHandler;
             if (handler != null && (handler.eventReceiverMask & (1 << go.layer)) == 0) return null;
@@ -56,7 +56,7 @@ namespace PlayerHost
         /// <summary>Sets the text of the UIInput at the path and submits it.</summary>
         public static bool Type(string path, string text)
         {
-            GameObject go = Find(path);
+            GameObject go = Player.Find(path);
             UIInput[] inputs = go == null ? new UIInput[0] : go.GetComponents<UIInput>();
             if (inputs.Length == 0) return false;
             inputs[0].value = text;
@@ -73,35 +73,6 @@ namespace PlayerHost
                 if (!string.IsNullOrEmpty(sprite.spriteName)) parts.Add("sprite=" + sprite.spriteName);
             foreach (UIToggle toggle in go.GetComponents<UIToggle>()) parts.Add(toggle.value ? "on" : "off");
             return string.Join(" ", parts);
-        }
-
-        /// <summary>The active object at a slash path of names from a root (without filling in
-        /// blanks, as a Find inside a view would).</summary>
-        static GameObject Find(string path)
-        {
-            string[] names = path.Trim('/').Split('/');
-            foreach (GameObject root in EngineHost.Roots())
-            {
-                if (root.name != names[0] || !root.activeInHierarchy) continue;
-                Transform t = FindActive(root.transform, names, 1);
-                if (t != null) return t.gameObject;
-            }
-            return null;
-        }
-
-        static Transform FindActive(Transform from, string[] names, int index)
-        {
-            if (index == names.Length) return from;
-            // "name#n" takes the n-th active child of that name (clones of one template share it).
-            int hash = names[index].LastIndexOf('#'), nth = 0;
-            string name = hash > 0 && int.TryParse(names[index].Substring(hash + 1), out nth) ? names[index].Substring(0, hash) : names[index];
-            foreach (Transform child in from)
-            {
-                if (child.name != name || !child.gameObject.activeSelf || --nth > 0) continue;
-                Transform t = FindActive(child, names, index + 1);
-                if (t != null) return t;
-            }
-            return null;
         }
     }
 }
