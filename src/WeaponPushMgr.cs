@@ -62,7 +62,7 @@ public class WeaponPushMgr
         if (uiWeaponPush != null)
         {
             UIEventListener.Get(uiWeaponPush.clickUse).onClick -= ClickWeaponPush;
-            uiWeaponPush.Close(20);
+            uiWeaponPush.Close(0);
             uiWeaponPush = null;
         }
     }

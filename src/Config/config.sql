@@ -59,6 +59,7 @@ INSERT INTO Goods VALUES
 (26,'10000金币',8,29,100003,-1,'x026'),
 (31,'首次复活',8,1,0,-1,'x031'),
 (32,'复活礼包',8,2,0,-1,'x032'),
+(45,'购枪抽奖礼包',8,10,100009,1,'x045'),
 (51,'天赋满级',8,200,0,-1,'x051'),
 (65,'枪王报名',1,50,0,-1,'-1'),
 (101,'角色杰克',1,0,100021,1,'-1'),
@@ -168,6 +169,7 @@ INSERT INTO Items VALUES
 (1301,'暴风枪碎片',2,'UI/Texture/piece_1301','集齐可合成暴风枪',0,'140101,170101','剧情关卡',5),
 (1401,'狙击枪碎片',2,'UI/Texture/piece_1401','集齐可合成狙击枪',0,'160101,180101','剧情关卡',5),
 (2005,'夺宝徽章',4,'UI/Texture/item_2005','活动兑换用',0,NULL,NULL,0),
+(2035,'清凉积分',4,'UI/Texture/item_2035','清凉一夏排行积分',0,NULL,NULL,0),
 (3001,'铜质零件',4,'UI/Texture/item_3001','活动兑换材料',0,NULL,NULL,0),
 (3002,'银质零件',4,'UI/Texture/item_3002','活动兑换材料',0,NULL,NULL,0),
 (3101,'迷彩时装',2,'UI/Texture/item_3101','外观',0,NULL,NULL,0),
@@ -249,7 +251,7 @@ CREATE TABLE DropConfig (id INTEGER PRIMARY KEY, type1 INTEGER, id1 INTEGER, num
 INSERT INTO DropConfig VALUES
 (100001,4,1101,1,50,4,5001,2,50,0,0,0,0,0,0,0,0,0,0,0,0,2,0,100),
 (100002,4,1102,1,40,4,4001,1,30,4,6001,1,30,0,0,0,0,0,0,0,0,2,0,200),
-(130000,4,2005,1,100,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,0,4,2005,1),
+(130000,4,2035,1,20,4,2035,2,20,4,2035,1,20,4,2035,3,20,4,2035,2,20,4,2035,1),
 (300001,2,0,10,80,1,0,1,20,0,0,0,0,0,0,0,0,0,0,0,0,2,0,5),
 (300002,4,1201,2,50,4,5001,3,50,0,0,0,0,0,0,0,0,0,0,0,0,2,0,500);
 CREATE TABLE EnemyAi (id INTEGER PRIMARY KEY, guardRange REAL, attackRange REAL, attackTime TEXT, attackInterval TEXT);
@@ -375,11 +377,11 @@ INSERT INTO AccountInfo VALUES
 CREATE TABLE PVPGradReward (id INTEGER PRIMARY KEY, gradName TEXT, gradIcon TEXT, pointDown INTEGER, reward INTEGER);
 INSERT INTO PVPGradReward VALUES
 (1,'青铜','UI/Texture/grad_1',0,100012),
-(2,'白银','UI/Texture/grad_2',100,100013),
-(3,'黄金','UI/Texture/grad_3',300,100022),
-(4,'铂金','UI/Texture/grad_4',600,100009),
-(5,'钻石','UI/Texture/grad_5',1000,100002),
-(6,'王者','UI/Texture/grad_6',1500,100010);
+(2,'白银','UI/Texture/grad_2',301,100013),
+(3,'黄金','UI/Texture/grad_3',701,100022),
+(4,'铂金','UI/Texture/grad_4',1201,100009),
+(5,'钻石','UI/Texture/grad_5',1951,100002),
+(6,'王者','UI/Texture/grad_6',2201,100010);
 CREATE TABLE CutSceneAttr (id INTEGER PRIMARY KEY, levelId INTEGER, groupId INTEGER, flockId INTEGER, name TEXT, pos TEXT, time REAL, bgrMusic TEXT, isLevelOver INTEGER);
 INSERT INTO CutSceneAttr VALUES
 (1,110103,1,1,'CutScene/boss_appear','0,0,0',3,NULL,0);

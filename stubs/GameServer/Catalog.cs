@@ -1,6 +1,6 @@
 // Stand-in for the game server's operations tables: the events it runs, their rewards, the
 // honor shop, the newcomer gifts, the robot and random names. Goods are (type, id, num) as the
-// client's GoodsFactory.Types counts them: 1 diamonds (id 1111), 2 gold (id 1101), 4 items.
+// client's GoodsFactory.Types counts them: 1 diamonds (id 1111), 2 gold (id 1101), 4 items, 10 prizes sent by post (EntityReward ids).
 using System.Collections.Generic;
 using rallario;
 
@@ -24,6 +24,7 @@ namespace GameServer
         public static GoodsInfo Diamond(int num) { return G(1, 1111, num); }
         public static GoodsInfo Gold(int num) { return G(2, 1101, num); }
         public static GoodsInfo Item(int id, int num) { return G(4, id, num); }
+        public static GoodsInfo Prize(int id, int num) { return G(10, id, num); }
         static List<GoodsInfo> L(params GoodsInfo[] goods) { return new List<GoodsInfo>(goods); }
         static Tier T(int from, int to, int number, int extra, params GoodsInfo[] goods) { return new Tier { From = from, To = to, Number = number, Extra = extra, Goods = L(goods) }; }
 
@@ -56,7 +57,7 @@ namespace GameServer
         /// <summary>The materials (id, goods type, level drop type) that levels drop for the collect event.</summary>
         public static readonly int[][] Elements = { new[] { 3001, 4, 1 }, new[] { 3002, 4, 2 } };
 
-        /// <summary>Ranking rewards by place, for the PVP and the cool-summer rankings and the points reward.</summary>
+        /// <summary>Ranking rewards by place, for the PVP and the cool-summer rankings.</summary>
         public static readonly List<Tier> RankRewards = new List<Tier>
         {
             T(1, 1, 0, 0, Diamond(500)),
@@ -65,8 +66,15 @@ namespace GameServer
             T(101, int.MaxValue, 0, 0, Gold(2000)),
         };
 
+        /// <summary>The daily grade rewards: the points of each grade (as the client's honor award screen splits them) and its goods (those of the client's PVPGradReward rows).</summary>
+        public static readonly List<Tier> GradeRewards = new List<Tier>
+        {
+            T(0, 300, 0, 0, Gold(500)), T(301, 700, 0, 0, Diamond(20)), T(701, 1200, 0, 0, Gold(2000)),
+            T(1201, 1950, 0, 0, Diamond(100), Gold(5000), Item(1001, 2)), T(1951, 2200, 0, 0, Diamond(300)), T(2201, int.MaxValue, 0, 0, G(7, 0, 1), Diamond(50)),
+        };
+
         public static readonly List<GoodsInfo> LevelPackage = L(Gold(2000), Diamond(10), Item(2005, 1));
-        public static readonly List<Tier> OnlineRewards = new List<Tier> { T(1, 0, 0, 0, Gold(500)), T(2, 0, 0, 0, Diamond(10)), T(3, 0, 0, 0, Gold(1000), Item(2005, 1)) };
+        public static readonly List<Tier> OnlineRewards = new List<Tier> { T(1, 0, 0, 0, Gold(500)), T(2, 0, 0, 0, Diamond(10)), T(3, 0, 0, 0, Gold(1000), Item(2005, 1)), T(4, 0, 0, 0, Prize(1, 1)) };
 
         /// <summary>Treasure boxes: reward id, supply boxes needed, package id; the package's name and contents.</summary>
         public static readonly List<Tier> Treasures = new List<Tier> { T(1, 5, 1, 1, Gold(3000), Diamond(20)), T(2, 10, 2, 1, Diamond(50), Item(3001, 5)) };
@@ -101,5 +109,7 @@ namespace GameServer
         public static readonly string[] MaleNames = { "子轩", "浩然", "宇航", "俊杰", "天佑", "志强", "铁柱", "雷霆" };
         public static readonly string[] FemaleNames = { "梓涵", "欣怡", "雨桐", "佳琪", "诗雨", "梦瑶", "晓月", "紫萱" };
         public static readonly string Notice = "欢迎来到战场！活动期间每日登录领取奖励。";
+        /// <summary>The notice shows to players who have cleared this level (1-2).</summary>
+        public const int NoticeLevel = 110102;
     }
 }

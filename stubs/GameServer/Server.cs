@@ -283,7 +283,7 @@ namespace GameServer
             return tier == null ? new List<GoodsInfo>() : tier.Goods;
         }
 
-        /// <summary>The daily points reward, by the player's place in the PVP ranking.</summary>
+        /// <summary>The daily points reward, by the grade of the player's PVP points.</summary>
         IExtensible ScoreReward(CSGetScoreRewardReq req)
         {
             if (role == null) return new CSGetScoreRewardRes { RetCode = Code(RetCode.EnmUnregistered) };
@@ -292,7 +292,7 @@ namespace GameServer
             if (scoreRewardTime / 86400 == Today) return new CSGetScoreRewardRes { RetCode = Code(RetCode.EnmRepeatGet) };
             scoreRewardTime = Now;
             var res = new CSGetScoreRewardRes();
-            foreach (GoodsInfo g in RewardOf(Catalog.RankRewards, mine.rank))
+            foreach (GoodsInfo g in RewardOf(Catalog.GradeRewards, mine.score))
                 res.goods_info_list.Add(new CSGetScoreRewardRes.GoodsInfo { goods_id = g.goods_id, goods_type = g.goods_type, goods_num = g.goods_num });
             return res;
         }
@@ -390,7 +390,7 @@ namespace GameServer
         IExtensible Notice(CSGetNoticeReq req)
         {
             var res = new CSGetNoticeRes();
-            res.notice_info_list.Add(new NoticeInfo { id = 1, content = Catalog.Notice, start_timestamp = (int)start, end_timestamp = (int)End });
+            res.notice_info_list.Add(new NoticeInfo { id = 1, content = Catalog.Notice, level_condition = Catalog.NoticeLevel, start_timestamp = (int)start, end_timestamp = (int)End });
             return res;
         }
 

@@ -99,7 +99,7 @@ public class ChallengeModeTests
     /// A new game wins 1-1 (which opens the challenge modes), then taps the challenge button: a new
     /// player first takes a name, and the next tap opens the mode screen.
     /// </summary>
-    static PlayerHost.Player ToChallengeModes()
+    internal static PlayerHost.Player ToChallengeModes()
     {
         var player = GameRun.ToMainMenu(GameRun.NewDataFolder());
         Click(player, "MainMenu/Container/btn_story");

@@ -137,7 +137,7 @@ public class PvpTests
     /// unlocks them, the first tap asks for a name, the second plays the scripted first match
     /// (level 210301, which hands out the sniper rifle) and the third opens the mode select.
     /// </summary>
-    static PlayerHost.Player ToVersusModes(string data)
+    internal static PlayerHost.Player ToVersusModes(string data)
     {
         var player = GameRun.ToMainMenu(data);
         Click(player, "MainMenu/Container/btn_story");
@@ -187,7 +187,7 @@ public class PvpTests
     }
 
     /// <summary>Waits out the matching screen into the battle; the hero.</summary>
-    static Agent Battle(PlayerHost.Player player)
+    internal static Agent Battle(PlayerHost.Player player)
     {
         for (int i = 0; i < 40 && PlayerHost.Player.Find(Root + "PVPBattle") == null; i++) player.Frames(10);
         Assert.NotNull(PlayerHost.Player.Find(Root + "PVPBattle"));
@@ -198,12 +198,13 @@ public class PvpTests
     /// Fires until the match is over and its result screen is up; whether the hero, killed, came
     /// back at a birth point as the mode does it.
     /// </summary>
-    static bool Fight(PlayerHost.Player player, Agent hero)
+    internal static bool Fight(PlayerHost.Player player, Agent hero)
     {
         Click(player, "Battle/view_option");
         GameRun.Run(player, "press " + Root + "Battle/RockerFire");
         bool died = false, reborn = false;
-        for (int i = 0; i < 600 && PlayerHost.Player.Find(Root + "PVPBattle") != null; i++)
+        // A match ends at its kill target or at the level's 300 s (900 steps of 10 frames).
+        for (int i = 0; i < 920 && PlayerHost.Player.Find(Root + "PVPBattle") != null; i++)
         {
             player.Frames(10);
             died |= !hero.IsAlive;

@@ -109,7 +109,7 @@ public class SpecialModeTests
     }
 
     /// <summary>The main menu after the first story level is won, which unlocks the modes.</summary>
-    static PlayerHost.Player ToUnlockedMainMenu()
+    internal static PlayerHost.Player ToUnlockedMainMenu()
     {
         var player = GameRun.ToMainMenu(GameRun.NewDataFolder());
         Click(player, "MainMenu/Container/btn_story", 10);
