@@ -107,7 +107,7 @@ INSERT INTO Reward VALUES
 (100099,1,1,0,300,0,0,0,0,0,0,0,0,0,0,0,0);
 CREATE TABLE LevelAttr (id INTEGER PRIMARY KEY, name TEXT, levelType INTEGER, difficultyId INTEGER, chapter INTEGER, id_sta INTEGER, levelDataName TEXT, lifeTimeInS INTEGER, power INTEGER, nextLevel INTEGER, unlock1 INTEGER, unlock2 INTEGER, reward INTEGER, randomReward INTEGER, activityReward REAL, rewardGold INTEGER, rewardExp INTEGER, showGun INTEGER, guideIndex INTEGER, levelTrigger TEXT, triggerID TEXT, victoryCondition TEXT, victoryParm1 TEXT, victoryParm2 TEXT, mission1 INTEGER, mission1Parm INTEGER, mission1explain TEXT, mission2 INTEGER, mission2Parm INTEGER, mission2explain TEXT, mission3 INTEGER, mission3Parm INTEGER, mission3explain TEXT);
 INSERT INTO LevelAttr VALUES
-(110101,'1-1 城郊',1,1,1,1,'Level_110101',600,100,110102,0,0,0,100001,0.5,200,50,0,0,'消灭所有敌人',NULL,'KillAllEnemy',NULL,NULL,1,0,'通关',2,180,'3分钟内通关',3,50,'剩余血量高于50%'),
+(110101,'1-1 城郊',1,1,1,1,'Level_110101',600,100,110102,0,0,0,100001,0.5,200,50,0,2,'消灭所有敌人',NULL,'KillAllEnemy',NULL,NULL,1,0,'通关',2,180,'3分钟内通关',3,50,'剩余血量高于50%'),
 (110102,'1-2 街区',1,1,1,2,'Level_110102',600,100,110103,110101,0,0,100001,0.5,200,50,1102,0,'消灭10名敌人',NULL,'KillEnemyNumber','10',NULL,1,0,'通关',2,180,'3分钟内通关',3,50,'剩余血量高于50%'),
 (110103,'1-3 工厂',1,1,1,3,'Level_110103',600,100,110201,110102,0,100009,100001,0.5,200,50,0,0,'击败机甲巨兽','3','KillApointEnemy','20004',NULL,1,0,'通关',2,180,'3分钟内通关',3,50,'剩余血量高于50%'),
 (110201,'2-1 港口',1,1,2,4,'Level_110201',600,200,0,110103,0,0,100001,0.5,200,50,0,0,'消灭所有敌人',NULL,'KillAllEnemy',NULL,NULL,1,0,'通关',2,180,'3分钟内通关',3,50,'剩余血量高于50%'),
@@ -226,6 +226,16 @@ INSERT INTO ExpConfig VALUES
 (9,900),
 (10,1000);
 CREATE TABLE GuideAttr (id INTEGER PRIMARY KEY, guideStep INTEGER, guideSubStep INTEGER, startMode TEXT, activeCondition TEXT, condition TEXT, triggerFinish TEXT, isNextIndex INTEGER, save INTEGER, maskType INTEGER, angle INTEGER, voice TEXT, actionType TEXT, actionParam TEXT, preActionType TEXT, preActionParam TEXT, postActionType TEXT, postActionParam TEXT);
+INSERT INTO GuideAttr VALUES
+(1,1,1,'UI',NULL,'MSG_LOAD_MAIN_FINISH','click',0,1,1,0,NULL,'click','MainMenu/Container/btn_story',NULL,NULL,NULL,NULL),
+(2,1,2,'UI',NULL,'MSG_LOAD_LEVEL_FINISH','click',0,0,1,0,NULL,'click','StoryCommon/btnStart',NULL,NULL,NULL,NULL),
+(3,2,1,'Game',NULL,'boxcollider_1','auto',0,1,0,0,NULL,'cutscene',NULL,NULL,NULL,NULL,NULL),
+(4,2,2,'Game',NULL,'Immediately','click',1,0,1,0,NULL,'click','Battle/view_option',NULL,NULL,NULL,NULL),
+(5,3,1,'Game',NULL,'boxcollider_1','auto',0,1,2,0,NULL,'kill',NULL,NULL,NULL,NULL,NULL),
+(6,100,1,'Game',NULL,'','click',0,0,1,0,NULL,'click','Battle/inputpanel/btn_props2',NULL,NULL,NULL,NULL),
+(7,101,1,'Game',NULL,'','click',0,0,1,0,NULL,'click','Battle/inputpanel/btn_enter',NULL,NULL,NULL,NULL),
+(8,103,1,'Game',NULL,'MSG_PVP','auto',0,1,0,0,NULL,'cutscene',NULL,NULL,NULL,NULL,NULL),
+(9,103,2,'Game',NULL,'Immediately','click',0,0,1,0,NULL,'click','Battle/view_option',NULL,NULL,NULL,NULL);
 CREATE TABLE LevelEndless (id INTEGER PRIMARY KEY, levelId INTEGER, wave INTEGER, round INTEGER, enemyNumber INTEGER, enemy TEXT, birthPoint INTEGER, spawnDelay REAL);
 INSERT INTO LevelEndless VALUES
 (1,140101,1,1,0,'20001,20001',2,0),
@@ -373,7 +383,7 @@ INSERT INTO SwitchAttr VALUES
 (3,'SwitchTarget',1,0,NULL,'0','前往目标点');
 CREATE TABLE AccountInfo (id INTEGER PRIMARY KEY, heroId INTEGER, diamond INTEGER, gold INTEGER, weapon1 INTEGER, aim INTEGER, unlockLevel INTEGER, guide INTEGER);
 INSERT INTO AccountInfo VALUES
-(1,10001,1000,20000,1101101,0,1,0);
+(1,10001,1000,20000,1101101,0,1,1);
 CREATE TABLE PVPGradReward (id INTEGER PRIMARY KEY, gradName TEXT, gradIcon TEXT, pointDown INTEGER, reward INTEGER);
 INSERT INTO PVPGradReward VALUES
 (1,'青铜','UI/Texture/grad_1',0,100012),

@@ -185,12 +185,26 @@ namespace UnityEngine
                     {
                         Transform t = go.transform.Find(path.Substring(slash + 1));
                         if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                        // As the engine does, the path may go on through a later active child of that name.
+                        t = FindActivePath(go.transform, path.Substring(slash + 1).Split('/'), 0);
+                        if (t != null) return t.gameObject;
                     }
                     else if (slash < 0 && go.name == path) return go;
                     continue;
                 }
                 GameObject found = FindActive(go, name);
                 if (found != null) return found;
+            }
+            return null;
+        }
+        static Transform FindActivePath(Transform from, string[] names, int index)
+        {
+            if (index == names.Length) return from;
+            foreach (Transform child in from.children)
+            {
+                if (child.name != names[index] || !child.gameObject.activeInHierarchy) continue;
+                Transform t = FindActivePath(child, names, index + 1);
+                if (t != null) return t;
             }
             return null;
         }

@@ -21,7 +21,7 @@ public class BagTests
     public void TheLevelEntrysBagBuysAndDressesAGunForItsSlot()
     {
         var player = GameRun.ToMainMenu(GameRun.NewDataFolder());
-        Click(player, "MainMenu/Container/btn_story");
+        GameRun.TapGuide(player, "btn_story");
         Click(player, "StoryCommon/RoleInfo/Sprite");
         Assert.Equal("角色库", Text("BagCommon/Sprite/Sprite/Label"));
         Assert.Equal("杰克", Text("BagCommon/ScrollView/Grid/10001/lbl_name"));

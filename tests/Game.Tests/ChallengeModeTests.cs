@@ -27,7 +27,7 @@ public class ChallengeModeTests
         Assert.Equal("250", Label("Battle/OtherEffect/highest_score/Label"));
 
         // Without fire the hero falls to wave 2; the run ends with its score, saved and uploaded.
-        for (int i = 0; i < 100 && LevelSys.Instance.GetHero().IsAlive; i++) player.Frames(30);
+        for (int i = 0; i < 300 && LevelSys.Instance.GetHero().IsAlive; i++) player.Frames(30);
         player.Frames(60);
         Assert.Equal("本次积分：250", Label("LevelClearance/success/endless/score"));
         Assert.Equal("250", Saved(GoodsFactory.Types.TFire_Max_Score));
@@ -102,14 +102,11 @@ public class ChallengeModeTests
     internal static PlayerHost.Player ToChallengeModes()
     {
         var player = GameRun.ToMainMenu(GameRun.NewDataFolder());
-        Click(player, "MainMenu/Container/btn_story");
-        player.Frames(10);
-        Click(player, "StoryCommon/btnStart");
-        player.Frames(5);
+        GameRun.TapGuide(player, "btn_story");
+        GameRun.TapGuide(player, "btnStart");
         Click(player, "Story/sprBg");
         Click(player, "Story/sprBg");
-        player.Frames(30);
-        Click(player, "Battle/view_option");
+        GameRun.TapGuide(player, "view_option");
         GameRun.Run(player, "press " + Root + "Battle/RockerFire");
         for (int i = 0; i < 40 && PlayerHost.Player.Find(Root + "Battle/sprMissionSuccess") == null; i++) player.Frames(10);
         GameRun.Run(player, "press " + Root + "Battle/RockerFire up");

@@ -12,9 +12,9 @@ static class GameRun
     }
 
     /// <summary>
-    /// Ends the running game as a closed app does. The game keeps its singletons, events and the
-    /// Messenger's listeners in statics, which a new process would start without, so they are
-    /// forgotten too.
+    /// Ends the running game as a closed app does. The game keeps its singletons, events, the
+    /// Messenger's listeners and the guide's built flag in statics, which a new process would start
+    /// without, so they are forgotten too.
     /// </summary>
     public static void Restart()
     {
@@ -26,6 +26,7 @@ static class GameRun
                     field.SetValue(null, null);
         foreach (FieldInfo field in typeof(Messenger).GetFields(statics))
             if (field.GetValue(null) is System.Collections.IDictionary listeners) listeners.Clear();
+        GuideMgr.IsCreate = false;
     }
 
     /// <summary>Boots on the data folder and taps through the start screen into the hall.</summary>
@@ -40,6 +41,18 @@ static class GameRun
         Run(player, "click Client/UI Root/Warning/btn_enter/Enter");
         player.Frames(30);
         return player;
+    }
+
+    /// <summary>
+    /// Follows the guide as a new player does: waits for the widget that the guide's step has put
+    /// beside its finger on its mask, taps it and gives the game a few frames.
+    /// </summary>
+    public static void TapGuide(PlayerHost.Player player, string widget)
+    {
+        string path = "Client/UI Root/Guide/bg/" + widget;
+        for (int i = 0; i < 120 && PlayerHost.Player.Find(path) == null; i++) player.Frames(1);
+        Xunit.Assert.Equal("", Run(player, "click " + path));
+        player.Frames(5);
     }
 
     public static string Run(PlayerHost.Player player, string command)

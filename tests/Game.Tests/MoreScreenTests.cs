@@ -54,8 +54,8 @@ public class MoreScreenTests
     public void ThePausePanelStopsTheBattleSwitchesAutoFireOffAndQuitsToTheHall()
     {
         var player = GameRun.ToMainMenu(GameRun.NewDataFolder());
-        Click(player, "MainMenu/Container/btn_story", 10);
-        Click(player, "StoryCommon/btnStart", 5);
+        GameRun.TapGuide(player, "btn_story");
+        GameRun.TapGuide(player, "btnStart");
         Click(player, "Story/sprBg");
         Click(player, "Story/sprBg", 30);
         Click(player, "Battle/btn_setting", 2);
@@ -82,9 +82,10 @@ public class MoreScreenTests
     {
         var player = GameRun.ToMainMenu(GameRun.NewDataFolder());
         WinStoryLevels(1);
-        Click(player, "MainMenu/Container/btn_story", 10);
+        GameRun.TapGuide(player, "btn_story");
         Assert.Equal("1-2 街区", Label("Level/ChapterMap/lblChapterName"));
-        Click(player, "StoryCommon/btnStart", 30);
+        GameRun.TapGuide(player, "btnStart");
+        player.Frames(25);
         // The first hit that leaves the hero under 90% of his health pauses on 1-2's gun.
         for (int i = 0; i < 30 && Find("PushGun") == null; i++) player.Frames(10);
         float time = Time.time;

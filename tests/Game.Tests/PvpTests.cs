@@ -140,13 +140,10 @@ public class PvpTests
     internal static PlayerHost.Player ToVersusModes(string data)
     {
         var player = GameRun.ToMainMenu(data);
-        Click(player, "MainMenu/Container/btn_story");
-        player.Frames(10);
-        Click(player, "StoryCommon/btnStart");
-        player.Frames(5);
+        GameRun.TapGuide(player, "btn_story");
+        GameRun.TapGuide(player, "btnStart");
         Click(player, "Story/sprBg");
         Click(player, "Story/sprBg");
-        player.Frames(30);
         WinStoryLevel(player);
         Click(player, "Level/Top/return");
         player.Frames(90);
@@ -174,10 +171,13 @@ public class PvpTests
         return player;
     }
 
-    /// <summary>Holds the fire button until the level is won, then leaves its clearance.</summary>
+    /// <summary>
+    /// Taps the auto-fire switch the guide points at and holds the fire button until the level is
+    /// won, then leaves its clearance.
+    /// </summary>
     static void WinStoryLevel(PlayerHost.Player player)
     {
-        Click(player, "Battle/view_option");
+        GameRun.TapGuide(player, "view_option");
         GameRun.Run(player, "press " + Root + "Battle/RockerFire");
         for (int i = 0; i < 40 && PlayerHost.Player.Find(Root + "Battle/sprMissionSuccess") == null; i++) player.Frames(10);
         GameRun.Run(player, "press " + Root + "Battle/RockerFire up");

@@ -112,11 +112,11 @@ public class SpecialModeTests
     internal static PlayerHost.Player ToUnlockedMainMenu()
     {
         var player = GameRun.ToMainMenu(GameRun.NewDataFolder());
-        Click(player, "MainMenu/Container/btn_story", 10);
-        Click(player, "StoryCommon/btnStart", 5);
+        GameRun.TapGuide(player, "btn_story");
+        GameRun.TapGuide(player, "btnStart");
         Click(player, "Story/sprBg", 0);
-        Click(player, "Story/sprBg", 30);
-        Click(player, "Battle/view_option", 0);
+        Click(player, "Story/sprBg", 0);
+        GameRun.TapGuide(player, "view_option");
         GameRun.Run(player, "press " + Root + "Battle/RockerFire");
         Until(player, "Battle/sprMissionSuccess", 400);
         GameRun.Run(player, "press " + Root + "Battle/RockerFire up");

@@ -51,12 +51,13 @@ public class StartTests
     {
         var player = GameRun.ToMainMenu(GameRun.NewDataFolder());
         var warning = GameRun.Get<UIPanel>("Client/UI Root/Warning");
+        var guide = GameRun.Get<UIPanel>("Client/UI Root/Guide");
         var menu = GameRun.Get<UIPanel>(Menu);
         var top = GameRun.Get<UIPanel>(Menu + "/top");
-        Assert.Equal(new[] { 1, 11, 13 }, new[] { warning.depth, menu.depth, top.depth });
+        Assert.Equal(new[] { 1, 11, 21, 23 }, new[] { warning.depth, guide.depth, menu.depth, top.depth });
 
         UIManager.Instance.CloseUI(warning.GetComponent<UIBase>());
-        Assert.Equal(new[] { 1, 3 }, new[] { menu.depth, top.depth });
+        Assert.Equal(new[] { 1, 11, 13 }, new[] { guide.depth, menu.depth, top.depth });
         player.Quit();
     }
 

@@ -10,12 +10,14 @@ public class StoryBattleTests
     {
         string data = GameRun.NewDataFolder();
         var player = GameRun.ToMainMenu(data);
-        Click(player, "MainMenu/Container/btn_story");
+        // A new account meets the guide: its finger beside the story button on its mask.
+        Assert.NotNull(PlayerHost.Player.Find(Root + "Guide/bg/fingersClick"));
+        GameRun.TapGuide(player, "btn_story");
         player.Frames(10);
         Assert.Equal("1-1 城郊", Label("Level/ChapterMap/lblChapterName"));
 
         // Start, then tap through the two lines of the level's dialogue into the battle.
-        Click(player, "StoryCommon/btnStart");
+        GameRun.TapGuide(player, "btnStart");
         player.Frames(5);
         Click(player, "Story/sprBg");
         Click(player, "Story/sprBg");
@@ -25,8 +27,9 @@ public class StoryBattleTests
         Assert.Equal(1101, hero.WeaponComponent.GetCurrentWeapon().WeaponID);
         Assert.NotNull(PlayerHost.Player.Find(Root + "Battle/RockerMove"));
 
-        // Auto fire off shows the fire button; hold it until the level is won.
-        Click(player, "Battle/view_option");
+        // The guide points at the auto-fire switch: off, it shows the fire button; hold it until the
+        // level is won.
+        GameRun.TapGuide(player, "view_option");
         Assert.Equal("", GameRun.Run(player, "press " + Root + "Battle/RockerFire"));
         for (int i = 0; i < 40 && PlayerHost.Player.Find(Root + "Battle/sprMissionSuccess") == null; i++) player.Frames(10);
         Assert.Empty(LevelSys.Instance.GetAllAliveNPC());
@@ -52,10 +55,14 @@ public class StoryBattleTests
         Assert.Equal("20300", Label("MainMenu/top/Sprite/spr_gold/gold"));
         player.Quit();
 
-        // A restart reads the gold and the dropped chips back from the saves.
+        // A restart reads the gold, the dropped chips and the guide's last step (3, the fire button's)
+        // back from the saves; the guide, finished, only points at the story button.
         player = GameRun.ToMainMenu(data);
         Assert.Equal("20300", Label("MainMenu/top/Sprite/spr_gold/gold"));
         Assert.Equal(2, ItemMgr.Instance.GetItemNum(5001));
+        Assert.Equal(3, GuideRecordMgr.Instance.getGuideStep());
+        Assert.Null(PlayerHost.Player.Find(Root + "Guide/bg"));
+        Assert.NotNull(PlayerHost.Player.Find(Root + "Guide/fingersClick"));
         player.Quit();
     }
 
