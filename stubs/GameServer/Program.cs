@@ -2,7 +2,8 @@
 // answers each protobuf request of the client (Net.HttpHelper) with the reply type the client
 // listens for, built from the request and from what earlier requests stored (Server.cs). It also
 // answers the gift-code GETs of HttpConfig.CdKey_Get_URL and CdKey_Report_URL with JSON.
-//   dotnet run --project stubs/GameServer [-- --port N] [--cdkey CODE=type:id:num[,type:id:num]]... [--log]
+//   dotnet run --project stubs/GameServer [-- --port N] [--cdkey CODE=type:id:num[,type:id:num]]... [--state FILE] [--log]
+// With --state the server keeps its state in FILE and reads it back at start.
 // The port defaults to GAME_SERVER_PORT, else 18086, the port HttpConfig defaults to. Requests are
 // served one at a time, so the state needs no locks. "listening on URL" is printed once ready;
 // --log also prints a line for each request served.
@@ -22,32 +23,35 @@ namespace GameServer
             if (string.IsNullOrEmpty(port)) port = "18086";
             var cdkeys = new Dictionary<string, string>();
             bool log = false;
+            string state = null;
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--log") log = true;
                 else if (args[i] == "--port" && i + 1 < args.Length) port = args[++i];
+                else if (args[i] == "--state" && i + 1 < args.Length) state = args[++i];
                 else if (args[i] == "--cdkey" && i + 1 < args.Length && args[i + 1].Contains("=")) { i++; cdkeys[args[i].Split('=')[0]] = args[i].Split('=')[1]; }
                 else { Console.Error.WriteLine("unknown option " + args[i]); return 2; }
             }
-            var server = new Server(cdkeys, log);
+            var server = new Server(cdkeys, log, state);
             var listener = new HttpListener();
             string url = string.Format("http://{0}:{1}/", IPAddress.Loopback, port);
             listener.Prefixes.Add(url);
             listener.Start();
             Console.WriteLine("listening on " + url);
-            Listen(server, listener);
+            Listen(() => server, listener);
             return 0;
         }
 
-        /// <summary>Serves the listener's requests one at a time, for good (the Player runs it on a thread).</summary>
-        public static void Listen(Server server, HttpListener listener)
+        /// <summary>Serves the listener's requests one at a time by the server of the moment, for good
+        /// (the Player runs it on a thread and starts a new server on each start of the game).</summary>
+        public static void Listen(Func<Server> server, HttpListener listener)
         {
             while (true)
             {
                 HttpListenerContext context = listener.GetContext();
                 try
                 {
-                    Serve(server, context);
+                    Serve(server(), context);
                 }
                 catch (Exception e)
                 {

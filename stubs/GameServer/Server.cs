@@ -2,11 +2,13 @@
 // body), runs the handler of its command code and encodes the reply under the code plus one. The
 // state is one player's, as one server serves one client: the role created, its uploaded scores
 // and fight results (which make the rankings, together with the robots of its matches), honor,
-// claims, enrolment and event progress. Nothing is written to disk.
+// claims, enrolment and event progress, with the season's start and the gift codes used. Given a
+// file, the server reads that state back from it at start and writes it there after each request.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.Json;
 using ProtoBuf;
 using rallario;
@@ -24,6 +26,7 @@ namespace GameServer
         readonly Dictionary<int, Func<Stream, IExtensible>> handlers = new Dictionary<int, Func<Stream, IExtensible>>();
         readonly Dictionary<string, string> cdkeys;
         readonly bool log;
+        readonly string file;
         readonly HashSet<string> usedCdkeys = new HashSet<string>();
         readonly Random random = new Random(1);
         readonly uint start = Now - 86400;
@@ -45,10 +48,16 @@ namespace GameServer
         uint End { get { return start + 31 * 86400; } }
         static int Today { get { return (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400); } }
 
-        public Server(Dictionary<string, string> cdkeys, bool log)
+        /// <summary>The fields that are not state: the handlers, what the server is given and its random source.</summary>
+        static readonly string[] NotKept = { nameof(handlers), nameof(cdkeys), nameof(log), nameof(file), nameof(random) };
+        static readonly JsonSerializerOptions Json = new JsonSerializerOptions { IncludeFields = true };
+
+        public Server(Dictionary<string, string> cdkeys, bool log, string file = null)
         {
             this.cdkeys = cdkeys;
             this.log = log;
+            this.file = file;
+            if (file != null && File.Exists(file)) Load();
             On<CSRandNameReq>(CSCmdType.CS_RAND_NAME_REQ, RandName);
             On<CSCreateRoleReq>(CSCmdType.CS_CREATE_ROLE_REQ, CreateRole);
             On<CSUploadScoreReq>(CSCmdType.CS_UPLOAD_SCORE_REQ, UploadScore);
@@ -98,11 +107,36 @@ namespace GameServer
             Func<Stream, IExtensible> handler;
             if (head == null || !handlers.TryGetValue(head.cmd, out handler)) return null;
             IExtensible body = handler(stream);
+            Save();
             if (log) Console.WriteLine("{0} -> {1} {2}", (CSCmdType)head.cmd, (CSCmdType)(head.cmd + 1), RetCodeOf(body));
             var reply = new MemoryStream();
             Serializer.SerializeWithLengthPrefix(reply, new MsgHead { cmd = head.cmd + 1, timestamp = Now }, PrefixStyle.Base128);
             Serializer.NonGeneric.Serialize(reply, body);
             return reply.ToArray();
+        }
+
+        /// <summary>The state: every field of the server but those NotKept.</summary>
+        IEnumerable<FieldInfo> State()
+        {
+            return GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => !NotKept.Contains(f.Name));
+        }
+
+        /// <summary>Writes the state to the file, as a JSON object of the fields by name.</summary>
+        void Save()
+        {
+            if (file == null) return;
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file)));
+            File.WriteAllText(file, JsonSerializer.Serialize(State().ToDictionary(f => f.Name, f => f.GetValue(this)), Json));
+        }
+
+        void Load()
+        {
+            using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
+                foreach (FieldInfo f in State())
+                {
+                    JsonElement value;
+                    if (doc.RootElement.TryGetProperty(f.Name, out value)) f.SetValue(this, value.Deserialize(f.FieldType, Json));
+                }
         }
 
         static object RetCodeOf(IExtensible body)
@@ -638,7 +672,7 @@ namespace GameServer
             string goods;
             if (code == null || !cdkeys.TryGetValue(code, out goods)) return "{\"errno\":\"1\",\"errmsg\":\"兑换码无效\"}";
             if (usedCdkeys.Contains(code)) return "{\"errno\":\"2\",\"errmsg\":\"兑换码已使用\"}";
-            if (action == "report") { usedCdkeys.Add(code); return "{\"errno\":\"0\"}"; }
+            if (action == "report") { usedCdkeys.Add(code); Save(); return "{\"errno\":\"0\"}"; }
             var award = goods.Split(',').Select(g => g.Split(':')).Select(g => string.Format("{{\"type\":\"{0}\",\"item\":\"{1}\",\"num\":\"{2}\"}}", g[0], g[1], g[2]));
             return "{\"errno\":\"0\",\"award\":[" + string.Join(",", award) + "]}";
         }

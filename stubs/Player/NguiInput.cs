@@ -68,7 +68,7 @@ namespace PlayerHost
         public static string Describe(GameObject go)
         {
             var parts = new List<string>();
-            foreach (UILabel label in go.GetComponents<UILabel>()) parts.Add("\"" + label.text.Replace("\n", "\\n") + "\"");
+            foreach (UILabel label in go.GetComponents<UILabel>()) parts.Add("\"" + (label.text ?? "").Replace("\n", "\\n") + "\"");
             foreach (UISprite sprite in go.GetComponents<UISprite>())
                 if (!string.IsNullOrEmpty(sprite.spriteName)) parts.Add("sprite=" + sprite.spriteName);
             foreach (UIToggle toggle in go.GetComponents<UIToggle>()) parts.Add(toggle.value ? "on" : "off");

@@ -29,19 +29,23 @@ namespace PlayerHost
             "Weapon/gun_1201", "Weapon/gun_1301", "Weapon/gun_1401", "Weapon/gun_9901",
         };
         static string serverPort;
+        static GameServer.Server server;
 
-        public Player(string dataFolder)
+        /// <summary>cdkeys: the gift codes the server accepts, as its --cdkey gives them (code to goods).</summary>
+        public Player(string dataFolder, Dictionary<string, string> cdkeys = null)
         {
             if (!string.IsNullOrEmpty(dataFolder)) Application.persistentDataPath = Path.GetFullPath(dataFolder);
             StartServer();
+            // A new server on the state file beside the saves, as a new process starts it.
+            server = new GameServer.Server(cdkeys ?? new Dictionary<string, string>(), false, Path.Combine(Application.persistentDataPath, "GameServer.json"));
             EngineHost.Scenes.Clear();
             EngineHost.Scenes.Add(BootScene);
             EngineHost.Scenes.AddRange(GameScenes);
             EngineHost.SceneSetup = BuildScene;
         }
 
-        /// <summary>Starts the stand-in game server once per process, on a free loopback port,
-        /// and points the game at it (HttpConfig reads GAME_SERVER_PORT).</summary>
+        /// <summary>Starts listening for the stand-in game server once per process, on a free loopback
+        /// port, and points the game at it (HttpConfig reads GAME_SERVER_PORT).</summary>
         static void StartServer()
         {
             if (serverPort != null) return;
@@ -52,8 +56,7 @@ namespace PlayerHost
             var listener = new HttpListener();
             listener.Prefixes.Add(string.Format("http://{0}:{1}/", IPAddress.Loopback, serverPort));
             listener.Start();
-            var server = new GameServer.Server(new Dictionary<string, string>(), false);
-            new Thread(() => GameServer.Program.Listen(server, listener)) { IsBackground = true }.Start();
+            new Thread(() => GameServer.Program.Listen(() => server, listener)) { IsBackground = true }.Start();
             Environment.SetEnvironmentVariable("GAME_SERVER_PORT", serverPort);
         }
 

@@ -28,11 +28,11 @@ static class GameRun
             if (field.GetValue(null) is System.Collections.IDictionary listeners) listeners.Clear();
     }
 
-    /// <summary>Boots on the data folder and taps through the start screen into the hall.</summary>
-    public static PlayerHost.Player ToMainMenu(string data)
+    /// <summary>Boots on the data folder (with the gift codes its server accepts) and taps through the start screen into the hall.</summary>
+    public static PlayerHost.Player ToMainMenu(string data, System.Collections.Generic.Dictionary<string, string> cdkeys = null)
     {
         Restart();
-        var player = new PlayerHost.Player(data);
+        var player = new PlayerHost.Player(data, cdkeys);
         player.Start();
         player.Frames(200);
         Run(player, "click Client/UI Root/Warning/UserAgreement/BtnYes");

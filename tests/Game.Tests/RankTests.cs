@@ -40,10 +40,12 @@ public class RankTests
     [Fact]
     public void TheGradeRewardOfARankedMatchIsClaimedOnceADay()
     {
-        var player = PvpTests.ToVersusModes(GameRun.NewDataFolder());
+        string data = GameRun.NewDataFolder();
+        var player = PvpTests.ToVersusModes(data);
         Click(player, "PVPSelectMode/btnPvp", 30);
         Click(player, "StoryCommon/btnStart", 10);
         PvpTests.Fight(player, PvpTests.Battle(player));
+        bool won = PlayerHost.Player.Find(Root + "PVPClearance/sprSuccess") != null;
         Click(player, "PVPClearance/btnReturn", 60);
         // The sniper rifle's reward from the first match is still up.
         Click(player, "Award/btnClose", 5);
@@ -78,8 +80,25 @@ public class RankTests
         Assert.Equal("您未参与上个赛季挑战赛", Label("Tip/show/Label"));
         Click(player, "ScoreRank/btnClose", 10);
         Click(player, "PVPLevel/Top/return", 10);
+        string place = Label("PVPSelectMode/lblPVPRank");
         Click(player, "PVPSelectMode/Top/return", 10);
         AtHall(player);
+
+        // Started again as a new process, on a new server over the same folder: the place, the
+        // claim and the honor (60 a win, 40 a loss) stay, and the role starts a match.
+        player = GameRun.ToMainMenu(data);
+        Click(player, "MainMenu/Container/btn_relax", 10);
+        Assert.Equal(place, Label("PVPSelectMode/lblPVPRank"));
+        Click(player, "PVPSelectMode/btnPvp", 30);
+        Click(player, "ECSInfo/btnAward", 10);
+        Assert.NotNull(PlayerHost.Player.Find(Root + "HonorAward/btn_had"));
+        Click(player, "HonorAward/btn_close", 0);
+        Click(player, "ECSInfo/btnShop", 10);
+        Assert.Equal(won ? "60" : "40", Label("HonorShop/money/Label"));
+        Click(player, "HonorShop/btn_close", 0);
+        Click(player, "StoryCommon/btnStart", 10);
+        PvpTests.Battle(player);
+        player.Quit();
     }
 
     [Fact]
