@@ -81,8 +81,8 @@ public class ComponentAutoFireOwner : MonoBehaviour
             }
             Vector3 to = enemy.BoundCenter - from;
             float along = Vector3.Dot(to, aim);
-            // The line passes within half the body's width of its centre.
-            if (along > 0 && along < AimRange && (to - aim * along).magnitude < enemy.BoundSize.x * 0.5f)
+            // The line's point nearest the body's centre lies inside the body's box.
+            if (along > 0 && along < AimRange && enemy.Bounds.Contains(from + aim * along))
             {
                 return true;
             }

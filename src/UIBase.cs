@@ -24,6 +24,15 @@ public class UIBase : MonoBehaviour
 
 	protected virtual void Awake()
 	{
+		Place();
+	}
+
+	/// <summary>
+	/// Hangs the screen under the UI root by its prefab name. Init does it again for a screen whose
+	/// own Awake hides this one.
+	/// </summary>
+	private void Place()
+	{
 		// "Bag(Clone)" becomes "Bag", the name UIManager.CloseUI(string) and the guide paths use.
 		name = name.Replace("(Clone)", string.Empty);
 		GameObject root = GameObject.Find("Client/UI Root");
@@ -48,6 +57,7 @@ public class UIBase : MonoBehaviour
 	/// </summary>
 	public void Init()
 	{
+		Place();
 		panels = GetComponentsInChildren<UIPanel>(true);
 		panelDepths = new int[panels.Length];
 		minDepth = int.MaxValue;

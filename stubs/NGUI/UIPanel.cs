@@ -12,7 +12,7 @@ public class UIPanel : UIRect
 
     public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
 
-    public void Show() { alpha = 1f; }
+    public void Show() { gameObject.SetActive(true); alpha = 1f; }
     public void Hide() { alpha = 0f; }
 }
 

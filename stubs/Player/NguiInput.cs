@@ -1,6 +1,6 @@
 // The Player's touch input for NGUI screens, standing in for the finger and UICamera's event
-// delivery: a tap on the object at a hierarchy path, a finger held down on it and lifted, text
-// typed into an input, and what each object shows (for the `show` command).
+// delivery: a tap on the object at a hierarchy path, a finger held down on it, moved and lifted,
+// text typed into an input, and what each object shows (for the `show` command).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -31,6 +31,19 @@ namespace PlayerHost
             GameObject go = Touch(path);
             if (go == null) return false;
             go.SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver);
+            UICamera.currentTouch = null;
+            return true;
+        }
+
+        /// <summary>Moves the finger held on the active object at the path by delta (screen
+        /// pixels), as UICamera delivers a drag: the touch moves, then OnDrag(delta) goes to each
+        /// of its scripts. False as for Click.</summary>
+        public static bool Drag(string path, Vector2 delta)
+        {
+            GameObject go = Touch(path);
+            if (go == null) return false;
+            UICamera.currentTouch.pos += delta;
+            go.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
             UICamera.currentTouch = null;
             return true;
         }

@@ -119,6 +119,12 @@ namespace PlayerHost
                     Input.SetKey("Mouse0", !lift);
                     if (!NguiInput.Press(pressPath, !lift)) output.WriteLine("no press: " + pressPath);
                     return true;
+                case "drag":
+                    // "drag PATH DX DY" moves the finger held on the object by DX, DY screen pixels.
+                    string[] move = arg.Split(' ');
+                    int n = move.Length;
+                    if (n < 3 || !NguiInput.Drag(string.Join(" ", move, 0, n - 2), new Vector2(int.Parse(move[n - 2]), int.Parse(move[n - 1])))) output.WriteLine("no drag: " + arg);
+                    return true;
                 case "type":
                     // Paths may hold spaces ("UI Root"): the path is the longest prefix that names an object.
                     int cut = arg.Length;

@@ -42,14 +42,8 @@ public class ChallengeModeTests
     [Fact]
     public void ABossChallengeIsWonAgainstTheBossAndItsCalledSoldiers()
     {
-        var player = ToChallengeModes();
-        // 1-3 unlocks the bosses. Its soldiers and those of 1-2 stand off the line of fire, which the
-        // Player cannot turn to, so their wins are recorded as a level's victory records them.
-        foreach (int level in new[] { 110102, 110103 })
-        {
-            LevelPatternMgr.Instance.SetLevelData(level, 1, 1, 1, 1);
-            LevelPatternMgr.Instance.UnLockLevelByUnlockID(level);
-        }
+        // 1-3 unlocks the bosses.
+        var player = ToChallengeModes(3);
         Click(player, "ChallengeModeSelect/btnBoss");
         player.Frames(10);
         // The mech opens on Sunday, Monday, Wednesday and Friday, the scorpion on the other days.
@@ -96,30 +90,17 @@ public class ChallengeModeTests
     }
 
     /// <summary>
-    /// A new game wins 1-1 (which opens the challenge modes), then taps the challenge button: a new
-    /// player first takes a name, and the next tap opens the mode screen.
+    /// A new game wins 1-1 (which opens the challenge modes) and the story levels after it up to
+    /// the given count, then taps the challenge button: a new player first takes a name, and the
+    /// next tap opens the mode screen.
     /// </summary>
-    internal static PlayerHost.Player ToChallengeModes()
+    internal static PlayerHost.Player ToChallengeModes(int storyLevels = 1)
     {
         var player = GameRun.ToMainMenu(GameRun.NewDataFolder());
-        Click(player, "MainMenu/Container/btn_story");
-        player.Frames(10);
-        Click(player, "StoryCommon/btnStart");
-        player.Frames(5);
-        Click(player, "Story/sprBg");
-        Click(player, "Story/sprBg");
-        player.Frames(30);
-        Click(player, "Battle/view_option");
-        GameRun.Run(player, "press " + Root + "Battle/RockerFire");
-        for (int i = 0; i < 40 && PlayerHost.Player.Find(Root + "Battle/sprMissionSuccess") == null; i++) player.Frames(10);
-        GameRun.Run(player, "press " + Root + "Battle/RockerFire up");
-        player.Frames(120);
-        Click(player, "LevelClearance/success/btns/exit");
-        player.Frames(30);
-        Click(player, "Level/Top/return");
-        player.Frames(60);
+        GameRun.PlayStory(player, 1);
         Assert.Equal("无尽挑战", Label("Award/lblDes"));
         Click(player, "Award/btnClose");
+        GameRun.PlayStory(player, storyLevels - 1);
 
         Click(player, "MainMenu/Container/btn_athletics");
         player.Frames(10);

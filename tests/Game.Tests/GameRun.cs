@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -40,6 +41,58 @@ static class GameRun
         Run(player, "click Client/UI Root/Warning/btn_enter/Enter");
         player.Frames(30);
         return player;
+    }
+
+    /// <summary>
+    /// Plays the next story levels from the main menu as a player does, auto-fire on: the swipe
+    /// stick turns the view toward the strongest enemy left (a pixel turns it about 0.37 degrees at
+    /// the default sensitivity), the gun offered when first hurt is taken and changed back for the
+    /// rifle, and the cure is used when low. Each win leads back to the main menu; an award it
+    /// opens is closed before the next level.
+    /// </summary>
+    public static void PlayStory(PlayerHost.Player player, int levels)
+    {
+        const string Root = "Client/UI Root/", Swipe = Root + "Battle/RockerCrossScreen";
+        for (int level = 0; level < levels; level++)
+        {
+            if (PlayerHost.Player.Find(Root + "Award") != null) Run(player, "click " + Root + "Award/btnClose");
+            Run(player, "click " + Root + "MainMenu/Container/btn_story");
+            player.Frames(10);
+            Run(player, "click " + Root + "StoryCommon/btnStart");
+            player.Frames(5);
+            for (int i = 0; i < 5 && PlayerHost.Player.Find(Root + "Story") != null; i++) Run(player, "click " + Root + "Story/sprBg");
+            player.Frames(30);
+            for (int i = 0; i < 300 && PlayerHost.Player.Find(Root + "Battle/sprMissionSuccess") == null; i++)
+            {
+                Agent hero = LevelSys.Instance.GetHero();
+                if (PlayerHost.Player.Find(Root + "PushGun") != null)
+                {
+                    Run(player, "click " + Root + "PushGun/blackbg/clickUse");
+                    for (int k = 0; k < 30 && hero.WeaponComponent.GetCurrentWeapon().WeaponID != 1101; k++)
+                    {
+                        Run(player, "click " + Root + "Battle/inputpanel/btn_change");
+                        player.Frames(1);
+                    }
+                }
+                if (hero.BlackBoard.Health < 200) Run(player, "click " + Root + "Battle/inputpanel/btn_props2");
+                if (hero.WeaponComponent.GetCurrentWeapon().ClipAmmo == 0) Run(player, "click " + Root + "Battle/inputpanel/btn_reload");
+                Agent target = LevelSys.Instance.GetAllAliveNPC().OrderByDescending(a => a.BlackBoard.BaseSetup.MaxHealth).FirstOrDefault();
+                if (target != null)
+                {
+                    Vector3 to = target.Transform.position - hero.Transform.position;
+                    float turn = Mathf.DeltaAngle(hero.BlackBoard.Desires.Rotation.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg);
+                    Run(player, "press " + Swipe);
+                    Run(player, "drag " + Swipe + " " + Mathf.RoundToInt(turn / 0.37f) + " 0");
+                    Run(player, "press " + Swipe + " up");
+                }
+                player.Frames(8);
+            }
+            player.Frames(150);
+            Run(player, "click " + Root + "LevelClearance/success/btns/exit");
+            player.Frames(30);
+            Run(player, "click " + Root + "Level/Top/return");
+            player.Frames(60);
+        }
     }
 
     public static string Run(PlayerHost.Player player, string command)

@@ -2,8 +2,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Achievements, the start's notice, the battle's pause panel, the gun offer, the level gift and
-/// the claim of a prize sent by post.
+/// Achievements, the start's notice, the battle's pause panel, the gun and revive offers, the level
+/// gift and the claim of a prize sent by post.
 /// </summary>
 public class MoreScreenTests
 {
@@ -13,7 +13,7 @@ public class MoreScreenTests
     public void TheEndlessAchievementsShowEachTasksProgressAndReward()
     {
         var player = GameRun.ToMainMenu(GameRun.NewDataFolder());
-        WinStoryLevels(1);
+        GameRun.PlayStory(player, 1);
         Click(player, "MainMenu/Container/btn_athletics", 10);
         Click(player, "ChangeName/btnYes", 10);
         Click(player, "MainMenu/Container/btn_athletics", 10);
@@ -37,7 +37,7 @@ public class MoreScreenTests
     {
         string data = GameRun.NewDataFolder();
         var player = GameRun.ToMainMenu(data);
-        WinStoryLevels(2);
+        GameRun.PlayStory(player, 2);
         player.Quit();
 
         // The start waits on the notice: the start prompt only takes a tap once it is closed.
@@ -81,10 +81,11 @@ public class MoreScreenTests
     public void AHurtHeroIsOfferedTheLevelsGunAndFightsOnWithIt()
     {
         var player = GameRun.ToMainMenu(GameRun.NewDataFolder());
-        WinStoryLevels(1);
+        GameRun.PlayStory(player, 1);
         Click(player, "MainMenu/Container/btn_story", 10);
         Assert.Equal("1-2 街区", Label("Level/ChapterMap/lblChapterName"));
-        Click(player, "StoryCommon/btnStart", 30);
+        Click(player, "StoryCommon/btnStart", 5);
+        Click(player, "Story/sprBg", 30);
         // The first hit that leaves the hero under 90% of his health pauses on 1-2's gun.
         for (int i = 0; i < 30 && Find("PushGun") == null; i++) player.Frames(10);
         float time = Time.time;
@@ -95,8 +96,11 @@ public class MoreScreenTests
         Assert.Equal(1201, LevelSys.Instance.GetHero().WeaponComponent.GetCurrentWeapon().WeaponID);
         Assert.True(Time.time > time);
 
-        Click(player, "Battle/btn_setting", 2);
-        Click(player, "Setting/Container/btn_quit", 30);
+        // Not firing, the hero falls: the revive offer is a screen under the UI root like the others.
+        for (int i = 0; i < 60 && Find("ClearanceFail") == null; i++) player.Frames(10);
+        Assert.Equal("X10", Label("ClearanceFail/btns/relive/num"));
+        Click(player, "ClearanceFail/btns/exit", 150);
+        Click(player, "LevelClearance/fail/btns/exit", 30);
         Click(player, "Level/Top/return", 10);
         Assert.NotNull(Find("MainMenu"));
         player.Quit();
@@ -142,16 +146,6 @@ public class MoreScreenTests
         Click(player, "Active/windowTop/return", 10);
         Assert.NotNull(Find("MainMenu"));
         player.Quit();
-    }
-
-    /// <summary>Records the first story levels as won, as a victory records them.</summary>
-    static void WinStoryLevels(int count)
-    {
-        for (int level = 110101; level < 110101 + count; level++)
-        {
-            LevelPatternMgr.Instance.SetLevelData(level, 1, 1, 1, 1);
-            LevelPatternMgr.Instance.UnLockLevelByUnlockID(level);
-        }
     }
 
     static void Click(PlayerHost.Player player, string path, int frames = 0)

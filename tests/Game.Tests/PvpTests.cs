@@ -21,6 +21,19 @@ public class PvpTests
         Assert.Equal("老兵", Label("Matching/Grid/item1/lbl_name"));
         Agent hero = Battle(player);
         Assert.Equal(TeamType.Good, hero.Team);
+
+        // The first match's sniper: a press of the fire stick raises its scope, the lift fires.
+        Click(player, "Battle/inputpanel/btn_change");
+        player.Frames(10);
+        Assert.Equal("狙击枪", Label("Battle/weapon/weaponBG/lbl_gun_name"));
+        int clip = hero.WeaponComponent.GetCurrentWeapon().ClipAmmo;
+        GameRun.Run(player, "press " + Root + "Battle/RockerFire");
+        player.Frames(10);
+        GameRun.Run(player, "press " + Root + "Battle/RockerFire up");
+        player.Frames(5);
+        Assert.Equal(clip - 1, hero.WeaponComponent.GetCurrentWeapon().ClipAmmo);
+        Click(player, "Battle/inputpanel/btn_change");
+        player.Frames(10);
         Assert.Equal(4, GameZone.Instance.Enemies.Count(a => a.Team == TeamType.Good && a.GetComponent<ComponentRobot>() != null));
         Assert.Equal(5, GameZone.Instance.Enemies.Count(a => a.Team == TeamType.Bad && a.GetComponent<ComponentRobot>() != null));
         Assert.True(Fight(player, hero));
@@ -140,16 +153,7 @@ public class PvpTests
     internal static PlayerHost.Player ToVersusModes(string data)
     {
         var player = GameRun.ToMainMenu(data);
-        Click(player, "MainMenu/Container/btn_story");
-        player.Frames(10);
-        Click(player, "StoryCommon/btnStart");
-        player.Frames(5);
-        Click(player, "Story/sprBg");
-        Click(player, "Story/sprBg");
-        player.Frames(30);
-        WinStoryLevel(player);
-        Click(player, "Level/Top/return");
-        player.Frames(90);
+        GameRun.PlayStory(player, 1);
         Click(player, "Award/btnClose");
 
         Click(player, "MainMenu/Container/btn_relax");
@@ -163,7 +167,10 @@ public class PvpTests
         player.Frames(30);
         Assert.Equal("scene_crossroads", EngineHost.CurrentScene);
         Assert.Equal(210301, LevelSys.Instance.GetCurLevelID());
-        WinStoryLevel(player);
+        for (int i = 0; i < 40 && PlayerHost.Player.Find(Root + "Battle/sprMissionSuccess") == null; i++) player.Frames(10);
+        player.Frames(120);
+        Click(player, "LevelClearance/success/btns/exit");
+        player.Frames(30);
         Assert.Equal("Main", EngineHost.CurrentScene);
         Assert.NotNull(PlayerHost.Player.Find(Root + "MainMenu"));
         Assert.True(GunMgr.Instance.HaveGun(1401));
@@ -172,18 +179,6 @@ public class PvpTests
         player.Frames(10);
         Assert.Equal("排名:无排名", Label("PVPSelectMode/lblPVPRank"));
         return player;
-    }
-
-    /// <summary>Holds the fire button until the level is won, then leaves its clearance.</summary>
-    static void WinStoryLevel(PlayerHost.Player player)
-    {
-        Click(player, "Battle/view_option");
-        GameRun.Run(player, "press " + Root + "Battle/RockerFire");
-        for (int i = 0; i < 40 && PlayerHost.Player.Find(Root + "Battle/sprMissionSuccess") == null; i++) player.Frames(10);
-        GameRun.Run(player, "press " + Root + "Battle/RockerFire up");
-        player.Frames(120);
-        Click(player, "LevelClearance/success/btns/exit");
-        player.Frames(30);
     }
 
     /// <summary>Waits out the matching screen into the battle; the hero.</summary>
