@@ -291,6 +291,7 @@ public class UIBattle : UIBase
 		// The switch starts from the stored cvar. OnAutoFireSwitch is the callback for later
 		// toggles.
 		AutoFireSwitch.SetState(CVar.GetSafeCvar("EnableAutoFire", true).Boolean, OnAutoFireSwitch);
+		m_AutomaticAttack = CVar.GetSafeCvar("EnableAutoFire", true).Boolean;
 
 		Messenger.AddListener("MSG_BATTLEUI_INITED", InitStatus);
 		Messenger.AddListener<Agent>("MSG_BATTLEITEM_USE", OnBattleItemUse);

@@ -230,12 +230,11 @@ INSERT INTO GuideAttr VALUES
 (1,1,1,'UI',NULL,'MSG_LOAD_MAIN_FINISH','click',0,1,1,0,NULL,'click','MainMenu/Container/btn_story',NULL,NULL,NULL,NULL),
 (2,1,2,'UI',NULL,'MSG_LOAD_LEVEL_FINISH','click',0,0,1,0,NULL,'click','StoryCommon/btnStart',NULL,NULL,NULL,NULL),
 (3,2,1,'Game',NULL,'boxcollider_1','auto',0,1,0,0,NULL,'cutscene',NULL,NULL,NULL,NULL,NULL),
-(4,2,2,'Game',NULL,'Immediately','click',1,0,1,0,NULL,'click','Battle/view_option',NULL,NULL,NULL,NULL),
-(5,3,1,'Game',NULL,'boxcollider_1','auto',0,1,2,0,NULL,'kill',NULL,NULL,NULL,NULL,NULL),
-(6,100,1,'Game',NULL,'','click',0,0,1,0,NULL,'click','Battle/inputpanel/btn_props2',NULL,NULL,NULL,NULL),
-(7,101,1,'Game',NULL,'','click',0,0,1,0,NULL,'click','Battle/inputpanel/btn_enter',NULL,NULL,NULL,NULL),
-(8,103,1,'Game',NULL,'MSG_PVP','auto',0,1,0,0,NULL,'cutscene',NULL,NULL,NULL,NULL,NULL),
-(9,103,2,'Game',NULL,'Immediately','click',0,0,1,0,NULL,'click','Battle/view_option',NULL,NULL,NULL,NULL);
+(4,2,2,'Game',NULL,'Immediately','auto',0,0,2,0,NULL,'kill',NULL,NULL,NULL,NULL,NULL),
+(5,100,1,'Game',NULL,'','click',0,0,1,0,NULL,'click','Battle/inputpanel/btn_props2',NULL,NULL,NULL,NULL),
+(6,101,1,'Game',NULL,'','click',0,0,1,0,NULL,'click','Battle/inputpanel/btn_enter',NULL,NULL,NULL,NULL),
+(7,103,1,'Game',NULL,'MSG_PVP','auto',0,1,0,0,NULL,'cutscene',NULL,NULL,NULL,NULL,NULL),
+(8,103,2,'Game',NULL,'Immediately','click',0,0,1,0,NULL,'click','Battle/view_option',NULL,NULL,NULL,NULL);
 CREATE TABLE LevelEndless (id INTEGER PRIMARY KEY, levelId INTEGER, wave INTEGER, round INTEGER, enemyNumber INTEGER, enemy TEXT, birthPoint INTEGER, spawnDelay REAL);
 INSERT INTO LevelEndless VALUES
 (1,140101,1,1,0,'20001,20001',2,0),

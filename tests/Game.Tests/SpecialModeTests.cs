@@ -15,8 +15,11 @@ public class SpecialModeTests
         Click(player, "ModeArderSelect/btnTreasure", 10);
         Assert.Equal("3", Label("ArderLevel/CenterContent/lblCount"));
 
-        // The random map is the pool party; standing by the box at the start opens it.
-        Click(player, "StoryCommon/btnStart", 150);
+        // The random map is the pool party; standing by the box at the start opens it, auto-fire off
+        // so that the hero only stands by.
+        Click(player, "StoryCommon/btnStart", 0);
+        for (int i = 0; i < 40 && PlayerHost.Player.Find(Root + "Battle/view_option") == null; i++) player.Frames(1);
+        Click(player, "Battle/view_option", 150);
         Assert.Equal(170102, LevelSys.Instance.GetCurLevelID());
         Assert.Equal("X1", Label("TreasureBattle/sprTreasure/Label"));
         Until(player, "TreasureClearance", 5500);
@@ -112,17 +115,7 @@ public class SpecialModeTests
     internal static PlayerHost.Player ToUnlockedMainMenu()
     {
         var player = GameRun.ToMainMenu(GameRun.NewDataFolder());
-        GameRun.TapGuide(player, "btn_story");
-        GameRun.TapGuide(player, "btnStart");
-        Click(player, "Story/sprBg", 0);
-        Click(player, "Story/sprBg", 0);
-        GameRun.TapGuide(player, "view_option");
-        GameRun.Run(player, "press " + Root + "Battle/RockerFire");
-        Until(player, "Battle/sprMissionSuccess", 400);
-        GameRun.Run(player, "press " + Root + "Battle/RockerFire up");
-        player.Frames(120);
-        Click(player, "LevelClearance/success/btns/exit", 30);
-        Click(player, "Level/Top/return", 90);
+        GameRun.PlayStory(player, 1);
         // The reward for the modes unlocked shows over the menu once its box has opened.
         Click(player, "Award/btnClose", 5);
         return player;
