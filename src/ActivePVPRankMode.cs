@@ -202,7 +202,7 @@ public class ActivePVPRankMode : IActiveMode
             else
             {
                 rallario.CSGetActiveInfoReq req = new rallario.CSGetActiveInfoReq();
-                req.active_type = 2; // pvp活动状态
+                req.active_type = (int)rallario.EnmActiveType.EnmActiveTypePvpRank; // pvp活动状态
                 Net.HttpHelper.HH.SendMsg(rallario.CSCmdType.CS_GET_ACTIVEINFO_REQ, req);
             }
         }

@@ -32,7 +32,7 @@ public class EndlessClearanceComp : ModeCompBase
         Messenger.AddListener<Agent, AgentActionDeath>("MSG_PLAYER_DEATH", onMSG_PLAYER_DEATH); //主角死亡
         Messenger.AddListener<bool>("MSG_LEVEL_BEGIN_CLEARANCE", onMSG_LEVEL_BEGIN_CLEARANCE);  //关卡胜利开始结算
         Messenger.AddListener("MSG_BATTLEUI_INITED", onMSG_BATTLEUI_INITED);
-        Net.HttpHelper.HH.AddListener(rallario.CSCmdType.CS_GET_SCORE_REWARD_RES, GetUploadScoreBack);
+        Net.HttpHelper.HH.AddListener(rallario.CSCmdType.CS_UPLOAD_SCORE_RES, GetUploadScoreBack);
         elapse = new TimeElapse();
         CommonConfig config = DataCenter.Instance.CommonConfigDB[1];
         // The relive cap comes from param1 of common config row 1; if the row is null the cap
@@ -69,7 +69,7 @@ public class EndlessClearanceComp : ModeCompBase
         Messenger.RemoveListener<Agent, AgentActionDeath>("MSG_PLAYER_DEATH", onMSG_PLAYER_DEATH);
         Messenger.RemoveListener<bool>("MSG_LEVEL_BEGIN_CLEARANCE", onMSG_LEVEL_BEGIN_CLEARANCE);
         Messenger.RemoveListener("MSG_BATTLEUI_INITED", onMSG_BATTLEUI_INITED);
-        Net.HttpHelper.HH.RemoveListener(rallario.CSCmdType.CS_GET_SCORE_REWARD_RES, GetUploadScoreBack);
+        Net.HttpHelper.HH.RemoveListener(rallario.CSCmdType.CS_UPLOAD_SCORE_RES, GetUploadScoreBack);
 
         if (elapse != null)
         {

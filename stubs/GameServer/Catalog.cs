@@ -82,7 +82,7 @@ namespace GameServer
 
         public static readonly List<GoodsInfo> Jackpots = L(Gold(1000), Diamond(5), Item(3001, 2), Gold(3000), Diamond(20), Item(2005, 1), Gold(500), Diamond(50));
         public static readonly List<GoodsInfo> Checkins = L(Gold(500), Gold(800), Diamond(10), Gold(1200), Diamond(20), Item(2005, 2), Diamond(50));
-        public static readonly List<Tier> Recharges = new List<Tier> { T(6, 0, 0, 0, Diamond(60)), T(30, 0, 0, 0, Diamond(300), Gold(5000)), T(98, 0, 0, 0, Diamond(1000)) };
+        public static readonly List<Tier> Recharges = new List<Tier> { T(6, 0, 0, 0, Diamond(60)), T(30, 0, 0, 0, Diamond(300), Gold(5000), Item(1201, 10)), T(98, 0, 0, 0, Diamond(1000)) };
 
         /// <summary>Timed challenges: id, challenge type, target count, reward type (1: reach the target).</summary>
         public static readonly List<Tier> Challenges = new List<Tier>

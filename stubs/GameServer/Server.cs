@@ -41,9 +41,13 @@ namespace GameServer
         int investJoins;
         readonly List<CSUploadUserPhoneReq> phones = new List<CSUploadUserPhoneReq>();
 
-        static uint Now { get { return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); } }
+        /// <summary>Seconds the server's clock runs ahead of this machine's (a test moves it on).</summary>
+        public static uint Ahead;
+        static uint Now { get { return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds() + Ahead; } }
         uint End { get { return start + 31 * 86400; } }
-        static int Today { get { return (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400); } }
+        static int Today { get { return (int)(Now / 86400); } }
+        /// <summary>The PVP season (type 2) rolls on at its end: season n (the first is 0) runs n times End - start later and is ranked as the event's id plus n.</summary>
+        uint Season { get { return Now <= start ? 0 : (Now - start) / (End - start); } }
 
         public Server(Dictionary<string, string> cdkeys, bool log)
         {
@@ -396,7 +400,8 @@ namespace GameServer
 
         PvpRankActiveInfo RankActive(Active a)
         {
-            var info = new PvpRankActiveInfo { state = 2, rank_id = a.Id, start_time_stamp = start, end_time_stamp = End, rule = a.Rule, reward_rule = "按排名发放奖励" };
+            uint n = a.Type == (int)EnmActiveType.EnmActivePvpRank ? Season : 0, length = End - start;
+            var info = new PvpRankActiveInfo { state = 2, rank_id = a.Id + (int)n, start_time_stamp = start + n * length, end_time_stamp = End + n * length, rule = a.Rule, reward_rule = "按排名发放奖励" };
             foreach (Tier t in Catalog.RankRewards)
             {
                 var tier = new PvpRankActiveInfo.RewardInfo { start_num = t.From, end_num = t.To };
@@ -411,7 +416,7 @@ namespace GameServer
         {
             var res = new CSGetActiveInfoRes { active_type = req.active_type, state = 3 };
             Active a = ActiveOf(req.active_type, req.active_id);
-            if (a == null || Now <= start || Now >= End) return res;
+            if (a == null || Now <= start || Now >= End && a.Type != (int)EnmActiveType.EnmActivePvpRank) return res;
             res.state = 2;
             switch ((EnmActiveType)a.Type)
             {
@@ -538,20 +543,24 @@ namespace GameServer
         IExtensible ActiveReward(CSGetActiveRewardReq req)
         {
             var res = new CSGetActiveRewardRes();
-            Active a = ActiveOf(req.active_type, req.active_id);
+            bool seasons = req.active_type == (int)EnmActiveType.EnmActivePvpRank;
+            Active a = ActiveOf(req.active_type, seasons ? 0 : req.active_id);
             if (a == null || (a.Type != (int)EnmActiveType.EnmActivePvpRank && a.Type != (int)EnmActiveType.EnmActiveTypePvpRank && a.Type != (int)EnmActiveType.EnmActiveTypeCoolSummer))
             {
                 res.RetCode = Code(RetCode.EnmParmError);
                 return res;
             }
+            // A PVP season is named by its rank id; one that has not begun has no reward.
+            uint n = seasons && req.active_id != 0 ? (uint)(req.active_id - a.Id) : 0, length = End - start;
+            if (n > Season) { res.RetCode = Code(RetCode.EnmParmError); return res; }
             RankInfo mine = MyRow(a.Type == (int)EnmActiveType.EnmActiveTypeCoolSummer ? 4 : 1);
             res.rank_num = mine.rank;
             res.score = mine.score;
             res.receive_reward_rule = "按排名发放奖励";
-            res.start_date = DateTimeOffset.FromUnixTimeSeconds(start).ToString("yyyy-MM-dd");
-            res.end_date = DateTimeOffset.FromUnixTimeSeconds(End).ToString("yyyy-MM-dd");
+            res.start_date = DateTimeOffset.FromUnixTimeSeconds(start + n * length).ToString("yyyy-MM-dd");
+            res.end_date = DateTimeOffset.FromUnixTimeSeconds(End + n * length).ToString("yyyy-MM-dd");
             if (role == null || mine.rank == 0) res.RetCode = Code(RetCode.EnmNotParticipateIn);
-            else if (!claims.Add("active" + a.Id)) res.RetCode = Code(RetCode.EnmRepeatGet);
+            else if (!claims.Add("active" + (a.Id + n))) res.RetCode = Code(RetCode.EnmRepeatGet);
             else res.reward_list.AddRange(RewardOf(Catalog.RankRewards, mine.rank));
             return res;
         }

@@ -29,7 +29,8 @@
 // reference field names another line's object, or else a Resources path. The line named "." (or
 // else the first) is the main object.
 // Objects of a loaded view are marked fromView: a Find of an unlisted path yields a blank child
-// and GetComponent of an unlisted art or widget type adds it, standing in for the prefab's art.
+// and GetComponent of an unlisted art or widget type adds it, standing in for the prefab's art;
+// under an object whose children the code itself put there (a grid's rows), Find answers null.
 // Missing art (any asset but data) is a blank placeholder: an empty view for a GameObject, an
 // empty object of the asked type otherwise. Missing data (TextAsset, ScriptableObject) is null.
 using System;

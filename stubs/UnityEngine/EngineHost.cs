@@ -376,6 +376,7 @@ namespace UnityEngine
                 foreach (Transform c in t.children) if (c.name == part) { next = c; break; }
                 if (next == null)
                 {
+                    if (t.gameObject.codeChildren) return null;
                     var go = new GameObject(part) { fromView = true, layer = t.gameObject.layer };
                     go.transform.SetParentRaw(t);
                     if (t.gameObject.asset) MakeAsset(go);
@@ -428,7 +429,7 @@ namespace UnityEngine
             root.activeSelfValue = false;
             foreach (KeyValuePair<Object, Object> pair in map)
                 if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, (Component)pair.Value, map);
-            if (parent != null) root.transform.SetParentRaw(parent);
+            if (parent != null) { root.transform.SetParentRaw(parent); parent.gameObject.codeChildren = true; }
             if (position.HasValue) root.transform.position = position.Value;
             if (rotation.HasValue) root.transform.rotation = rotation.Value;
             if (parent != null && worldPositionStays && !position.HasValue)

@@ -12,6 +12,9 @@ namespace UnityEngine
         internal bool dontDestroyOnLoad;
         /// <summary>Part of a loaded view: what it does not list is filled in with blanks.</summary>
         internal bool fromView;
+        /// <summary>Has children that the code put under it (Instantiate, SetParent): a Find of one
+        /// that is not there answers null, as the engine does.</summary>
+        internal bool codeChildren;
         /// <summary>A loaded asset (a prefab), outside every scene: never active, it only serves Instantiate.</summary>
         internal bool asset;
         Transform transformValue;

@@ -29,6 +29,7 @@ namespace UnityEngine
             Vector3 pos = position; Quaternion rot = rotation; Vector3 scl = lossyScale;
             bool wasActive = gameObject.activeInHierarchy;
             SetParentRaw(p);
+            if (p != null) p.gameObject.codeChildren = true;
             if (worldPositionStays)
             {
                 position = pos; rotation = rot;
