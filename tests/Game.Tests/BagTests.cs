@@ -66,7 +66,7 @@ public class BagTests
     }
 
     [Fact]
-    public void TheGunLuckyDrawShowsTheServersEventAndRefusesADrawBeforeTheGiftIsBought()
+    public void TheGunLuckyDrawRefusesADrawBeforeTheGiftIsBoughtAndLeadsToTheClaimFormAfter()
     {
         var player = GameRun.ToMainMenu(GameRun.NewDataFolder());
         Click(player, "MainMenu/GiftGrid_3/btnBingSha");
@@ -78,11 +78,23 @@ public class BagTests
         Click(player, "GunLuckyDraw/btnCancel");
         Assert.Null(PlayerHost.Player.Find(Root + "GunLuckyDraw"));
         Assert.NotNull(PlayerHost.Player.Find(Root + "MainMenu"));
+
+        // Paid for (billing takes a request three seconds after the last), the ice gift brings the
+        // 冰煞 gun, and the draw leads on to the prize's claim form.
+        AndroidJavaObject.AnswerPaid = true;
+        Click(player, "MainMenu/GiftGrid_3/btnBingSha", 90);
+        Click(player, "GunLuckyDraw/btnContinue");
+        Click(player, "Buy/Container/btn_no");
+        Assert.True(GunMgr.Instance.HaveGun(1106));
+        Click(player, "GunLuckyDraw/btnCancel");
+        Click(player, "MainMenu/GiftGrid_3/btnBingSha");
+        Click(player, "GunLuckyDraw/btnDraw");
+        Assert.Equal("购枪抽奖", Text("UploadPhone/lblTitle"));
         player.Quit();
     }
 
     [Fact]
-    public void ARobotPracticeMatchIsPlayedFromItsPanelAndScoresNothing()
+    public void ARobotPracticeMatchScoresNothingAndTheBagsStrengthenOpensTheArmoryOnItsSniper()
     {
         var player = PvpTests.ToVersusModes(GameRun.NewDataFolder());
         Click(player, "PVPSelectMode/btnRobot", 30);
@@ -104,6 +116,12 @@ public class BagTests
         Click(player, "PVPLevel/Top/return");
         Click(player, "PVPSelectMode/Top/return");
         Assert.NotNull(PlayerHost.Player.Find(Root + "MainMenu"));
+
+        // The sniper the practice level gave: the bag's 强化 on it opens the armory on it.
+        Click(player, "MainMenu/Container/btn_story");
+        Click(player, "StoryCommon/WeaponInfo/weaponType4");
+        Click(player, "BagCommon/ScrollView/Grid/1401/btnStrengthen", 30);
+        Assert.Equal("[00FF3C]狙击枪", Text("Storage/show_item/spr_name/lbl_name"));
         player.Quit();
     }
 }

@@ -65,20 +65,9 @@ public class ChallengeModeTests
         int bossLevel = mech ? 180101 : 180201;
         Assert.Equal(bossLevel, LevelSys.Instance.GetCurLevelID());
 
-        // Hold fire, reloading when the clip runs dry, until the boss falls; meanwhile its skills
-        // (skill graphs chosen by its skill AI graph) call soldiers to its side.
-        Click(player, "Battle/view_option");
-        GameRun.Run(player, "press " + Root + "Battle/RockerFire");
-        bool called = false;
-        for (int i = 0; i < 150 && BattleMgr.Ins.GetBoss() != null; i++)
-        {
-            player.Frames(10);
-            called |= LevelSys.Instance.GetAllAliveNPC().Count > 1;
-            if (LevelSys.Instance.GetHero().WeaponComponent.GetCurrentWeapon().ClipAmmo == 0) Click(player, "Battle/inputpanel/btn_reload");
-        }
-        GameRun.Run(player, "press " + Root + "Battle/RockerFire up");
-        Assert.Null(BattleMgr.Ins.GetBoss());
-        Assert.True(called);
+        // Fire brings the boss down; meanwhile its skills (skill graphs chosen by its skill AI graph)
+        // call soldiers to its side.
+        Assert.True(BeatBoss(player));
 
         // The reward: the level's gold and experience and one of the boss's drops; one attempt is
         // used and the next fight is a level harder.
@@ -92,7 +81,39 @@ public class ChallengeModeTests
         Click(player, "LevelClearance/success/btns/exit");
         player.Frames(30);
         Assert.Equal("Main", EngineHost.CurrentScene);
-        BackToHall(player, "BossChallenge/Top/return");
+
+        // A second win: the screen opens on difficulty 3 with its power, and its fight starts.
+        Click(player, item);
+        Click(player, "StoryCommon/btnStart");
+        player.Frames(30);
+        BeatBoss(player);
+        player.Frames(150);
+        Click(player, "LevelClearance/success/btns/exit");
+        player.Frames(30);
+        Assert.Equal(mech ? "1100" : "1200", Label("BossChallenge/lblHonor"));
+        Assert.Equal("1", Label("BossChallenge/lblRemainTimes"));
+        Click(player, "StoryCommon/btnStart");
+        player.Frames(30);
+        Assert.Equal(3, (int)record.Difficulty);
+        Assert.NotNull(BattleMgr.Ins.GetBoss());
+        player.Quit();
+    }
+
+    /// <summary>Holds fire, reloading when the clip runs dry, until the boss falls; whether it called soldiers.</summary>
+    static bool BeatBoss(PlayerHost.Player player)
+    {
+        Click(player, "Battle/view_option");
+        GameRun.Run(player, "press " + Root + "Battle/RockerFire");
+        bool called = false;
+        for (int i = 0; i < 150 && BattleMgr.Ins.GetBoss() != null; i++)
+        {
+            player.Frames(10);
+            called |= LevelSys.Instance.GetAllAliveNPC().Count > 1;
+            if (LevelSys.Instance.GetHero().WeaponComponent.GetCurrentWeapon().ClipAmmo == 0) Click(player, "Battle/inputpanel/btn_reload");
+        }
+        GameRun.Run(player, "press " + Root + "Battle/RockerFire up");
+        Assert.Null(BattleMgr.Ins.GetBoss());
+        return called;
     }
 
     /// <summary>

@@ -38,7 +38,7 @@ public class RankTests
     }
 
     [Fact]
-    public void TheGradeRewardOfARankedMatchIsClaimedOnceADay()
+    public void TheGradeRewardIsClaimedOnceADayAndTheSeasonsRankRewardOnceItEnds()
     {
         var player = PvpTests.ToVersusModes(GameRun.NewDataFolder());
         Click(player, "PVPSelectMode/btnPvp", 30);
@@ -79,6 +79,38 @@ public class RankTests
         Click(player, "ScoreRank/btnClose", 10);
         Click(player, "PVPLevel/Top/return", 10);
         Click(player, "PVPSelectMode/Top/return", 10);
+
+        // The activity centre's rank event: its turn button leads on to the ranked screen.
+        Click(player, "MainMenu/GiftGrid/btnActive", 10);
+        Click(player, "Active/tagScrollView/tagGrid/TagItem(Clone)#9", 10);
+        Click(player, "ActivePVPInfo/btnTurn", 30);
+        Assert.NotNull(PlayerHost.Player.Find(Root + "PVPLevel"));
+        Click(player, "PVPLevel/Top/return", 10);
+        Click(player, "PVPSelectMode/Top/return", 10);
+
+        // A season later the ranked screen's last-season award holds this season's reward.
+        ServerClockAhead(31 * 86400);
+        try
+        {
+            Click(player, "MainMenu/Container/btn_relax", 10);
+            Click(player, "PVPSelectMode/btnPvp", 30);
+            Click(player, "ECSInfo/btnRank", 10);
+            Click(player, "ScoreRank/Right/btnAward", 10);
+            Assert.StartsWith("第", Label("PVPActiveReward/lblRank"));
+            string prize = Label("PVPActiveReward/HaveReward/Grid/item(Clone)/content");
+            int diamond = CurrencyMgr.Instance.Diamond;
+            Click(player, "PVPActiveReward/HaveReward/btnGet", 10);
+            Assert.Equal("钻石*" + (CurrencyMgr.Instance.Diamond - diamond), prize);
+            Assert.NotNull(PlayerHost.Player.Find(Root + "PVPActiveReward/HaveReward/btnFinish"));
+            Click(player, "PVPActiveReward/btnClose", 10);
+            Click(player, "ScoreRank/btnClose", 10);
+            Click(player, "PVPLevel/Top/return", 10);
+            Click(player, "PVPSelectMode/Top/return", 10);
+        }
+        finally
+        {
+            ServerClockAhead(0);
+        }
         AtHall(player);
     }
 
@@ -110,6 +142,12 @@ public class RankTests
         Click(player, "ArderLevel/Top/return", 10);
         Click(player, "ModeArderSelect/Top/return", 10);
         AtHall(player);
+    }
+
+    /// <summary>Moves the clock of the server that the Player runs in this process.</summary>
+    static void ServerClockAhead(uint seconds)
+    {
+        Type.GetType("GameServer.Server, GameServer").GetField("Ahead").SetValue(null, seconds);
     }
 
     static void AtHall(PlayerHost.Player player)

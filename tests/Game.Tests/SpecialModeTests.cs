@@ -36,7 +36,7 @@ public class SpecialModeTests
     }
 
     [Fact]
-    public void AGunKingRunIsEnrolledForFreeFoughtAndItsLossRecordedByTheServer()
+    public void AGunKingRunIsEnrolledForFreeItsLossesRecordedAndTheMoneyEntryLeftUnpaid()
     {
         var player = ToUnlockedMainMenu();
         // A player without a role is asked for a name first.
@@ -62,6 +62,24 @@ public class SpecialModeTests
         Click(player, "Shop/top/return", 10);
         Click(player, "MainMenu/Container/btn_athletics", 30);
         Assert.Equal("参赛中：0胜    1负", Label("ChallengeModeSelect/btnBking/lblGunking"));
+
+        // Two more losses end the run; the next entry is offered for money or diamonds. The money
+        // entry goes to billing, which answers unpaid: nothing is spent and nothing entered.
+        for (int fight = 2; fight <= 3; fight++)
+        {
+            Click(player, "ChallengeModeSelect/btnBking", 30);
+            Click(player, "StoryCommon/btnStart", 300);
+            Until(player, "MeleeClearance", 9000);
+            Click(player, "MeleeClearance/btnReturn", 60);
+            Click(player, "Shop/top/return", 10);
+            Click(player, "MainMenu/Container/btn_athletics", 30);
+        }
+        int diamond = CurrencyMgr.Instance.Diamond;
+        Click(player, "ChallengeModeSelect/btnBking", 30);
+        Click(player, "UIEnroll/btnRmb", 30);
+        Assert.Equal(diamond, CurrencyMgr.Instance.Diamond);
+        Assert.Null(PlayerHost.Player.Find(Root + "BKingInfo"));
+        Assert.NotNull(PlayerHost.Player.Find(Root + "UIEnroll"));
         player.Quit();
     }
 
