@@ -28,7 +28,7 @@ namespace GameServer
         static List<GoodsInfo> L(params GoodsInfo[] goods) { return new List<GoodsInfo>(goods); }
         static Tier T(int from, int to, int number, int extra, params GoodsInfo[] goods) { return new Tier { From = from, To = to, Number = number, Extra = extra, Goods = L(goods) }; }
 
-        /// <summary>Every event runs from a day before the server started to 30 days after that.</summary>
+        /// <summary>Every event runs from a day before the server started to 30 days after that; the PVP season (type 2) then rolls on (Server.Season).</summary>
         public static readonly List<Active> Actives = new List<Active>
         {
             new Active { Id = 101, Type = (int)EnmActiveType.EnmActiveCollect, Pos = 1, Label = 1, Name = "收集兑换", Rule = "关卡中收集材料兑换奖励" },
