@@ -1,5 +1,5 @@
 // The Player's engine side: the scene list, the boot scene, and the commands it reads
-// (frames, click, press, type, key, show, quit). Tests drive the game through this class as the console does.
+// (frames, click, press, drag, type, key, show, quit). Tests drive the game through this class as the console does.
 using System;
 using System.Collections.Generic;
 using System.IO;
