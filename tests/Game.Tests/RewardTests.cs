@@ -73,6 +73,34 @@ public class RewardTests
     }
 
     [Fact]
+    public void AWeeklyChestShowsOpenedOnlyOnceClaimed()
+    {
+        const string weekly = "Jobs/RightContent/WeeklyActive/";
+        string data = GameRun.NewDataFolder();
+        var player = GameRun.ToMainMenu(data);
+        Click(player, "MainMenu/base/btn_task", 10);
+        Click(player, "Jobs/LeftBtns/btnDay");
+        Assert.Null(PlayerHost.Player.Find(Root + weekly + "Box1/Open"));
+        Assert.Null(PlayerHost.Player.Find(Root + weekly + "Box2/Open"));
+
+        // The 200 weekly points that daily tasks would bring over a week.
+        TaskMgr.Instance.WeeklyActiveValue = 200;
+        Click(player, weekly + "Box1");
+        Assert.Equal("恭喜获得以下奖励", Text("Award/lblDes"));
+        Click(player, "Award/btnClose");
+        Assert.NotNull(PlayerHost.Player.Find(Root + weekly + "Box1/Open"));
+        Assert.Null(PlayerHost.Player.Find(Root + weekly + "Box2/Open"));
+        player.Quit();
+
+        player = GameRun.ToMainMenu(data);
+        Click(player, "MainMenu/base/btn_task", 10);
+        Click(player, "Jobs/LeftBtns/btnDay");
+        Assert.NotNull(PlayerHost.Player.Find(Root + weekly + "Box1/Open"));
+        Assert.Null(PlayerHost.Player.Find(Root + weekly + "Box2/Open"));
+        player.Quit();
+    }
+
+    [Fact]
     public void TheActivityCentreListsTheServersEventsAndPaysACheckInDay()
     {
         var player = GameRun.ToMainMenu(GameRun.NewDataFolder());
