@@ -70,8 +70,10 @@ public class ActiveCheckinMode : IActiveMode
 
     public void RefreshUI(CSGetActiveInfoRes res)
     {
-        uint endTimeStamp = res.checkin_info.end_time_stamp - operateCenter.curTimeStamp;
-        checkinWindow.lblTime.text = "活动剩余时间: " + UnGfx.ConvertIntDateTime(endTimeStamp).ToString("dd天hh时");
+        uint endTimeStamp = res.checkin_info.end_time_stamp > operateCenter.curTimeStamp
+            ? res.checkin_info.end_time_stamp - operateCenter.curTimeStamp : 0;
+        TimeSpan remainSpan = TimeSpan.FromSeconds(endTimeStamp);
+        checkinWindow.lblTime.text = "活动剩余时间: " + string.Format("{0:D2}天{1:D2}时", remainSpan.Days, remainSpan.Hours);
         ShowCheckinItem(res.checkin_info.checkin_goods_info_list);      
     }
 
