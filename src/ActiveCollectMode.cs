@@ -32,15 +32,15 @@ public class ActiveCollectMode : IActiveMode
     /// </summary>
     public void Close()
     {
-        for (int k = 0; k < allTaskItemList.Count; k++)
+        for (int k = 0; allTaskItemList != null && k < allTaskItemList.Count; k++)
         {
             allTaskItemList[k].Close();
         }
         // The lists are nulled, so Show must reload the window through OnLoadCollectInfo before
         // RefreshUI can run again.
-        allTaskItemList.Clear();
+        if (allTaskItemList != null) allTaskItemList.Clear();
         allTaskItemList = null;
-        allItem.Clear();
+        if (allItem != null) allItem.Clear();
         allItem = null;
         operateCenter = null;
 
