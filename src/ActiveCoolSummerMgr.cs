@@ -251,7 +251,7 @@ public class ActiveCoolSummerMgr
                 m_rankingInfo = res;
                 CallBack.Invoke();
             }
-            else
+            else if (res != null)
             {
                 TipMgr.Instance.SetNetTipInfo(res.RetCode);
             }
