@@ -168,6 +168,7 @@ public class ActiveIntegralRankMgr
                 if (goodList[0].GoodsType == GoodsFactory.Types.TFire_TrueItem)
                 {
                     UIActiveMgr.Instance.UploadPhone("领取奖励", OnClickCommit, null);
+                    return;
                 }
                 else
                 {
@@ -196,6 +197,7 @@ public class ActiveIntegralRankMgr
         request.active_id = _activeInfo.id;
         request.reward_info = "清凉一夏排名奖励ID：" + goodList[0].GoodsID;
         HttpHelper.HH.SendMsg(CSCmdType.CS_UPLOAD_USER_PHONE_REQ, request, false);
+        m_window.m_btnAward.gameObject.SetActive(false);
     }
 
     private void OnUploadPhoneCallback(Message msg)
@@ -209,11 +211,13 @@ public class ActiveIntegralRankMgr
                 if (response.RetCode == (int)EnmRetCode.EnmRetCode_SUCCEED)
                 {
                     TipMgr.Instance.setTipInfo("上传成功");
+                    m_storageModel.SetReceive();
                     m_window.m_btnAward.gameObject.SetActive(false);
                 }
                 else
                 {
                     TipMgr.Instance.SetNetTipInfo(response.RetCode);
+                    m_window.m_btnAward.gameObject.SetActive(true);
                 }
             }
         }
