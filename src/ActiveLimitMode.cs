@@ -17,6 +17,7 @@ public class ActiveLimitMode : IActiveMode
     #region 使用变量
 
     CSGetActiveInfoRes activeData = null;
+    CSGetActiveInfoRes uploadActiveData = null;
     UILimitActive limitWin = null;
     OperateCenter operateCenter = null;
 
@@ -404,6 +405,7 @@ public class ActiveLimitMode : IActiveMode
     {
         strPhoneNumber = phoneNumber;
         strAddress = addr;
+        uploadActiveData = activeData;
         HttpHelper.HH.AddListener(rallario.CSCmdType.CS_UPLOAD_USER_PHONE_RES, OnUploadPhoneCallback);
         var req = new rallario.CSUploadUserPhoneReq();
         req.phone_num = strPhoneNumber;
@@ -456,13 +458,16 @@ public class ActiveLimitMode : IActiveMode
     {
         GoodsFactory.AddGoods(addGoodsArray);
 
-        operateCenter.SetActiveInfoSaveMissionState(activeData.timed_challenge_info.active_id, activeData.state, curRewardInfo.challenge_id, StorageLevelRewardActionModel.MissionState.Got);
+        operateCenter.SetActiveInfoSaveMissionState(uploadActiveData.timed_challenge_info.active_id, uploadActiveData.state, curRewardInfo.challenge_id, StorageLevelRewardActionModel.MissionState.Got);
         addGoodsArray = new GoodsFactory.GoodsStandard[0];
         TipMgr.Instance.setTipInfo("领取成功");
-        operateCenter.SetSaveDataByActiveInfo(activeData);
+        operateCenter.SetSaveDataByActiveInfo(uploadActiveData);
         //refresh
-        RefreshUI(activeData);
-        RefreshRewardItem(activeData.timed_challenge_info.timed_challenge_reward_list);
+        if (activeData != null)
+        {
+            RefreshUI(activeData);
+            RefreshRewardItem(activeData.timed_challenge_info.timed_challenge_reward_list);
+        }
     }
 
     /// <summary>
