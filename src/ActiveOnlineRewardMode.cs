@@ -70,6 +70,7 @@ public class ActiveOnlineRewardMode : IActiveMode
             RemoveListener();
             m_window.Close(20f);
             m_window = null;
+            activeTaskItemList.Clear();
         }
     }
 
