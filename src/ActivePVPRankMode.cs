@@ -67,7 +67,7 @@ public class ActivePVPRankMode : IActiveMode
             pvpWindow.scrollView.gameObject.SetActive(true);
             pvpWindow.RefreshUI(curPVPInfo.reward_info);
 
-            if (OperateCenter.Instance.curTimeStamp >= curPVPInfo.end_time_stamp && OperateCenter.Instance.curTimeStamp <= OperateCenter.Instance.GetDuringActive( rallario.EnmActiveType.EnmActiveTypePvpRank ).end_timestamp)
+            if (OperateCenter.Instance.curTimeStamp >= curPVPInfo.end_time_stamp && OperateCenter.Instance.GetDuringActive( rallario.EnmActiveType.EnmActiveTypePvpRank ) != null && OperateCenter.Instance.curTimeStamp <= OperateCenter.Instance.GetDuringActive( rallario.EnmActiveType.EnmActiveTypePvpRank ).end_timestamp)
             {
                 pvpWindow.btnTurn.SetActive(false);
                 pvpWindow.lblRank.gameObject.SetActive(true);
