@@ -52,6 +52,9 @@ public class ActiveRechargeMode : IActiveMode {
         if (activeData.recharge_info != null) {
             rechargeList = activeData.recharge_info.reward_list;
         }
+        else {
+            rechargeList = new List<rallario.RechargeRewardInfo>();
+        }
         if (rechargeWindow != null) {
             rechargeWindow.gameObject.SetActive(true);
             RefreshUI(activeData);
