@@ -552,9 +552,8 @@ public abstract class Agent : MonoBehaviour, IHitZoneOwner
             addenTime = BlackBoard.TalentAddenData.PvpInvincibleAdden();
         }
 
-        // This adds to the value rather than replacing it, so every PVP respawn lengthens the
-        // invincibility window by the talent amount again.
-        BlackBoard.baseInvincibleAdden += addenTime;
+        // The talent amount is added to the base window for this respawn only.
+        float invincibleTime = BlackBoard.baseInvincibleAdden + addenTime;
 
         // SendMessage and the respawn broadcast happen only while the object is active. An
         // inactive agent still gets health, material and the invincibility timer.
@@ -586,7 +585,7 @@ public abstract class Agent : MonoBehaviour, IHitZoneOwner
         // Restores materials by index, so CurMaterials must stay in the same order and at least
         // the same length as bodySkinnerMeshs. Initialize fills it that way, but the
         // BodySkinnerMeshs setter can break it.
-        realiveTimer = Timer.Instance.Add(BlackBoard.baseInvincibleAdden, 1, () =>
+        realiveTimer = Timer.Instance.Add(invincibleTime, 1, () =>
         {
             if (bodySkinnerMeshs != null)
             {

@@ -166,9 +166,9 @@ public class PVPBattleComp : ModeCompBase
             UIManager.Instance.LoadUI("UI/Prefab/TimeLine", OnLoadUICountDown);
 
             passTime = 0;
-            // The invincibility length is read from the agent's blackboard when it revives. The
-            // countdown UI uses it when it finishes loading.
-            daddyTime = agent.BlackBoard.baseInvincibleAdden;
+            // The invincibility length, the base plus the PVP talent, is read from the agent's
+            // blackboard when it revives. The countdown UI uses it when it finishes loading.
+            daddyTime = agent.BlackBoard.baseInvincibleAdden + agent.BlackBoard.TalentAddenData.PvpInvincibleAdden();
         }
     }
 
