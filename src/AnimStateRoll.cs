@@ -73,9 +73,10 @@ public class AnimStateRoll : AnimState
 
             // Only the owning agent tries Move. If Move is blocked, the rest of the slide is
             // dropped.
-            if (Owner.IsOwner && !Move(moveVec, true))
+            if (Owner.IsOwner)
             {
-                positionOK = true;
+                if (!Move(moveVec, true))
+                    positionOK = true;
             }
             else
             {
