@@ -20,9 +20,10 @@ public static class AssetPath
 
     public static string GetLocalURL(string path)
     {
-        // Yields the same string as GetLocalPath, with no URL scheme added, for example
-        // "<persistent>/<osDir>/ui_main.unity3d".
-        return string.Format("{0}/{1}/{2}", pstDataPath, LuaConst.osDir, path);
+        // Yields the GetLocalPath string with a file URL scheme added, for example
+        // "file:///<persistent>/<osDir>/ui_main.unity3d".
+        string local = string.Format("{0}/{1}/{2}", pstDataPath, LuaConst.osDir, path);
+        return local.StartsWith("/") ? "file://" + local : "file:///" + local;
     }
 
     public static string GetLocalPath(string path)
