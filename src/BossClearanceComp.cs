@@ -141,10 +141,6 @@ public class BossClearanceComp : ModeCompBase
         // Slow motion during the result animation; PlayFailAnim waits in real seconds and restores
         // timeScale to 1.
         UnityEngine.Time.timeScale = 0.2f;
-        if(bossData.Difficulty > 1)
-        {
-            bossData.Difficulty -= 1;
-        }
         bossData.Save();     
         Client.StartMonoCoroutine(PlayFailAnim(false));
         DataStatistics.StatisticsBossChallenge(ChapterState.Timeout, LevelSys.Instance.GetCurLevelID());
@@ -227,7 +223,6 @@ public class BossClearanceComp : ModeCompBase
         yield return new WaitForRealSeconds(2);
 
         UnityEngine.Time.timeScale = 1;
-        Messenger.Broadcast<bool>("MSG_LEVEL_CLEARANCE", false);
         ShowClearanceFailUI();
         Client.StopMonoCoroutine(PlayFailAnim());
     }
@@ -265,11 +260,7 @@ public class BossClearanceComp : ModeCompBase
         }
         else
         {
-            if (bossData.Difficulty > 1)
-            {
-                bossData.Difficulty -= 1;
-            }
-            bossData.Save();
+            Messenger.Broadcast<bool>("MSG_LEVEL_CLEARANCE", false);
             ShowClearanceUI(false);
         }
 
