@@ -22,8 +22,8 @@ public class ClearanceFail : MonoBehaviour
         UIHelper.AddClickCallback(transform, "btns/exit", OnClickExit);
         UIHelper.AddClickCallback(transform, "btns/again", OnClickAgain);
 
-        UIHelper.AddClickCallback(transform, "reward/getweapon/bg", OnWeaponUpdate);
-        UIHelper.AddClickCallback(transform, "reward/weaponupdate/bg", OnGetWeapon);
+        UIHelper.AddClickCallback(transform, "reward/getweapon/bg", OnGetWeapon);
+        UIHelper.AddClickCallback(transform, "reward/weaponupdate/bg", OnWeaponUpdate);
     }
 
     void OnClickExit(GameObject go)
