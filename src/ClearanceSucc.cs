@@ -300,9 +300,12 @@ public class ClearanceSucc : MonoBehaviour
 				// The activity reward takes the slot right after the last level drop. With three
 				// drops it goes into index 3, the fourth slot.
 				int index = storageComp.GetCurDropItemCount();
-				rawardItemGoods[index].trans.gameObject.SetActive(true);
-				rawardItemGoods[index].lblSpecialReward.text = string.Format("{0}*{1}", GoodsFactory.GetGoodsName(goods), goods.Number);
-				UIHelper.SetTexture(rawardItemGoods[index].txtSpecialReward, GoodsFactory.GetIconName(goods), 64, 64);
+				if(index < rawardItemGoods.Count)
+				{
+					rawardItemGoods[index].trans.gameObject.SetActive(true);
+					rawardItemGoods[index].lblSpecialReward.text = string.Format("{0}*{1}", GoodsFactory.GetGoodsName(goods), goods.Number);
+					UIHelper.SetTexture(rawardItemGoods[index].txtSpecialReward, GoodsFactory.GetIconName(goods), 64, 64);
+				}
 			}
 		}
 	}
