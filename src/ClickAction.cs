@@ -49,12 +49,14 @@ public class ClickAction : GuideBaseAction
                     clickObject = GameObject.Find(clickName);
                     // With several names, the listener is added alongside the existing handlers
                     // and the original onClick is not saved.
-                    UIEventListener.Get(clickObject).onClick += ClickListener;
+                    if (clickObject != null)
+                        UIEventListener.Get(clickObject).onClick += ClickListener;
                 }
                 else
                 {
                     var go = GameObject.Find(clickName);
-                    UIEventListener.Get(go).onClick += ClickListener;
+                    if (go != null)
+                        UIEventListener.Get(go).onClick += ClickListener;
                 }
             }
         }
