@@ -181,9 +181,9 @@ public class ComponentBattery : MonoBehaviour
 				// pursue.
 				if (IsInGuardDist() || LevelSys.Instance.GetEnemysTarget())
 				{
-					// Only moves an already-enabled nav agent with a near-zero stopping distance;
-					// MoveToPos enables it, so a disabled agent is never started here.
-					if (navMesh != null && navMesh.enabled && navMesh.stoppingDistance < 0.1f)
+					// Only moves a nav agent with a near-zero stopping distance;
+					// MoveToPos enables it, so a disabled agent is started again here.
+					if (navMesh != null && navMesh.stoppingDistance < 0.1f)
 					{
 						LookAtTarget();
 						Vector3 vecPos = Utility_GameObject.AdjustPosition(agentTarget.Transform.position);
