@@ -17,6 +17,7 @@ public class CutSceneComp : ModeCompBase
     private int curLevelGroup;//当前触发的ID
     private GameObject curCutsceneGo; //当前播放的资源
     private string strBgrMisc;//背景音乐
+    private bool bPlayCutScene; //本次进入关卡已开始播放
     public CutSceneComp()
 	{
 	}
@@ -73,8 +74,9 @@ public class CutSceneComp : ModeCompBase
         }
 
         //通用
-        if (CutSceneRecordMgr.Instance.GetLevelCutSceneState(curAttr.levelId) == (int)CutSceneState.NEEDPLAY)
+        if (bPlayCutScene ? curCutsceneGo == null : CutSceneRecordMgr.Instance.GetLevelCutSceneState(curAttr.levelId) == (int)CutSceneState.NEEDPLAY)
         {
+            bPlayCutScene = true;
             // Marked played before the coroutine starts, so a repeat trigger cannot start a second
             // playback.
             CutSceneRecordMgr.Instance.SetLevelCutSceneState(curAttr.levelId, (int)CutSceneState.PLAYED);
