@@ -16,6 +16,7 @@ public class DefendClearance : ModeCompBase
     private int reliveTime;
     private int maxReliveTime;
     private bool bClearance;
+    private bool bOutcomePending;
     private List<int> reliveNum = new List<int>();
 
     /// <summary>
@@ -45,7 +46,7 @@ public class DefendClearance : ModeCompBase
 
     private void onMSG_PLAYER_DEATH(Agent arg1, AgentActionDeath arg2)
     {
-        if (bClearance)
+        if (bClearance || bOutcomePending)
         {
             return;
         }
@@ -104,6 +105,11 @@ public class DefendClearance : ModeCompBase
         // stopped.
         if(agent.Team == TeamType.Good)
         {
+            if (bClearance || bOutcomePending)
+            {
+                return;
+            }
+
             AISystem.Instance.PauseAllAI();
 
             StopTimer();
@@ -126,6 +132,9 @@ public class DefendClearance : ModeCompBase
 		BattleMgr.Ins.uiBattle.success.gameObject.SetActive(false);
 		BattleMgr.Ins.uiBattle.fail.gameObject.SetActive(true);
         yield return new WaitForSeconds(delay);
+        // A win or loss decided meanwhile takes the place of the revive offer.
+        if (bOutcomePending)
+            yield break;
 
         Messenger.Broadcast<bool>("MSG_LEVEL_CLEARANCE", false);
         ShowClearanceFailUI();
@@ -134,6 +143,7 @@ public class DefendClearance : ModeCompBase
     
     IEnumerator PlayFailAnim(bool isBool)
     {
+        bOutcomePending = true;
         if (isBool)
         {
 			BattleMgr.Ins.uiBattle.fail.gameObject.SetActive(false);
