@@ -152,6 +152,7 @@ public class EndlessClearanceComp : ModeCompBase
     public void onMSG_PLAYER_DEATH(Agent player, AgentActionDeath damage)
     {
         DataStatistics.StatisticsEndlessEnter(ChapterState.HeroDeath);
+        StopTimer();
         // Counts relives up to maxReliveTime; the counter stops rising once it reaches the cap.
         if(maxReliveTime > reliveTime)
         {
