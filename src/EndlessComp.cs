@@ -55,7 +55,7 @@ public class EndlessComp : ModeCompBase
         SdkSys.Instance.RequestPush("endnessPush", LevelSys.Instance.GetCurLevelAttr().id_sta.ToString());
         EnterScore = LocalStorageMgr.Instance.GetLocalData<StorageModel>(GoodsFactory.Types.TFire_Last_Score);
         // An empty saved value means there was no earlier run, so the value starts at 0.
-        LastFiveTimes = !string.IsNullOrEmpty(EnterScore.SaveValue) ? int.Parse(EnterScore.SaveValue) : 0;
+        LastFiveTimes = !string.IsNullOrEmpty(EnterScore.SaveValue) ? float.Parse(EnterScore.SaveValue) : 0;
 
         //排行榜积分
         LocalScore = LocalStorageMgr.Instance.GetLocalData<StorageModel>(GoodsFactory.Types.TFire_Max_Score);
@@ -320,6 +320,7 @@ public class EndlessComp : ModeCompBase
         {
             index = 0;
         }
+        int slot = index;
         goldTwoDimensional[index].transform.parent = BattleMgr.Ins.uiBattle.transform;
         goldTwoDimensional[index].transform.localScale = Vector3.one;
         // Converts the enemy's world position to the screen through the game camera, then to the
@@ -329,8 +330,8 @@ public class EndlessComp : ModeCompBase
         goldTwoDimensional[index].transform.Find("ef_jinbi_huishou/ef_Gold_collect").GetComponent<Animation>().Play();
         TweenPosition.Begin(goldTwoDimensional[index], 0.5f, BattleMgr.Ins.uiBattle.gold.transform.localPosition).SetOnFinished
           (delegate() {
-              goldTwoDimensional[index].SetActive(false);
-              index++;
+              goldTwoDimensional[slot].SetActive(false);
+              index = (index + 1) % 5;
               BattleMgr.Ins.uiBattle.gold.GetComponentInChildren<UILabel>().text = "X" + num.ToString();
               Client.StopMonoCoroutine(PlayGoldCollect(pos, num));
           });
