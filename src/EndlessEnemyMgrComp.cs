@@ -188,15 +188,15 @@ public class EndlessEnemyMgrComp : ModeCompBase
         int count = 0;
         int i = curWaveIndex;
         int lastBrithPoint = -1;
-        // The wave total is counted once per wave from rows whose wave equals curWave; the first
-        // wave sets the number without showing the count.
+        // The wave total is counted once per wave from rows whose wave equals curWave, capped at
+        // the last wave; the first wave sets the number without showing the count.
         if(lastWave != curWave)
         {
             waveEnemys = 0;
             for(int m = 0; m < waveLessConfigs.Count; m++)
             {
                 LevelEndless levelEndless = waveLessConfigs[m];
-                if(levelEndless.wave == curWave)
+                if(levelEndless.wave == Mathf.Min(curWave, maxWave))
                     waveEnemys++;
             }
             BattleMgr.Ins.SetEndlessNumber(waveEnemys);
@@ -220,13 +220,15 @@ public class EndlessEnemyMgrComp : ModeCompBase
                 break;
             
             curRound = levelEndless.round;
+            if(!roundCount.ContainsKey(curRound))
+                roundCount[curRound] = 0;
 
             List<int> enemys = Utility.Str2IntList(waveLessConfigs[i].enemy);
             int enemyIndex = 0;
-            // Range with ints excludes the upper bound, so the last id in the list is never picked
-            // when there are several.
+            // Range with ints excludes the upper bound, so passing the count lets any id in the
+            // list be picked when there are several.
             if (enemys.Count > 1)
-                enemyIndex = UnityEngine.Random.Range(0, enemys.Count - 1);
+                enemyIndex = UnityEngine.Random.Range(0, enemys.Count);
             count = waveLessConfigs[i].birthPoint;
             if(count != lastBrithPoint)
             {

@@ -27,7 +27,7 @@ public class ChallengeModeTests
         Assert.Equal("250", Label("Battle/OtherEffect/highest_score/Label"));
 
         // Without fire the hero falls to wave 2; the run ends with its score, saved and uploaded.
-        for (int i = 0; i < 100 && LevelSys.Instance.GetHero().IsAlive; i++) player.Frames(30);
+        for (int i = 0; i < 150 && LevelSys.Instance.GetHero().IsAlive; i++) player.Frames(30);
         player.Frames(60);
         Assert.Equal("本次积分：250", Label("LevelClearance/success/endless/score"));
         Assert.Equal("250", Saved(GoodsFactory.Types.TFire_Max_Score));

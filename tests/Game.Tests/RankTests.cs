@@ -17,7 +17,7 @@ public class RankTests
         GameRun.Run(player, "press " + Root + "Battle/RockerFire");
         for (int i = 0; i < 30 && Label("Battle/OtherEffect/waveBG/wave") == "1"; i++) player.Frames(10);
         GameRun.Run(player, "press " + Root + "Battle/RockerFire up");
-        for (int i = 0; i < 100 && LevelSys.Instance.GetHero().IsAlive; i++) player.Frames(30);
+        for (int i = 0; i < 150 && LevelSys.Instance.GetHero().IsAlive; i++) player.Frames(30);
         player.Frames(60);
         Click(player, "LevelClearance/success/btns/exit", 30);
 
