@@ -70,7 +70,10 @@ public class EndlessMgr
         EnterWave = LocalStorageMgr.Instance.GetLocalData<StorageModel>(GoodsFactory.Types.TFire_Enter_Wave);
         enterWave = !string.IsNullOrEmpty(EnterWave.SaveValue) ? int.Parse(EnterWave.SaveValue) : 0;
         // The high score shown comes from the server rank response, not from local storage.
-        endless.max.text = rankRes.my_rank.score.ToString("F0");
+        if (rankRes != null)
+        {
+            endless.max.text = rankRes.my_rank.score.ToString("F0");
+        }
         AddListener();
 
         endless.uitop.SetReturn(ReturnSelectMode);
@@ -118,7 +121,10 @@ public class EndlessMgr
     public void Clear()
     {
         EnterWave.Clear();
-        LocalScore.Clear();
+        if (LocalScore != null)
+        {
+            LocalScore.Clear();
+        }
     }
 
     private void ReturnSelectMode()
