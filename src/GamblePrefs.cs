@@ -65,7 +65,8 @@ public class GoodStandardData
 }
 
 /// <summary>
-/// SaveKey holds the record count. Records sit under SaveKey + 1 through SaveKey + count.
+/// SaveKey holds the highest record id. Records sit under SaveKey + 1 through SaveKey + that id;
+/// cleared ones are missing.
 /// </summary>
 public class GoodStandardModel : StorageModel
 {
@@ -82,6 +83,8 @@ public class GoodStandardModel : StorageModel
         //加载历史数据
         for (int i = 0; i < SaveCount; i++)
         {
+            if (!ObscuredPrefs.HasKey(key + (i + 1).ToString()))
+                continue;
             GoodStandardData goodData = new GoodStandardData();
             goodData.Load(key, i + 1);
             Datas.Add(goodData);
@@ -90,8 +93,8 @@ public class GoodStandardModel : StorageModel
 
     public override void Save()
     {
-        // Writes the list size, which Load reads back as the range of record ids to load.
-        ObscuredPrefs.SetInt(SaveKey, Datas.Count);
+        // Writes the highest record id, which Load reads back as the range of record ids to load.
+        ObscuredPrefs.SetInt(SaveKey, SaveCount);
     }
 
     /// <summary>
