@@ -1,5 +1,6 @@
  using System;
  using System.Collections.Generic;
+ using System.Globalization;
  using CodeStage.AntiCheat.ObscuredTypes;
 
  public class GameVar
@@ -43,7 +44,7 @@
             floating = value;
             integer = (int)floating;
             boolean = integer == 1;
-            StrValue = value.ToString();
+            StrValue = ((float)value).ToString(CultureInfo.InvariantCulture);
         }
     }
 
@@ -120,11 +121,11 @@
             }
             else
             {
-                // Only a '.' after the first character picks float, so ".5" is parsed as an int
-                // and falls into the catch.
-                if (param.IndexOf('.') > 0)
+                // Only a '.' or an exponent 'e' after the first character picks float, so ".5" is
+                // parsed as an int and falls into the catch.
+                if (param.IndexOf('.') > 0 || param.IndexOf('e') > 0)
                 {                   
-                    floating = float.Parse(param);
+                    floating = float.Parse(param, CultureInfo.InvariantCulture);
                 }
                 else
                 {
