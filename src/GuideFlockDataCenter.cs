@@ -61,9 +61,9 @@ public class GuideFlockDataCenter
             if (condition.Contains(titile))
             {
                 int tirdex = condition.IndexOf(titile);
-                // The length passed to Substring only reaches the string's end when the prefix
-                // starts at index 0, e.g. "boxcollider_3" gives 3.
-                int step = int.Parse(condition.Substring(tirdex + titile.Length, condition.Length - titile.Length));
+                // The length passed to Substring reaches the string's end wherever the prefix
+                // starts, e.g. "boxcollider_3" gives 3.
+                int step = int.Parse(condition.Substring(tirdex + titile.Length, condition.Length - tirdex - titile.Length));
                 CreateFlockTrigger(step, attr.guideStep, attr.guideSubStep);
             }
             // Read only when condition is non-empty, so a triggerFinish zone with an empty
@@ -74,13 +74,13 @@ public class GuideFlockDataCenter
                 if (triggerFinish.Contains("14"))
                 {
                     int index = triggerFinish.IndexOf(titile);
-                    int step = int.Parse(triggerFinish.Substring(index + titile.Length, triggerFinish.Length - titile.Length));
+                    int step = int.Parse(triggerFinish.Substring(index + titile.Length, triggerFinish.Length - index - titile.Length));
                     CreateFlockTrigger(step, attr.guideStep, attr.guideSubStep);
                 }
                 else
                 {
                     int index = triggerFinish.IndexOf(titile);
-                    int step = int.Parse(triggerFinish.Substring(index + titile.Length, triggerFinish.Length - titile.Length));
+                    int step = int.Parse(triggerFinish.Substring(index + titile.Length, triggerFinish.Length - index - titile.Length));
                     CreateFlockTrigger(step, attr.guideStep, attr.guideSubStep);
                 }
             }
