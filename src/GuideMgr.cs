@@ -592,13 +592,12 @@ public class GuideMgr
 
                 //解析波触发器
                 string finish = attr.triggerFinish;
-                // The text after "boxcollider_" is parsed as the trigger number. The length given
-                // to Substring expects the tag at the start, so "boxcollider_3" gives 3. int.Parse
-                // throws on anything that is not a number.
+                // The text after "boxcollider_" is parsed as the trigger number, so "boxcollider_3"
+                // gives 3. int.Parse throws on anything that is not a number.
                 if (finish.Contains(triggerName))
                 {
                     int startIndex = finish.IndexOf(triggerName);
-                    string condition = finish.Substring(startIndex + triggerName.Length, finish.Length - triggerName.Length);
+                    string condition = finish.Substring(startIndex + triggerName.Length, finish.Length - startIndex - triggerName.Length);
                     int num = int.Parse(condition);
                     guideFlockDataCenter.CreateFlockTrigger(num, guideStep, 1);
                 }
