@@ -151,7 +151,7 @@ public class GunMgr
             }
             num++;
         }
-        if (num != idx)
+        if (num != idx || num >= EquipGun.Count)
         {
             return null;
         }
@@ -422,10 +422,11 @@ public class GunMgr
             DataStatistics.StatisticsUpstartGun(data.WeaponConfig.weaponName, data.WeaponMaxQualityGrade, StrenghtType.OneKeyRmb);
             GuideRecordMgr.Instance.AddRisingGunTimes(1);
             LocalModel.SetLocalData(uniqueID, data.WeaponLv, data.WeaponQuality, data.WeaponMaxQualityGrade);
+            int oldGrade = data.WeaponQualityGrade;
             data.Init(data.WeaponID, data.WeaponLv, data.WeaponQuality, data.WeaponMaxQualityGrade);
-            // The broadcast comes after Init, and the last argument is computed from
-            // WeaponQuality.
-            Messenger.Broadcast<int, GunData, int>("MSG_STRENGTHEN_WEAPON", 2, data,40-data.WeaponQuality);
+            // The broadcast comes after Init, and the last argument is the number of grades
+            // gained.
+            Messenger.Broadcast<int, GunData, int>("MSG_STRENGTHEN_WEAPON", 2, data, data.WeaponMaxQualityGrade - oldGrade);
         }
     }
 
