@@ -12,6 +12,8 @@ public class KillAction : GuideBaseAction
 
     private GameObject fire;
 
+    private bool listeningForDeath;
+
     public override void InitGuideAttr(GuideAttr attr)
     {
         guideAttr = attr;
@@ -68,7 +70,12 @@ public class KillAction : GuideBaseAction
         // earlier run.
         if (fire == null)
         {
-            fire = shootObject.transform.parent.Find("ef_dianji_kaihuo").gameObject;
+            Transform fireTransform = shootObject.transform.parent.Find("ef_dianji_kaihuo");
+            if (fireTransform == null)
+            {
+                fireTransform = shootObject.transform.root.Find("UI Root/Guide/bg/ef_dianji_kaihuo");
+            }
+            fire = fireTransform.gameObject;
         }
         fire.transform.parent = shootObject.transform.parent;
         fire.transform.localPosition = shootObject.transform.localPosition;
@@ -81,6 +88,7 @@ public class KillAction : GuideBaseAction
         // The cast makes Add and Remove use delegates equal to each other, so the removal in
         // KillEnemy matches.
         Messenger.AddListener<Agent, AgentActionDeath>("MSG_ENEMY_DEATH", (Callback<Agent, AgentActionDeath>)KillEnemy);
+        listeningForDeath = true;
 	}
 
     void KillEnemy(Agent target,AgentActionDeath deathInfo) 
@@ -88,6 +96,7 @@ public class KillAction : GuideBaseAction
         GuideActionMgr.Instance.DealPostAction(guideAttr);
 
         Messenger.RemoveListener<Agent, AgentActionDeath>("MSG_ENEMY_DEATH", (Callback<Agent, AgentActionDeath>)KillEnemy);
+        listeningForDeath = false;
         
         GuideMgr.Instance.on_Trigger_SubStep_Finish(guideAttr.guideStep,guideAttr.guideSubStep);
 	}
@@ -102,6 +111,11 @@ public class KillAction : GuideBaseAction
 		// only once.
 		Rocker.RockerEvent += PlayerControlsMobile.OnRockerEvent;
 		Rocker.RockerEvent -= FireDectOnRockerEvent;
+        if (listeningForDeath)
+        {
+            Messenger.RemoveListener<Agent, AgentActionDeath>("MSG_ENEMY_DEATH", (Callback<Agent, AgentActionDeath>)KillEnemy);
+            listeningForDeath = false;
+        }
         fire.SetActive(false);
         switch (guideAttr.maskType)
         {
