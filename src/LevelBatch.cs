@@ -112,6 +112,7 @@ public class LevelBatch
         m_batchGroupID = 0;
         m_CurBatchTriggerIndex = -1;
         m_NextBatchTriggerIndex = -1;
+        m_nTriggerCount = -1;
         m_curBatchEnemyCount = 0;
         m_bCurTriggerHasOccur = false;
         m_bHasStart = false;
@@ -172,7 +173,7 @@ public class LevelBatch
         int nNextTrigger = GetNextTrigger(out nextflock);
         // Timed triggers do not go through onTimer_Update; the next trigger is scheduled here
         // instead, 0.01 seconds after birthParam, for example 5.01 seconds for a birthParam of 5.
-        if (nNextTrigger > 0 && curflock.Trigger.Birth == TriggerBirth.ENEMY_ELAPSE_SEC)//时间刷新怪物
+        if (nNextTrigger >= 0 && curflock.Trigger.Birth == TriggerBirth.ENEMY_ELAPSE_SEC)//时间刷新怪物
         {
             Client.StartMonoCoroutine(GeneralNextBatchAync(curflock.Trigger.birthParam + 0.01f));
         }
@@ -319,10 +320,11 @@ public class LevelBatch
             return nextBatchIndex;
         }
 
-        // The follow-up flock is only accepted when it belongs to the same group.
+        // The follow-up flock is only accepted when it belongs to the same group; a follow-up
+        // index of 0 means there is none.
         nextBatchIndex = levelFock.Trigger.enemyIndex;
         levelFock = GetFlock(nextBatchIndex);
-        if (levelFock != null && levelFock.Trigger.groupNo == m_batchGroupID)
+        if (nextBatchIndex > 0 && levelFock != null && levelFock.Trigger.groupNo == m_batchGroupID)
         {
             return nextBatchIndex;
         }
@@ -385,8 +387,8 @@ public class LevelBatch
         {
             return false;
         }
-        // If the wave spawned no enemies, this divides by zero and gives NaN or infinity.
-        float fDelta = (float)GetCurFlockEnemyCount() / (float)m_curBatchEnemyCount;
+        // If the wave spawned no enemies, the share is taken as 0.
+        float fDelta = m_curBatchEnemyCount > 0 ? (float)GetCurFlockEnemyCount() / (float)m_curBatchEnemyCount : 0f;
         if (percent == 1)
         {
             if (GetCurFlockEnemyCount() == 0)
@@ -415,7 +417,7 @@ public class LevelBatch
     }
 
     /// <summary>
-    /// Index 0 is treated as no next trigger, so only indices above 0 count.
+    /// A negative index is treated as no next trigger, so indices from 0 up count.
     /// </summary>
     private bool HasNextBatchTriggerExsit()
     {
@@ -423,7 +425,7 @@ public class LevelBatch
         {
             return true;
         }
-        return (m_NextBatchTriggerIndex > 0);
+        return (m_NextBatchTriggerIndex >= 0);
     }
 
     private bool HasCurBatchTriggerExsit()
