@@ -235,8 +235,11 @@ public class LevelBatchDataCenter
         if (String.IsNullOrEmpty(sm.SaveValue))
         {
             // 默认情况
-            sm.SaveValue = dataList[0].WeaponConfig.weaponType.ToString();
-            sm.Save();
+            if (dataList.Count > 0)
+            {
+                sm.SaveValue = dataList[0].WeaponConfig.weaponType.ToString();
+                sm.Save();
+            }
         }
         else
         {
@@ -264,7 +267,8 @@ public class LevelBatchDataCenter
     private List<GunData> dataList = null;
     private void ResetHeroGuns()
     {
-        dataList.Clear();
+        if (dataList != null)
+            dataList.Clear();
     }
     #endregion //Player Mgr
 
