@@ -22,7 +22,8 @@ public class LevelHero
             // player data.
             if (roleId == 1 && dc != null)
                 roleId = dc.GetIntValue(PlayerAttribute.RoleID);
-            dc.SetIntValue(PlayerAttribute.RoleID, roleId);
+            if (dc != null)
+                dc.SetIntValue(PlayerAttribute.RoleID, roleId);
         }
 
         m_hero = batchDataCenter.CreatePlayer(roleId, dc, isHero);
