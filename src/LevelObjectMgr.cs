@@ -94,6 +94,10 @@ public class LevelObjectMgr
             pObject = GO.GetComponent<Agent>();
             AddSharedComponets(pObject, GO);
         }
+        if (null == pObject)
+        {
+            return null;
+        }
         pObject.BlackBoard.ModelData = gameRoleAttr;
         
         int charLevel = ExpLevelMgr.Instance.GetLevel();
@@ -572,6 +576,10 @@ public class LevelObjectMgr
             // The template is a directly created enemy parked under the pool and deactivated.
             // PrefabPool clones it for the preloaded instances.
             GameObject gameObject = CreateEnemyDirect(roleID, isServerControl);
+            if (null == gameObject)
+            {
+                return;
+            }
             gameObject.name = roleID.ToString();
             gameObject.transform.parent = m_enemyPool.transform;
             InitDespawnedObject(gameObject.transform);
@@ -718,8 +726,8 @@ public class LevelObjectMgr
             pLevelEnemy.BirthType = BirthType;
             pLevelEnemy.normalAttr = normalAttr;
             pLevelEnemy.patrolPointCount = patrolPointCount;
-            pLevelEnemy.patrolPoints = new Vector3[1];
-            pLevelEnemy.patrolPoints[0] = new Vector3();
+            pLevelEnemy.patrolPoints = new Vector3[null != patrolPoints ? patrolPoints.Length : 1];
+            if (null != patrolPoints) System.Array.Copy(patrolPoints, pLevelEnemy.patrolPoints, patrolPoints.Length);
             pLevelEnemy.patrolRadius = patrolRadius;
             return pLevelEnemy;
         }
