@@ -88,6 +88,7 @@ public class LevelPatternMgr
                 && this.IslevelSuccess(AllLevel[i].id))
             {
                 ret = AllLevel[i];
+                break;
             }
         }
         return ret;
