@@ -488,6 +488,7 @@ public class LevelRewardActionMgr
         curNetGoodsList = netGoodsList;
         UploadedCall = Callback;
         UploadCloseCall = closeCall;
+        isUploadExit = true;
         UIManager.Instance.LoadUI ("UI/Prefab/UploadPhone", OnLoadUploadPhone);
     }
     private void OnLoadUploadPhone (UIBase obj)
