@@ -23,8 +23,8 @@ public class LoadUIAction : GuideBaseAction
         }
         // Uses guideAttr.actionParam, not param, so as a pre- or post-action it still shows the
         // main action's widget.
-        string clickName = "Client/UI Root/" + guideAttr.actionParam;
-        clickObject = GameObject.Find(clickName);
+        string clickName = "UI Root/" + guideAttr.actionParam;
+        clickObject = GameObject.Find("Client").transform.Find(clickName).gameObject;
         clickObject.SetActive(true);
         UIEventListener.Get(clickObject).onClick += ClickListener;
     }
