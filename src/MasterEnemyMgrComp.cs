@@ -98,18 +98,15 @@ public class MasterEnemyMgrComp : ModeCompBase
         NormalAttr pos;
         while (true)
         {
-            // Indexes sparePoints using birthPoints.Count, which by now has shrunk by the number
-            // of initial spawns. Respawns therefore pick only from the first Count points. With a
-            // single birth point left, no index other than lastRand exists, and this loop never
-            // exits.
-            int rand = UnityEngine.Random.Range(0, birthPoints.Count);
-            if (rand != lastRand)
+            // Picks from all spare points. With a single spare point, that point is reused.
+            int rand = UnityEngine.Random.Range(0, levelDataInfo.sparePoints.Length);
+            if (rand != lastRand || levelDataInfo.sparePoints.Length <= 1)
             {
                 pos = levelDataInfo.sparePoints[rand];
                 lastRand = rand;
                 break;
             }
-            rand = UnityEngine.Random.Range(0, birthPoints.Count);
+            rand = UnityEngine.Random.Range(0, levelDataInfo.sparePoints.Length);
         }
         Utility_GameObject.SetObjectPosion(agent.GameObject, pos.Position, pos.Rotate, pos.Scale);
         agent.BlackBoard.Desires.Rotation = agent.Transform.rotation;
