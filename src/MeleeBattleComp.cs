@@ -533,6 +533,7 @@ public class MeleeBattleComp : ModeCompBase
 			UIManager.Instance.LoadUI ("UI/Prefab/MeleeClearance", OnLoadMeleeClearanceUI);
 		    else
 			{
+				if (response != null)
 				TipMgr.Instance.SetNetTipInfo (response.RetCode);
 				CloseBattleUI ();
 				HallSys.Instance.GotoScene (0);
