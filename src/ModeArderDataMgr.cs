@@ -142,7 +142,10 @@ public class ModeArderDataMgr
             else
             {
                 //网络请求失败则弹出错误提示
-                TipMgr.Instance.SetNetTipInfo(res.RetCode);
+                if (res != null)
+                {
+                    TipMgr.Instance.SetNetTipInfo(res.RetCode);
+                }
             }
         }
         // The listener is removed and the callback is run even when msg is null, so the waiting
