@@ -170,6 +170,7 @@ public class NormalClearanceComp : ModeCompBase
         else
         {
             DataStatistics.StatisticsChapterState(ChapterState.HeroDeath, LevelSys.Instance.GetCurLevelID());
+            StopTimer();
             Time.timeScale = 0.2f;
 
             Client.StartMonoCoroutine(PlayFailAnim(false));
