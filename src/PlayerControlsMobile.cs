@@ -181,6 +181,7 @@ public class PlayerControlsMobile
            
 
         UIBattle battle = BattleMgr.Ins.uiBattle;
+        bool bSniperTurns = battle.m_CurWeaponType == (int)EWeaponType.Sniper && !battle.bReloadProj && battle.m_IsSniperUi;
         // Sniper input goes through scope handling; every other weapon type fires directly.
         if (battle.m_CurWeaponType == (int)EWeaponType.Sniper)
         {
@@ -193,7 +194,7 @@ public class PlayerControlsMobile
         }
 
         //开启水平或则垂直屏幕的位移
-        if (data.state == ERockerState.Holding)
+        if (data.state == ERockerState.Holding && !bSniperTurns)
         {
 
             // Dragging while holding the fire pad also turns the view, so one finger can aim and
