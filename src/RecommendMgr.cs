@@ -31,7 +31,7 @@ public class RecommendMgr
         // Zero hides the panel. A nonzero gun id shows it only if that gun is not equipped.
         if (showGun == 0)
         {
-            if (isExist && recommend.gameObject.activeSelf)
+            if (isExist && recommend != null && recommend.gameObject.activeSelf)
                 recommend.gameObject.SetActive(false);
 
         }
@@ -42,9 +42,10 @@ public class RecommendMgr
                 if (isExist)
                 {
                     curData = GunMgr.Instance.GetGunById(showGun);
-                    if (!recommend.gameObject.activeSelf)
+                    if (recommend != null && !recommend.gameObject.activeSelf)
                         recommend.gameObject.SetActive(true);
-                    recommend.SetData(curData);
+                    if (recommend != null)
+                        recommend.SetData(curData);
                 }
                 else
                 {
@@ -59,7 +60,7 @@ public class RecommendMgr
             {
                 if (isExist)
                 {
-                    if (recommend.gameObject.activeSelf)
+                    if (recommend != null && recommend.gameObject.activeSelf)
                         recommend.gameObject.SetActive(false);
                 }
             }
