@@ -61,7 +61,7 @@ public class Rocker : UIWidgetContainer {
 	protected virtual void OnPress(bool isPressed)
 	{
 		this.isActive = isPressed;
-		if (this.rockerType == ERockerType.Free)
+		if (this.rockerType == ERockerType.Free && UICamera.currentTouch != null)
 		{
 			this.rockerBg.transform.position = this.CurHitPoint;
 		}
