@@ -76,6 +76,12 @@
         if (cache.Count > 0)
         {
             RoleAttr rAttr = cache.Dequeue();
+            rAttr.GrenadeData = null;
+            rAttr.defaultWeapons.Clear();
+            rAttr.defaultSkills.Clear();
+            rAttr.skillSeqs.Clear();
+            rAttr.delaySeqs.Clear();
+            rAttr.talents.Clear();
             rAttr.SetRoleAttr(roleId, isPlayer);
             return rAttr;
         }
@@ -89,9 +95,27 @@
 	/// <param name="attr">Attr.</param>
 	public static void Collect(RoleAttr attr)
 	{
-		// Nothing removes the instance from pAttrs or eAttrs, so if Create still maps an id to it,
-		// a later Alloc can give the same object to another role id.
+		// Any id in pAttrs or eAttrs that still maps to the instance is removed, so a later Alloc
+		// cannot give the same object to another role id while Create still returns it.
+		Unmap(pAttrs, attr);
+		Unmap(eAttrs, attr);
 		cache.Enqueue(attr);
+	}
+
+	static void Unmap(Dictionary<int, RoleAttr> map, RoleAttr attr)
+	{
+		List<int> keys = new List<int>();
+		foreach (var pair in map)
+		{
+			if (pair.Value == attr)
+			{
+				keys.Add(pair.Key);
+			}
+		}
+		for (int i = 0; i < keys.Count; i++)
+		{
+			map.Remove(keys[i]);
+		}
 	}
 	
 	/// <summary>
