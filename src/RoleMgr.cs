@@ -99,8 +99,8 @@ public class RoleMgr
     /// </summary>
     public bool isEquipRole(int roleID)
     {
-        // Needs an equipped role, because EquipRole is dereferenced without a null check.
-        return EquipRole.GetPlayerConfigAttr().id == roleID ? true : false;
+        // Returns false when no role is equipped.
+        return EquipRole != null && EquipRole.GetPlayerConfigAttr().id == roleID ? true : false;
     }
 
     /// <summary>
