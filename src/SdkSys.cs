@@ -410,6 +410,7 @@ public class SdkSys
         string[] arr = result.Split('|');
 
         string[] strs;
+        PauseMgr.ResumeGame();
         switch (arr[1])
         {
             case "2":
@@ -434,7 +435,6 @@ public class SdkSys
                 SdkConfirm(result);
                 break;
         }
-        PauseMgr.ResumeGame();
         curShowPointID = null;
     }
 
