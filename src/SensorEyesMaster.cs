@@ -19,8 +19,8 @@ public class SensorEyesMaster : SensorBase
 
     float NowTime = 0;
     /// <summary>
-    /// ChangeTime is replaced by the blackboard's lock time in the constructor. NowTime is only
-    /// reset in this class and never advanced, so the lock lasts as long as the target stays alive.
+    /// ChangeTime is replaced by the blackboard's lock time in the constructor. NowTime advances
+    /// with frame time and is reset when a new search runs, so the lock ends after ChangeTime.
     /// </summary>
     float ChangeTime = 100;
     public SensorEyesMaster(Agent agent)
@@ -194,6 +194,7 @@ public class SensorEyesMaster : SensorBase
     Agent FindClosestEnemy()
     {
         Agent target = enemy;
+        NowTime += UnityEngine.Time.deltaTime;
         bool fightBack = Owner.WorldState.GetProperty(PropertyKey.FightBack).GetBool();
         Fact fact = Owner.Memory.GetValidFact(EventTypes.EnemyInjuredMe);
         if (fightBack && fact != null)
