@@ -49,7 +49,7 @@ namespace Skill
             // Only a negative modifier draws a rim. Example: modifier -0.1 with stdRimVal 5 gives
             // width 0.5. A modifier of zero or above leaves the width unchanged.
             float rw = -Owner.BuffRunSpeedModifier * stdRimVal;
-            if (rw > 0)
+            if (rw > 0 && Owner.SpecialMaterial != null)
                 Owner.SpecialMaterial.SetFloat("_RimWidth", rw);
 
         }
@@ -58,7 +58,7 @@ namespace Skill
         {
             passTime += Time.deltaTime;
             float rw = -Owner.BuffRunSpeedModifier * stdRimVal;
-            if(rw > 0)
+            if(rw > 0 && Owner.SpecialMaterial != null)
                 Owner.SpecialMaterial.SetFloat("_RimWidth", rw);
 
             // Ends after delayTime, or once the modifier is within 0.01 of zero.
