@@ -129,8 +129,16 @@ namespace Skill
                     }
                     if (count > 0)
                     {
-                        // Snaps to the first entry in the hits buffer.
-                        efxInstance.transform.position = UnGfx.rayHits[0].point;
+                        // Snaps to the nearest entry in the hits buffer.
+                        int nearest = 0;
+                        for (int i = 1; i < count; i++)
+                        {
+                            if (UnGfx.rayHits[i].distance < UnGfx.rayHits[nearest].distance)
+                            {
+                                nearest = i;
+                            }
+                        }
+                        efxInstance.transform.position = UnGfx.rayHits[nearest].point;
                         End();
                         return;
                     }
@@ -148,7 +156,7 @@ namespace Skill
         {
             // The hit position is written before the instance is parked below the world, so later
             // nodes read the real end point.
-            if (!string.IsNullOrEmpty(outHitPosRTKey))
+            if (!string.IsNullOrEmpty(outHitPosRTKey) && efxInstance != null)
             {
                 RuntimeAttr[outHitPosRTKey] = efxInstance.transform.position;
             }
