@@ -57,6 +57,7 @@ namespace Skill
             {
                 stdTarget = (Vector3)RuntimeAttr[intPutStdTargetRTKey];
             }
+            targetPos = stdTarget;
             Vector3 stdDir = Vector3.zero;
             // When target and origin coincide there is no direction, so the owner's forward is
             // used.
