@@ -89,12 +89,13 @@ namespace Skill
                             int ukey = MakeUKey(node, i);
                             if(skill.Cache.ContainsKey(ukey))
                             {
-                                if (skill.Cache[ukey].Count > 0)
+                                int idx = skill.Cache[ukey].FindIndex(n => n.State != NodeState.Active);
+                                if (idx >= 0)
                                 {
                                     // Reuses a finished instance parked by End under the same key
                                     // before cloning a new one.
-                                    node = skill.Cache[ukey][0];
-                                    skill.Cache[ukey].RemoveAt(0);
+                                    node = skill.Cache[ukey][idx];
+                                    skill.Cache[ukey].RemoveAt(idx);
                                 }
                                 else
                                 {
