@@ -34,7 +34,8 @@ namespace Skill
             if (curSeq > 0)
             {
                 int seqDelaySize = Owner.BlackBoard.ModelData.delaySeqs.Count;
-                seqDelay = Owner.BlackBoard.ModelData.delaySeqs[(curSeq - 1) % seqDelaySize];
+                if (seqDelaySize > 0)
+                    seqDelay = Owner.BlackBoard.ModelData.delaySeqs[(curSeq - 1) % seqDelaySize];
             }
 
             if(Time.timeSinceLevelLoad - lastExecTime >= seqDelay 
