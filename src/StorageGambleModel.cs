@@ -76,10 +76,10 @@ public class StorageGambleModel : StorageModel{
         }
         else
         {
-            // The cached entry is never loaded, so it reports 0 even if a value is stored, and
-            // later SetNum calls add to 0 and overwrite that stored value.
+            // Loads the persisted value before caching, so earlier counts are kept.
             StorageGambleData cData = new StorageGambleData();
             cData.key = SaveKey + (int)_type;
+            cData.Load();
             data.Add(_type, cData);
             return cData.num;
         }
