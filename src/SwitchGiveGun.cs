@@ -56,19 +56,22 @@ public class SwitchGiveGun : BaseSwitch {
         if (agent != null&& agent.IsOwner)
         {
             
-            BattleMgr.Ins.AddItemToWeaponList(gun);
-            // The full packed ID is the key in Weapons, so an existing copy is not added again.
-            if (!agent.WeaponComponent.Weapons.ContainsKey(weaponID))
+            if (gun != null)
             {
-                agent.WeaponComponent.AddWeapon(weaponID/(int)1E3, 1, weaponID % 1000/100, weaponID % 1000 % 100);
-            }
-            
-            AgentActionWeaponChange agentWeaponChange = AgentActionFactory.Create(AgentActionFactory.Type.WeaponChange) as AgentActionWeaponChange;
-            agentWeaponChange.weaponID = gun.WeaponConfig.id;
+                BattleMgr.Ins.AddItemToWeaponList(gun);
+                // The full packed ID is the key in Weapons, so an existing copy is not added again.
+                if (!agent.WeaponComponent.Weapons.ContainsKey(weaponID))
+                {
+                    agent.WeaponComponent.AddWeapon(weaponID/(int)1E3, 1, weaponID % 1000/100, weaponID % 1000 % 100);
+                }
 
-            agent.BlackBoard.GunData = gun;
-            agent.BlackBoard.TempGunData = gun;
-            agent.BlackBoard.ActionAdd(agentWeaponChange);
+                AgentActionWeaponChange agentWeaponChange = AgentActionFactory.Create(AgentActionFactory.Type.WeaponChange) as AgentActionWeaponChange;
+                agentWeaponChange.weaponID = gun.WeaponConfig.id;
+
+                agent.BlackBoard.GunData = gun;
+                agent.BlackBoard.TempGunData = gun;
+                agent.BlackBoard.ActionAdd(agentWeaponChange);
+            }
             if (clips.Count > 0)
             {
                 SoundPlayOneShot(clips[0], true);
