@@ -12,6 +12,8 @@ public class SwitchPlayEffect : BaseSwitch {
 
     float begin;
 
+    bool notified;
+
     public override void Initilize()
     {
         base.Initilize();
@@ -38,10 +40,13 @@ public class SwitchPlayEffect : BaseSwitch {
 
         BeginToNotify();
         begin = 0;
+        notified = true;
     }
 
     public override void Update()
     {
+        if(!notified)
+            return;
         // begin keeps counting while the player is dead; only finishing waits on isStop.
         if(!isStop && begin>=delay)
         {
