@@ -87,7 +87,7 @@ public class TrapElevator : MonoBehaviour {
 	/// </summary>
 	private void OnTriggerEnter(Collider other){
 		//这关所有怪都死亡
-		if (LevelSys.Instance.IsAllEnemyDied () && !isTrigger && IsHeroEnter(other))
+		if (LevelSys.Instance.IsAllEnemyDied () && !isTrigger && Step < 2 && IsHeroEnter(other))
 		{
 			isTrigger = true;
 		
