@@ -208,6 +208,7 @@ public class TrapTrigger : MonoBehaviour {
 			}
 
             OnExit();
+            _lastEnterTime = Time.timeSinceLevelLoad;
         }
 
         //发送数据
