@@ -142,7 +142,7 @@ public class TreasureEnemyMgrComp : ModeCompBase
                 int enemyId = configEnemys[i].enemy;
                 Vector3 position = RandomPos(birthPoints[birth].Position);
                 Agent enemy = levelSys.CreateEnemy(enemyId, position);
-                waveEnemys.Add(enemy, (int)curConfigWave);
+                waveEnemys.Add(enemy, totalCreateWave);
             }
         }
     }
