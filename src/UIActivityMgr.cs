@@ -640,7 +640,9 @@ public class UIActivityMgr
                     GoodsFactory.CostGoods(GoodsFactory.Types.TFire_Item, selectActiveTaskItem.collectItemID, selectActiveTaskItem.curNeedNum);
 
                     // Set to claimed before re-rendering, so the refreshed rows read state 2.
-                    activeModel.SetLocalData(selectActiveTaskItem.activeID, selectState, selectActiveTaskItem.taskID, 2);
+                    var claimedActiveID = selectActiveTaskItem.activeID;
+                    var claimedTaskID = selectActiveTaskItem.taskID;
+                    activeModel.SetLocalData(claimedActiveID, selectState, claimedTaskID, 2);
 
                     // The re-render reuses the stored detail response, so server fields in it,
                     // such as rest_exchange_num, show their earlier values.
@@ -649,10 +651,10 @@ public class UIActivityMgr
                     // would open the phone dialog a second time for this row. It stays 1 until
                     // priseCallBack runs, so an exit in between reopens the dialog on the next
                     // visit.
-                    activeModel.SetLocalDataByPhone(selectActiveTaskItem.activeID, selectState, selectActiveTaskItem.taskID, 1);
+                    activeModel.SetLocalDataByPhone(claimedActiveID, selectState, claimedTaskID, 1);
                     System.Action priseCallBack = () =>
                     {
-                        activeModel.SetLocalDataByPhone(selectActiveTaskItem.activeID, selectState, selectActiveTaskItem.taskID, 0);
+                        activeModel.SetLocalDataByPhone(claimedActiveID, selectState, claimedTaskID, 0);
                         TipMgr.Instance.setTipInfo("领取成功");
                     };
 
@@ -840,9 +842,9 @@ public class UIActivityMgr
     public void CloseSelf()
     {
         GuideMgr.Instance.DoInstruction();
-        RemoveEvent();
         if (ui != null)
         {
+            RemoveEvent();
             ui.Close(20);
             ui = null;
         }
