@@ -263,6 +263,7 @@ public class UIBackpack : UIBase
             roleInfo.transform.Find("title/Label").GetComponent<UILabel>().text = "道具信息";
             if (itemData != null)
             {
+                roleInfo.transform.Find("showbg/txt_player").gameObject.SetActive(true);
                 roleInfo.transform.Find("infobg/describe").GetComponent<UILabel>().text = itemData.DataConfig.describe;
                 UIHelper.SetTexture(roleInfo.transform.Find("showbg/txt_player").GetComponent<UITexture>(), BackpackMgr.Instance.GetIconName(curBagItem.Data), true);
                 
