@@ -108,6 +108,7 @@ public class UIBagCommonItem : MonoBehaviour {
     {
         curType = 1;
         blackBG.SetActive(false);
+        objNoSale.SetActive(false);
 
         material.SetActive(false);
         PlayerDataComp temp = Data as PlayerDataComp;
@@ -122,6 +123,7 @@ public class UIBagCommonItem : MonoBehaviour {
             if (RoleTalentMgr.Instance.CanUp(temp.GetPlayerConfigAttr().id))
             {
                 btnStrengthen.SetActive(true);
+                uiIntensify();
                 sprMax.SetActive(false);
             }
             else
