@@ -583,19 +583,23 @@ public class UIBattle : UIBase
 		m_CurWeaponType = m_BlackBoard.GunData.WeaponConfig.weaponType;
 		if (m_LastWeaponType != m_CurWeaponType )
 		{
+			int prevWeaponType = m_LastWeaponType;
 			m_LastWeaponType = m_CurWeaponType;
 
 			// Sniper and bomb weapons always show the manual fire button and hide the auto-fire
-			// switch. The saved auto-fire preference is read into m_AutomaticAttack first, so the
-			// other branch can restore it when switching back. The cvar itself is then forced off.
+			// switch. The saved auto-fire preference is read into m_AutomaticAttack first, unless the
+			// previous weapon already forced it off, so the other branch can restore it when
+			// switching back. The cvar itself is then forced off.
 			if (m_CurWeaponType == (int)WEAPON_TYPE.TYPE_SNIPER)
 			{
-				m_AutomaticAttack = CVar.GetSafeCvar("EnableAutoFire", true).Boolean;
+				if (prevWeaponType != (int)WEAPON_TYPE.TYPE_BOMB)
+					m_AutomaticAttack = CVar.GetSafeCvar("EnableAutoFire", true).Boolean;
 				UIAutoFireSwitchs("kaijing", true, false, false, false);
 			}
 			else if (m_CurWeaponType == (int)WEAPON_TYPE.TYPE_BOMB)
 			{
-				m_AutomaticAttack = CVar.GetSafeCvar("EnableAutoFire", true).Boolean;
+				if (prevWeaponType != (int)WEAPON_TYPE.TYPE_SNIPER)
+					m_AutomaticAttack = CVar.GetSafeCvar("EnableAutoFire", true).Boolean;
 				UIAutoFireSwitchs("shoulei", true, false, false, false);
 			}
 			else
@@ -1006,7 +1010,7 @@ public class UIBattle : UIBase
 
 		// The arrow is hidden once the last target in the list is finished, whatever the state of
 		// the earlier ones.
-		if (targetArrowList[targetArrowList.Count - 1].IsFinish())
+		if (targetArrowList.Count == 0 || targetArrowList[targetArrowList.Count - 1].IsFinish())
 		{
 			direct.SetActive(false);
 		}
