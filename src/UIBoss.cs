@@ -31,6 +31,8 @@ public class UIBoss
             model.Value.transform.localPosition = Vector3.zero;
             model.Value.SetActive(false);
         }
+        bossModels.Clear();
+        curBossModel = null;
     }
 	public void ChangeModel(int configID, Transform trParent, int size)
 	{
