@@ -176,10 +176,12 @@ public class UIBossChallengeMgr
             {
                 // Shows only the part of the level name before the first space.
                 string lastLevelName = LevelPatternMgr.Instance.GetConfigLevelAttr(firstItem.config.unlockLevelId).name.Split(' ')[0];
+                curBossLockLevel = LevelPatternMgr.Instance.GetConfigLevelAttr(firstItem.config.unlockLevelId);
                 UILevelCommonMgr.Instance.ShowLockInfo("通关" + lastLevelName + "解锁");
             }
             else if (this.islevelSuccessWk(firstItem.bossType) != null)
             {
+                curBossLockLevel = bossLevelList.Find(p => p.id == firstItem.bossType);
                 UILevelCommonMgr.Instance.ShowLockInfo(this.islevelSuccessWk(firstItem.bossType));
             }
             else
@@ -284,10 +286,12 @@ public class UIBossChallengeMgr
         if (!LevelPatternMgr.Instance.IslevelSuccess(bossChallengeItem.config.unlockLevelId))
         {
             string lastLevelName           = LevelPatternMgr.Instance.GetConfigLevelAttr(bossChallengeItem.config.unlockLevelId).name.Split(' ')[0];
+            curBossLockLevel = LevelPatternMgr.Instance.GetConfigLevelAttr(bossChallengeItem.config.unlockLevelId);
             UILevelCommonMgr.Instance.ShowLockInfo("通关" + lastLevelName + "解锁");
         }
         else if (this.islevelSuccessWk(curBossId) != null)
         {
+            curBossLockLevel = bossLevelList.Find(p => p.id == curBossId);
             UILevelCommonMgr.Instance.ShowLockInfo(this.islevelSuccessWk(curBossId));
         }
         else
