@@ -183,7 +183,10 @@ public class UIGambleMgr
                     // data. The tab is redrawn once validDraw is known.
                     activeMessage = msg;
                     ActivityInit();
-                    ShowDrawInfo(selectObj);
+                    if (validDraw != null)
+                    {
+                        ShowDrawInfo(selectObj);
+                    }
                 }
                 else
                 {
@@ -288,7 +291,7 @@ public class UIGambleMgr
                     CSGetActiveInfoReq draw = new CSGetActiveInfoReq();
                     draw.active_type = (int)ActiveType.GambleOne;
                     // No draw data yet. OnGetNetGambleOne re-runs this method when the reply
-                    // arrives.
+                    // brings a running draw.
                     Net.HttpHelper.HH.SendMsg(CSCmdType.CS_GET_ACTIVEINFO_REQ, draw);
                 }
                 break;
@@ -458,6 +461,9 @@ public class UIGambleMgr
         if (gotReward != null)
         {
             GoodsFactory.GoodsStandard[] rewardGood = new GoodsFactory.GoodsStandard[1];
+            rewardGood[0].GoodsID = (ObscuredInt)gotReward.goods_id;
+            rewardGood[0].GoodsType = (GoodsFactory.Types)gotReward.goods_type;
+            rewardGood[0].Number = (ObscuredInt)gotReward.goods_num;
             // A role or gun that is already owned is replaced by the repeated_* substitute reward.
             if (gotReward.goods_type == (int)GoodsFactory.Types.TFire_Role)
             {
