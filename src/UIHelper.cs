@@ -171,6 +171,10 @@ public static class UIHelper
         Action<Texture> lfunc = (txt) =>
         {
             retTeture.mainTexture = txt;
+            if (txt == null)
+            {
+                return;
+            }
             // Clamps width to 62..180 and height to 62..100, so a 300x40 texture is shown at
             // 180x62.
             var w = retTeture.mainTexture.width <= 180 ? retTeture.mainTexture.width : 180;
