@@ -179,6 +179,7 @@ public class UIJobsMgr
 
         for (int i = 0; i < tasks.Count; i++)
         {
+            itemList[i].gameObject.SetActive(true);
             itemList[i].RefresUI(tasks[i]);
             // Assigned with =, not +=, so repeated refreshes never stack callbacks.
             itemList[i].GetRewardCall = new UIJobsItem.DelegateGetReward(OnGetReward);
