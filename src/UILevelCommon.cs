@@ -246,7 +246,7 @@ public class UILevelCommon : UIBase
     {
         LevelAttr levelAttr = DataCenter.Instance.LevelAttrDB[levelID];
 
-        if (lblGold.transform.parent.gameObject.activeSelf)
+        if (!lblGold.transform.parent.gameObject.activeSelf || rewardDes.gameObject.activeSelf)
         {
             lblGold.transform.parent.gameObject.SetActive(true);
             lblExp.transform.parent.gameObject.SetActive(true);
