@@ -428,10 +428,9 @@ public class UIMainMenu : UIBase
                     // at index ID-1.
                     StorageNewGiftData localData = newComerDataModel.GetLocalData(newComerCanGetID - 1);
                     DateTime dt = DateTime.Now;
-                    // Builds the clock reading as one yyyyMMddHHmmss number, the same form as
-                    // localData.Time. The residue is the stored next delay minus the gap between
-                    // the two numbers.
-                    long lNow = long.Parse(dt.ToString("yyyyMMddHHmmss"));
+                    // Builds the clock reading as a timestamp, the same form as localData.Time.
+                    // The residue is the stored next delay minus the gap between the two numbers.
+                    long lNow = UnGfx.GenerateTimeStamp(dt);
                     long residue = localData.NextDelay - (lNow - localData.Time);
                     CountDownMgr.Instance.InitDelayTime = residue;
                     CountDownMgr.Instance.InitCountDown(lblNewComer, OnCountDownFinish);
