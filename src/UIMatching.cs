@@ -147,7 +147,7 @@ public class UIMatching : UIBase {
 
             if (isPvpRank)
             {
-                PVPGrad grade = GetGrad(list[0].score);
+                PVPGrad grade = GetGrad(list[i].score);
                 matchArray[i].UpdateGrade(grade.gradIcon, grade.gradName);
             }
         }
@@ -191,7 +191,7 @@ public class UIMatching : UIBase {
 
             if (isPvpRank)
             {
-                PVPGrad grade = GetGrad(list[0].score);
+                PVPGrad grade = GetGrad(list[i].score);
                 matchArray_six[i].UpdateGrade(grade.gradIcon, grade.gradName);
             }
         }
