@@ -157,7 +157,7 @@ public class UIPiece : UIBase
         }
       
         // The gun's WeaponID also serves as the key into ItemsDB to find its source list.
-        Items item = DataCenter.Instance.ItemsDB[gun.WeaponID];
+        Items item = gun != null ? DataCenter.Instance.ItemsDB[gun.WeaponID] : null;
         string[] weapons;
         if (item != null && !string.IsNullOrEmpty(item.get))
         {
@@ -406,7 +406,7 @@ public class UIPiece : UIBase
                     break;
                 case LevelType.Level_Weapon_Master:
                     levelType = 9;
-                    if (LevelTypeMgr.IsModeUnLock(LevelType.Level_Treasure_Type, true))
+                    if (LevelTypeMgr.IsModeUnLock(LevelType.Level_Weapon_Master, true))
                     {
                         MatchDataMgr.Instance.SetMatchType(MatchDataMgr.MatchType.Master);
                         UIPVPMgr.Instance.LoadUI(CloseStorageAndPiece, UIPVPMgr.UIPVPType.Master);
