@@ -59,9 +59,12 @@ public class UIRank : UIBase {
                 for (int i = 0; i < list.Count; i++)
                 {
                     names[i].text = list[i].name;
+                    names[i].gameObject.SetActive(true);
                     waves[i] = transform.Find("rank/rank" + (i + 1) + "/wave").GetComponent<UILabel>();
+                    waves[i].gameObject.SetActive(true);
                     waves[i].text =list[i].wave_num.ToString();
                     scores[i].text = list[i].score.ToString();
+                    scores[i].gameObject.SetActive(true);
                 }
                 // Rows past the end of the list are hidden.
                 for (int i = list.Count; i < 6; i++)
@@ -110,7 +113,7 @@ public class UIRank : UIBase {
 
                     scores[i].text = list[i].score.ToString();
                 }
-                for (int i = list.Count; i < 5; i++)
+                for (int i = list.Count; i < 6; i++)
                 {
                     names[i].gameObject.SetActive(false);
                     ranks[i] = transform.Find("rank/rank" + (i + 1) + "/txtIcon").GetComponent<UITexture>();
