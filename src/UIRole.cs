@@ -571,6 +571,7 @@ public partial class UIRole : UIBase
         uitop.RefreshCombat();
         // The list is rebuilt so the dress and undress buttons match the role now equipped.
         OnToggleType();
+        playerName = selectGo.name;
         ChangeModel(RoleMgr.Instance.GetRole(id));
     }
 
