@@ -134,13 +134,13 @@ public class UISetting : UIBase
 	{
 		// One tap moves the stored value by 1, which is 0.01 on the slider. For example, 71
 		// becomes 70 and the slider shows 0.70.
-		sensitivity.Floating -= 1;
+		sensitivity.Floating = Mathf.Max(sensitivity.Floating - 1, 0);
 		float Temp = sensitivity.Floating / 100;
 		sldSensitivity.Set(Temp, true);
 	}
 	void OnClickAdd(GameObject go)
 	{
-		sensitivity.Floating += 1;
+		sensitivity.Floating = Mathf.Min(sensitivity.Floating + 1, 100);
 		float Temp = sensitivity.Floating / 100;
 		sldSensitivity.Set(Temp, true);
 	}
