@@ -147,17 +147,19 @@ public class UISign : UIBase
 		if (SignMgr.Instance.dayIndex == 1)
 		{//第二天签到话费礼包
 			bool haveGold = false;
+			int goldIndex = 0;
 			for (int i = 0; i < SignModel.Datas.Count; i++)
 			{
 				if ((int)SignModel.Datas[i].ActiveType == 6)
 				{
 					haveGold = true;
+					goldIndex = i;
 					break;
 				}
 			}
 			if (haveGold)
 			{
-				LevelRewardActionMgr.Instance.LoadPhoneUI(SignModel.GetGoodStandardData(SignModel.Datas[0].GoodsID, 6), 6, 0,"签到活动");
+				LevelRewardActionMgr.Instance.LoadPhoneUI(SignModel.GetGoodStandardData(SignModel.Datas[goldIndex].GoodsID, 6), 6, 0,"签到活动");
 			}
 			else
 			{
