@@ -57,7 +57,7 @@ public class UITargetFinish : MonoBehaviour
 	{
 		panel.Hide();
 		// Alpha goes back to 1 after a fade so the next Show is visible. DOKill stops any scale
-		// tween still running.
+		// or fade tween still running.
 		lblDes.alpha = 1f;
 		sprBg.alpha = 1f;
 		sprHook.alpha = 1f;
@@ -69,11 +69,11 @@ public class UITargetFinish : MonoBehaviour
 	/// </summary>
 	public void FadeMe(float tweenTime)
 	{
-		DOTween.To(()=>lblDes.alpha, (x)=>lblDes.alpha = x, 0f, tweenTime);
-		DOTween.To(()=>sprBg.alpha, (x)=>sprBg.alpha = x, 0f, tweenTime);
+		DOTween.To(()=>lblDes.alpha, (x)=>lblDes.alpha = x, 0f, tweenTime).SetTarget(transform);
+		DOTween.To(()=>sprBg.alpha, (x)=>sprBg.alpha = x, 0f, tweenTime).SetTarget(transform);
 		// All three fades share one duration, so only the last one needs the OnComplete that hides
 		// the banner.
-		DOTween.To(()=>sprHook.alpha, (x)=>sprHook.alpha = x, 0f, tweenTime).OnComplete(()=>
+		DOTween.To(()=>sprHook.alpha, (x)=>sprHook.alpha = x, 0f, tweenTime).SetTarget(transform).OnComplete(()=>
 		                                                                                 {
 			Hide();
 		});
