@@ -110,6 +110,11 @@ public class UITreasureClearance : UIBase
         lblTitle.text = "获得补给箱:" + boxNum;
         lblGold.text = (gold).ToString ();
         lblDiamond.text = (diamond).ToString ();
+        for (int j = 0; j < rawardItemGoods.Count; j++)
+        {
+            NGUITools.Destroy(rawardItemGoods[j].trans.gameObject);
+        }
+        rawardItemGoods.Clear();
         int count = dropGoodsList.Count;
         for( int i=0;i<count; i++ )
         {
@@ -117,10 +122,11 @@ public class UITreasureClearance : UIBase
             if (dropGoodsList[i].Number <= 0)
                 continue;
             // Each entry clones the template item under the grid. Slots from an earlier InitData
-            // call are kept, so a second call adds to them.
+            // call are removed before the new ones are added.
             GameObject go = NGUITools.AddChild(rewardItemGrid.gameObject, rewardItemPrefab);
             RawardItemGood rid = new RawardItemGood();
             rid.trans = go.transform;
+            rawardItemGoods.Add(rid);
             rid.txtSpecialReward = rid.trans.Find("Texture").GetComponent<UITexture>();
             rid.lblSpecialReward = rid.trans.Find("Label").GetComponent<UILabel>();
             rid.lblSpecialReward.text = GoodsFactory.GetGoodsName(dropGoodsList[i]) + "*" + dropGoodsList[i].Number;

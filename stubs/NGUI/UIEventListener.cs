@@ -73,6 +73,14 @@ public static class NGUITools
         }
         return go;
     }
+
+    /// <summary>Takes the object out of its parent at once, so grids no longer count it, and destroys it.</summary>
+    public static void Destroy(Object obj)
+    {
+        GameObject go = obj as GameObject;
+        if (go != null) go.transform.parent = null;
+        Object.Destroy(obj);
+    }
 }
 
 /// <summary>NGUI's list type; the game only fills its shared pool of buffers.</summary>
