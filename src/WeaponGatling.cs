@@ -40,12 +40,15 @@ public class WeaponGatling : WeaponBase
   protected override void Update()
   {
     base.Update();
-    if (!isFiring && GatGuan != null)
+    if (GatGuan != null)
     {
       if (rotSpeed > 0.05f)
       {
         GatGuan.Rotate(0f, rotSpeed, 0);
-        rotSpeed = Mathf.Lerp(rotSpeed, 0, rotOutA * Time.deltaTime);
+        if (!isFiring)
+        {
+          rotSpeed = Mathf.Lerp(rotSpeed, 0, rotOutA * Time.deltaTime);
+        }
       }
     }
     // Cleared every frame; Fire must set it again for the barrel to count as firing.
