@@ -139,7 +139,7 @@ public class WeaponLauncher : WeaponBase
           case LaunchType.RealPhysic:
           {
               var rig = projector.GetComponent<Rigidbody>();
-              rig.velocity = transform.forward*InitProjSettings.Speed;
+              rig.velocity = direction.normalized*InitProjSettings.Speed;
               rig.SetDensity(1.5f);
               rig.WakeUp();
               rig.useGravity = true;
