@@ -10,7 +10,10 @@ public class WeaponStormgun : WeaponBase
     base.Initialize(agent, gunData);
     fireCount = 0;
     canScrollOffset = false;
-    muzzleMater.SetTextureOffset(materPropertyName, new Vector2(defaultMaterOffsetX, 0));
+    if (muzzleMater)
+    {
+      muzzleMater.SetTextureOffset(materPropertyName, new Vector2(defaultMaterOffsetX, 0));
+    }
   }
 
   public Material muzzleMater;
