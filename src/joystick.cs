@@ -136,7 +136,7 @@ public class joystick : MonoBehaviour
 
     private void OnPress(bool isPressed)
     {
-        if (isForBid)
+        if (isForBid && (isPressed || !isHolding))
         {
             Debugger.Log("joystick is forbid!");
             return;
