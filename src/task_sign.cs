@@ -30,9 +30,9 @@ public class task_sign : MonoBehaviour
     public static Vector3 WorldToUI(Vector3 pos)
     {
         Vector3 tarPos = Camera.main.WorldToScreenPoint(pos);
-        // Projects onto UICamera.currentCamera, the camera NGUI set for the current event, not
-        // UICamera.mainCamera.
-        Vector3 wordPos = UICamera.currentCamera.ScreenToWorldPoint(tarPos);
+        // Projects onto UICamera.mainCamera, the main UI camera, not
+        // UICamera.currentCamera.
+        Vector3 wordPos = UICamera.mainCamera.ScreenToWorldPoint(tarPos);
         wordPos.z = 0;
         return wordPos;
     }
