@@ -21,10 +21,10 @@ public class ShowUIAction : GuideBaseAction {
         string[] uis = param.Split(',');
         for (int i=0;i<uis.Length;i++)
         {
-            GameObject ui = GameObject.Find(GuideDefine.GUIDEUI_ROOT_PATH + uis[i]);
+            Transform ui = GameObject.Find("Client").transform.Find("UI Root/" + uis[i]);
             if (ui != null)
             {
-                ui.SetActive(true);
+                ui.gameObject.SetActive(true);
             }
         }
     }
