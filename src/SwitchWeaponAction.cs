@@ -26,8 +26,8 @@ public class SwitchWeaponAction : GuideBaseAction
         }
         // The guide background is the tap target; tapping anywhere on it ends the step.
         string btnPath = "Guide/" + "bg";
-        string path = GuideDefine.GUIDEUI_ROOT_PATH + btnPath;
-        clickObject = GameObject.Find(path);
+        string path = "UI Root/" + btnPath;
+        clickObject = GameObject.Find("Client").transform.Find(path).gameObject;
         clickObject.SetActive(true);
         UIEventListener.Get(clickObject).onClick += ClickListener;
 
