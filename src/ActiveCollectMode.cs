@@ -289,10 +289,8 @@ public class ActiveCollectMode : IActiveMode
                 this.RecordAddGoods(res.exchange_goods_list);
                 UploadPhone(res.exchange_goods_list);
             }
-            else
+            else if (res != null)
             {
-                // Reached also when res is null, in which case reading RetCode throws before the
-                // listener is removed.
                 TipMgr.Instance.SetNetTipInfo(res.RetCode);
             }
         }
@@ -360,7 +358,7 @@ public class ActiveCollectMode : IActiveMode
 
                 GetOver();
             }
-            else
+            else if (res != null)
             {
                 TipMgr.Instance.SetNetTipInfo(res.RetCode);
             }
