@@ -217,7 +217,7 @@ public class ActiveCoolSummerMgr
                 m_curTime = UnGfx.ConvertIntDateTime(res.cur_timestamp_ins);
                 CallBack.Invoke();
             }
-            else
+            else if (res != null)
             {
                 TipMgr.Instance.SetNetTipInfo(res.RetCode);
             }
@@ -310,7 +310,7 @@ public class ActiveCoolSummerMgr
                 m_GoodsInfoList = res.reward_list;
                 CallBack.Invoke();
             }
-            else
+            else if (res != null)
             {
                 TipMgr.Instance.SetNetTipInfo(res.RetCode);
             }
