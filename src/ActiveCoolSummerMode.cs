@@ -225,7 +225,7 @@ public class ActiveCoolSummerMode : IActiveMode
             {
                 POPMgr.POPWindow(POPMgr.POPTYPE.ChangeName, new string[] { res.Name });
             }
-            else
+            else if (res != null)
             {
                 TipMgr.Instance.SetNetTipInfo(res.RetCode);
             }
