@@ -236,7 +236,7 @@ public class ActiveIntegralRankMgr
             {
                 POPMgr.POPWindow(POPMgr.POPTYPE.ChangeName, new string[] { res.Name });
             }
-            else
+            else if (res != null)
             {
                 TipMgr.Instance.SetNetTipInfo(res.RetCode);
             }
