@@ -460,7 +460,7 @@ public class LevelRewardActionMgr
                 }
                 TipMgr.Instance.setTipInfo ("上传成功");
 				DataStatistics.StatisticsActivityButton(curActiveType + "_提交");
-            } else {
+            } else if (rsp != null) {
                 TipMgr.Instance.SetNetTipInfo (rsp.RetCode);
             }
         }
