@@ -153,7 +153,7 @@ public class ModeArderMgr
                 // The activity screen closes this one through CloseSelf once it has loaded.
                 UIActiveMgr.Instance.LoadUI(CloseSelf);
             }
-            else
+            else if (res != null)
             {
                 //网络请求失败则弹出错误提示
                 TipMgr.Instance.SetNetTipInfo(res.RetCode);
