@@ -250,7 +250,7 @@ public class UIArderMgr
                 //随机名字成功
                 POPMgr.POPWindow(POPMgr.POPTYPE.ChangeName, new string[] { res.Name });
             }
-            else
+            else if (res != null)
             {
                 //网络请求失败则弹出错误提示
                 TipMgr.Instance.SetNetTipInfo(res.RetCode);
