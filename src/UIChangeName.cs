@@ -64,7 +64,7 @@ public class UIChangeName : UIBase
 
                 HttpHelper.HH.SendMsg(rallario.CSCmdType.UPLOAD_ROLE_REQ, req);
             }
-            else
+            else if (body != null)
             {
                 TipMgr.Instance.SetNetTipInfo(body.RetCode);
             }
@@ -83,7 +83,7 @@ public class UIChangeName : UIBase
                 Messenger.Broadcast("MSG_CREATE_ROLE_SUCCEED");
                 Close(20f);
             }
-            else
+            else if (body != null)
             {
                 TipMgr.Instance.SetNetTipInfo(body.RetCode);
             }
