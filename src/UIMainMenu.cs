@@ -672,7 +672,7 @@ public class UIMainMenu : UIBase
                 // A next delay of 0 means this was the final gift in the series.
                 bIsFinished = res.next_delay == 0 ? true : false;
             }
-            else
+            else if (res != null)
             {
                 TipMgr.Instance.SetNetTipInfo(res.RetCode);
             }
@@ -1027,7 +1027,7 @@ public class UIMainMenu : UIBase
                 SignMgr.Instance.SetToday(UnGfx.ConvertIntDateTime(res.cur_timestamp_ins));
                 SignMgr.Instance.LoadUI();
             }
-            else
+            else if (res != null)
             {
                 TipMgr.Instance.SetNetTipInfo(res.RetCode);
             }
@@ -1083,7 +1083,7 @@ public class UIMainMenu : UIBase
                 PVPRankMgr.Instance.LoadUI(CloseMain, res, msg.Head.timestamp);
             }
         }
-        else
+        else if (res != null)
         {
             TipMgr.Instance.SetNetTipInfo(res.RetCode);
         }
@@ -1099,7 +1099,7 @@ public class UIMainMenu : UIBase
         {
             POPMgr.POPWindow(POPMgr.POPTYPE.ChangeName, response.Name);
         }
-        else
+        else if (response != null)
         {
             TipMgr.Instance.SetNetTipInfo(response.RetCode);
         }
