@@ -22,7 +22,7 @@ public class ActiveCheckinMode : IActiveMode
 
     public void Close()
     {
-        allCheckinItems.Clear();
+        if (allCheckinItems != null) allCheckinItems.Clear();
         allCheckinItems = null;
         operateCenter = null;
 
