@@ -39,12 +39,12 @@ public class ActiveLimitMode : IActiveMode
 
     #region 接口函数
     /// <summary>
-    /// Assumes the window was loaded, since the lists are created in InitDataList.
+    /// The lists are null until the window has loaded, since they are created in InitDataList.
     /// </summary>
     public void Close()
     {
-        allRankItems.Clear(); allRankItems = null;
-        allRewardItems.Clear(); allRewardItems = null;
+        if (allRankItems != null) allRankItems.Clear(); allRankItems = null;
+        if (allRewardItems != null) allRewardItems.Clear(); allRewardItems = null;
         operateCenter = null;
         if (limitWin != null)
         {
