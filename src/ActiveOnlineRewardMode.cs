@@ -308,13 +308,14 @@ public class ActiveOnlineRewardMode : IActiveMode
                         // The cost uses the selected row's collectItemID and curNeedNum, which
                         // this mode never sets.
                         GoodsFactory.CostGoods(GoodsFactory.Types.TFire_Item, selectActiveTaskItem.collectItemID, selectActiveTaskItem.curNeedNum);
+                        var claimedTaskID = selectActiveTaskItem.taskID;
                         activeModel.SetLocalData((ObscuredInt)selectActiveTaskItem.activeID, (ObscuredInt)selectState, (ObscuredInt)selectActiveTaskItem.taskID, (ObscuredInt)GetRewardState.AlreadyGet);
                         RefreshUI(m_activeData);
-                        activeModel.SetLocalDataByPhone((ObscuredInt)selectActiveTaskItem.activeID, (ObscuredInt)selectState, (ObscuredInt)selectActiveTaskItem.taskID, (ObscuredInt)GetRewardState.NotUpload);
+                        activeModel.SetLocalDataByPhone((ObscuredInt)selectActiveTaskItem.activeID, (ObscuredInt)selectState, (ObscuredInt)claimedTaskID, (ObscuredInt)GetRewardState.NotUpload);
 
                         Action action = () =>
                         {
-                            activeModel.SetLocalDataByPhone((ObscuredInt)selectActiveTaskItem.activeID, (ObscuredInt)selectState, (ObscuredInt)selectActiveTaskItem.taskID, (ObscuredInt)GetRewardState.Complate);
+                            activeModel.SetLocalDataByPhone((ObscuredInt)selectActiveTaskItem.activeID, (ObscuredInt)selectState, (ObscuredInt)claimedTaskID, (ObscuredInt)GetRewardState.Complate);
                             TipMgr.Instance.setTipInfo("领取成功");
                         };
                         LevelRewardActionMgr.Instance.LoadUIUploadPhone("领取奖励", selectSimpleActive.type, selectSimpleActive.id, res.exchange_goods_list, action, this.Close);
