@@ -325,7 +325,7 @@ public class EndlessComp : ModeCompBase
         goldTwoDimensional[index].transform.localScale = Vector3.one;
         // Converts the enemy's world position to the screen through the game camera, then to the
         // UI camera's world space.
-        goldTwoDimensional[index].transform.localPosition = UICamera.currentCamera.ScreenToWorldPoint(GameCamera.Instance.MainCamera.WorldToScreenPoint(pos));
+        goldTwoDimensional[index].transform.localPosition = UICamera.mainCamera.ScreenToWorldPoint(GameCamera.Instance.MainCamera.WorldToScreenPoint(pos));
         goldTwoDimensional[index].SetActive(true);
         goldTwoDimensional[index].transform.Find("ef_jinbi_huishou/ef_Gold_collect").GetComponent<Animation>().Play();
         TweenPosition.Begin(goldTwoDimensional[index], 0.5f, BattleMgr.Ins.uiBattle.gold.transform.localPosition).SetOnFinished
