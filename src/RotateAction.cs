@@ -119,7 +119,7 @@ public class RotateAction : GuideBaseAction
         //屏幕坐标
         enemyPos = Camera.main.WorldToScreenPoint(enemyPos);
         //UI坐标
-        enemyPos = UICamera.currentCamera.ScreenToWorldPoint(enemyPos);
+        enemyPos = UICamera.mainCamera.ScreenToWorldPoint(enemyPos);
         kuangObj = GuideMgr.Instance.uiGuide.kuangObject;
         kuangObj.transform.position = enemyPos;
 
