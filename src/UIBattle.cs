@@ -1416,7 +1416,7 @@ public class UIBattle : UIBase
 	{
 		// Projects a world point to screen pixels with the main camera, then back into the NGUI
 		// camera's world space, so widgets placed there overlay the 3D target.
-		return UICamera.currentCamera.ScreenToWorldPoint(Camera.main.WorldToScreenPoint(position));
+		return UICamera.mainCamera.ScreenToWorldPoint(Camera.main.WorldToScreenPoint(position));
 	}
 
 	public void AddItemToWeaponList(GunData data)
