@@ -363,7 +363,7 @@ public class UIHUDRoot : MonoBehaviour
         screenPos.z = 0;
 
         // 转化为UI对应的的本地坐标
-        num.transform.localPosition = transform.InverseTransformPoint(UICamera.currentCamera.ScreenToWorldPoint(screenPos));
+        num.transform.localPosition = transform.InverseTransformPoint(UICamera.mainCamera.ScreenToWorldPoint(screenPos));
         float ranX = Random.Range(-30f, 30f);
         float ranY = Random.Range(10f, 50f);
         // 弹出
