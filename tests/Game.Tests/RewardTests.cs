@@ -109,6 +109,8 @@ public class RewardTests
         Assert.Equal("收集兑换", Text(tabs + "/lblTitle"));
         Assert.Equal("七日签到", Text(tabs + "#3/lblTitle"));
         Click(player, tabs + "#3", 10);
+        // The event ends 30 days after the server started, a second or so ago.
+        Assert.Contains(Text("ActiveCheckinInfo/lblTime"), new[] { "活动剩余时间: 30天00时", "活动剩余时间: 29天23时" });
         const string day = "ActiveCheckinInfo/dayScrollView/dayGrid/checkinItem/";
         Assert.Equal("黄金*500", Text(day + "awardItem/content"));
         int gold = CurrencyMgr.Instance.Gold;
