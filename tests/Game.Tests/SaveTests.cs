@@ -26,4 +26,24 @@ public class SaveTests
         Assert.Equal(1, (int)back.GetLocalData(3, 12).level);
         Assert.Null(back.GetLocalData(2, 12));
     }
+
+    [Fact]
+    public void GoodsRecordsReadBackAfterOneIsCleared()
+    {
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "save-" + Guid.NewGuid().ToString("N"));
+        var model = new GoodStandardModel();
+        model.Load("goods");
+        model.AddGoodData(1001, 1, 5, 6, 0);
+        model.AddGoodData(1002, 1, 6, 3, 0);
+        model.ClearOne(model.Datas[0]);
+        model.AddGoodData(1003, 1, 7, 3, 0);
+
+        PlayerPrefs.Reload();
+        var back = new GoodStandardModel();
+        back.Load("goods");
+
+        Assert.Equal(2, back.Datas.Count);
+        Assert.Equal(6, (int)back.GetGoodStandardData(1002, 3).Number);
+        Assert.Equal(7, (int)back.GetGoodStandardData(1003, 3).Number);
+    }
 }
