@@ -76,6 +76,30 @@ public class StoryBattleTests
         player.Quit();
     }
 
+    [Fact]
+    public void TheFireButtonHeldThroughTheWinStopsFiringWhenTheBattleScreenCloses()
+    {
+        var player = GameRun.ToMainMenu(GameRun.NewDataFolder());
+        GameRun.TapGuide(player, "btn_story");
+        player.Frames(5);
+        GameRun.TapGuide(player, "btnStart");
+        Click(player, "Story/sprBg");
+        Click(player, "Story/sprBg");
+        player.Frames(30);
+
+        // The finger stays on the fire button through the win until the battle screen closes.
+        for (int i = 0; i < 60 && PlayerHost.Player.Find(Root + "Battle/ef_dianji_kaihuo") == null; i++) player.Frames(1);
+        Assert.Equal("", GameRun.Run(player, "press " + Root + "Battle/RockerFire"));
+        for (int i = 0; i < 100 && PlayerHost.Player.Find(Root + "Battle") != null; i++) player.Frames(5);
+        Assert.Null(PlayerHost.Player.Find(Root + "Battle"));
+        Assert.Empty(LevelSys.Instance.GetAllAliveNPC());
+        WeaponBase gun = LevelSys.Instance.GetHero().WeaponComponent.GetCurrentWeapon();
+        int clip = gun.ClipAmmo;
+        player.Frames(30);
+        Assert.Equal(clip, gun.ClipAmmo);
+        player.Quit();
+    }
+
     static void Click(PlayerHost.Player player, string path)
     {
         Assert.Equal("", GameRun.Run(player, "click " + Root + path));
