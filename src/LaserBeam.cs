@@ -8,14 +8,13 @@ public class LaserBeam : MonoBehaviour
 {
     public float MaxBeamLength = 50f;
 
-    private static RaycastHit[] s_hits = new RaycastHit[1];
-
     void Update()
     {
         float length = MaxBeamLength;
-        if (Physics.RaycastNonAlloc(transform.position, transform.forward, s_hits, MaxBeamLength, ~(1 << ObjectLayer.IgnoreRayCast), QueryTriggerInteraction.Ignore) > 0)
+        RaycastHit hit;
+        if (Physics.Linecast(transform.position, transform.position + transform.forward * MaxBeamLength, out hit, ~(1 << ObjectLayer.IgnoreRayCast), QueryTriggerInteraction.Ignore))
         {
-            length = s_hits[0].distance;
+            length = hit.distance;
         }
         Vector3 scale = transform.localScale;
         scale.z = length;
