@@ -291,7 +291,7 @@ public class EndlessEnemyMgrComp : ModeCompBase
         {
             for(int i = 0; i < birthPoints.Count; i++)
             {
-                pointIdx = UnityEngine.Random.Range(0, birthPoints.Count - 1);
+                pointIdx = UnityEngine.Random.Range(0, birthPoints.Count);
                 Vector3 playerPos = levelSys.GetHero().Transform.localPosition;
                 if(Vector3.Distance(playerPos, RandomPos(birthPoints[pointIdx].Position)) >= MinDist)
                     break;
