@@ -208,6 +208,7 @@ public class BossClearanceComp : ModeCompBase
         }
         else
         {
+            StopTimer();
             UnityEngine.Time.timeScale = 0.2f;
             Client.StartMonoCoroutine( PlayFailAnim(false));
             DataStatistics.StatisticsBossChallenge(ChapterState.HeroDeath, LevelSys.Instance.GetCurLevelID());
