@@ -60,6 +60,7 @@ public class DefendClearance : ModeCompBase
         }
         else
         {
+            StopTimer();
             Client.StartMonoCoroutine(PlayFailAnim(false));
         }
     }
