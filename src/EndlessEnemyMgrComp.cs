@@ -162,6 +162,8 @@ public class EndlessEnemyMgrComp : ModeCompBase
     TimeElapse elapse = new TimeElapse();
     void OnTimeOver()
     {
+        if (!levelSys.GetHero().IsAlive)
+            return;
         curWave++;
         BattleMgr.Ins.ShowWaveHint(curWave);
         GenerateEnemys();
