@@ -90,6 +90,13 @@ public class ChallengeModeTests
         player.Frames(30);
         Assert.Equal(3, (int)record.Difficulty);
         Assert.NotNull(BattleMgr.Ins.GetBoss());
+
+        // A loss: without fire the hero falls, the revive is declined, and the fight is one level easier.
+        for (int i = 0; i < 200 && LevelSys.Instance.GetHero().IsAlive; i++) player.Frames(30);
+        player.Frames(90);
+        Click(player, "ClearanceFail/btns/exit");
+        player.Frames(30);
+        Assert.Equal(2, (int)record.Difficulty);
         player.Quit();
     }
 
