@@ -97,10 +97,9 @@ public class MoveAction : GuideBaseAction
         string str1 = guideAttr.triggerFinish;
         string str2 = "boxcollider_";
         int index = str1.IndexOf(str2);
-        // triggerFinish must contain "boxcollider_" followed by a number; the length works only
-        // when that prefix starts at index 0. For example, "boxcollider_3" gives 3, which selects
-        // flock index 2.
-        int index2 = int.Parse(str1.Substring(index + str2.Length, str1.Length - str2.Length));
+        // triggerFinish must contain "boxcollider_" followed by a number. For example,
+        // "boxcollider_3" gives 3, which selects flock index 2.
+        int index2 = int.Parse(str1.Substring(index + str2.Length, str1.Length - index - str2.Length));
         GuideFlockDataCenter dataCenter = GuideMgr.Instance.GetGuideFlockDataCenter();
         LevelFlock flock = dataCenter.GetLevelGuideFlock(index2 - 1);
 
