@@ -151,6 +151,8 @@ public class UIBagCommonItem : MonoBehaviour {
         {
             btnDress.SetActive(false);
             btnUndress.SetActive(false);
+            sprPrice.gameObject.SetActive(true);
+            lblPrice.gameObject.SetActive(true);
             // The price icon follows goods unit. Other unit values keep the previous sprite.
             Goods goodDB = DataCenter.Instance.GoodsDB[temp.GetPlayerConfigAttr().goods_id];
             if (goodDB.unit == 8)
