@@ -37,6 +37,10 @@ public class BagTests
         Assert.Equal(1102, (int)GunMgr.Instance.GetEquipGunByType(GunMgr.GunType.Regula).WeaponID);
         Assert.NotNull(PlayerHost.Player.Find(Root + "BagCommon/ScrollView/Grid/1102/btn_undress"));
         Assert.StartsWith("AK47", Text("StoryCommon/WeaponInfo/weaponType1/subItem/name"));
+        // The roles, shown on the cards the guns had, carry no gun's not-for-sale note.
+        Click(player, "StoryCommon/WeaponInfo/weaponType4");
+        Click(player, "StoryCommon/RoleInfo/Sprite");
+        Assert.Null(PlayerHost.Player.Find(Root + "BagCommon/ScrollView/Grid/10001/sprFor"));
         Click(player, "BagCommon/btnClose");
         Assert.Null(PlayerHost.Player.Find(Root + "BagCommon"));
         Click(player, "Level/Top/return");
