@@ -67,6 +67,9 @@ public class MoreScreenTests
         Assert.NotNull(Find("Battle/RockerFire"));
         Click(player, "Setting/Container/switch3", 1);
         Assert.Null(Find("Battle/RockerFire"));
+        // The sensitivity's minus stops at 0, the slider's end.
+        for (int i = 0; i < 80; i++) Click(player, "Setting/Container/slider/minus", 0);
+        Assert.Equal(0f, CVar.GetSafeCvar(GameSet.SetSensitivity, 71f).Floating);
         Click(player, "Setting/Container/btn_continue", 2);
         Assert.True(Time.time > time);
 
