@@ -11,7 +11,7 @@ public class UIMasterWeaponMgr
 
 	private int gunID;
 
-    private Action<int> ug = delegate (int a)
+    private Action<int> clickChange = delegate (int a)
     {
     };
 
@@ -19,11 +19,11 @@ public class UIMasterWeaponMgr
     {
         add
         {
-            this.ug = (Action<int>)Delegate.Combine(this.ug, value);
+            this.clickChange = (Action<int>)Delegate.Combine(this.clickChange, value);
         }
         remove
         {
-            this.ug = (Action<int>)Delegate.Remove(this.ug, value);
+            this.clickChange = (Action<int>)Delegate.Remove(this.clickChange, value);
         }
     }
 
@@ -76,9 +76,9 @@ public class UIMasterWeaponMgr
 	private void Click(GameObject go)
 	{
 		this.master.StopTimer();
-		if (this.ug != null)
+		if (this.clickChange != null)
 		{
-			this.ug(this.gunID);
+			this.clickChange(this.gunID);
 		}
 	}
 }
