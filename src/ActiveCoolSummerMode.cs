@@ -250,7 +250,7 @@ public class ActiveCoolSummerMode : IActiveMode
         m_window.m_lblTimeT.text = string.Format("距活动结束：{0}天{1}小时{2}分钟", _timediff.Days, _timediff.Hours, _timediff.Minutes);
     }
 
-    private void rl()
+    private void RequestServerTime()
     {
         // 服务器时间
         ActiveCoolSummerMgr.Instance.GetServerTime(OnTime);

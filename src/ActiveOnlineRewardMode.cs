@@ -340,7 +340,7 @@ public class ActiveOnlineRewardMode : IActiveMode
         }
     }
 
-    void rq()
+    void GetOver()
     {
         activeModel.SetLocalDataByPhone((ObscuredInt)selectActiveTaskItem.activeID, (ObscuredInt)selectState, (ObscuredInt)selectActiveTaskItem.taskID, (ObscuredInt)GetRewardState.Complate);
         TipMgr.Instance.setTipInfo("领取成功");
