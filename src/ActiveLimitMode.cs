@@ -300,7 +300,7 @@ public class ActiveLimitMode : IActiveMode
 
     void Participation(GameObject GO)
     {
-        HttpHelper.HH.SendMsg((CSCmdType)1001, new CSRandNameReq() { Sex = 1});
+        HttpHelper.HH.SendMsg(CSCmdType.CS_RAND_NAME_REQ, new CSRandNameReq() { Sex = 1});
     }
 
     /// <summary>
