@@ -263,9 +263,9 @@ namespace GameServer
         {
             if (role == null) return new CSMatchRes { RetCode = Code(RetCode.EnmUnregistered), match_type = req.match_type };
             if (req.match_type == (int)EnmPvpType.EnmDoubletap && !enrolled) return new CSMatchRes { RetCode = Code(RetCode.EnmNotParticipateIn), match_type = req.match_type };
-            if (req.match_type < 1 || req.match_type > 3) return new CSMatchRes { RetCode = Code(RetCode.EnmParmError), match_type = req.match_type };
+            if (req.match_type < (int)EnmPvpType.EnmPvp || req.match_type > (int)EnmPvpType.EnmDoubletap) return new CSMatchRes { RetCode = Code(RetCode.EnmParmError), match_type = req.match_type };
             var res = new CSMatchRes { match_type = req.match_type };
-            int rankType = req.match_type == (int)EnmPvpType.EnmScufflePvp ? 3 : 1;
+            int rankType = req.match_type == (int)EnmPvpType.EnmScufflePvp ? (int)EnmRankType.EnmRankScuffle : (int)EnmRankType.EnmRankPvp;
             int points = MyRow(rankType).score;
             for (int i = 0; i < (req.match_type == (int)EnmPvpType.EnmPvp ? 9 : 5); i++)
             {
@@ -296,7 +296,7 @@ namespace GameServer
         {
             if (role == null) return new CSEndFightRes { RetCode = Code(RetCode.EnmUnregistered), is_victory = req.is_victory };
             if (fightType == 0) return new CSEndFightRes { RetCode = Code(RetCode.EnmConditionFaild), is_victory = req.is_victory };
-            Entry mine = Mine(req.type == 2 ? 3 : 1);
+            Entry mine = Mine(req.type == 2 ? (int)EnmRankType.EnmRankScuffle : (int)EnmRankType.EnmRankPvp);
             int score = req.is_victory ? 20 + req.kill_num : -10;
             if (req.is_mvp) score += 5;
             if (req.type == 2) score = req.kill_num;
@@ -325,7 +325,7 @@ namespace GameServer
         IExtensible ScoreReward(CSGetScoreRewardReq req)
         {
             if (role == null) return new CSGetScoreRewardRes { RetCode = Code(RetCode.EnmUnregistered) };
-            RankInfo mine = MyRow(1);
+            RankInfo mine = MyRow((int)EnmRankType.EnmRankPvp);
             if (mine.rank == 0) return new CSGetScoreRewardRes { RetCode = Code(RetCode.EnmConditionFaild) };
             if (scoreRewardTime / 86400 == Today) return new CSGetScoreRewardRes { RetCode = Code(RetCode.EnmRepeatGet) };
             scoreRewardTime = Now;
@@ -587,7 +587,7 @@ namespace GameServer
             // A PVP season is named by its rank id; one that has not begun has no reward.
             uint n = seasons && req.active_id != 0 ? (uint)(req.active_id - a.Id) : 0, length = End - start;
             if (n > Season) { res.RetCode = Code(RetCode.EnmParmError); return res; }
-            RankInfo mine = MyRow(a.Type == (int)EnmActiveType.EnmActiveTypeCoolSummer ? 4 : 1);
+            RankInfo mine = MyRow(a.Type == (int)EnmActiveType.EnmActiveTypeCoolSummer ? (int)EnmRankType.EnmRankTypeActive : (int)EnmRankType.EnmRankPvp);
             res.rank_num = mine.rank;
             res.score = mine.score;
             res.receive_reward_rule = "按排名发放奖励";
