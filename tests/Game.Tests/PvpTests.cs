@@ -166,7 +166,7 @@ public class PvpTests
         Click(player, "MainMenu/Container/btn_relax");
         player.Frames(30);
         Assert.Equal("scene_crossroads", EngineHost.CurrentScene);
-        Assert.Equal(210301, LevelSys.Instance.GetCurLevelID());
+        Assert.Equal(LevelID.normalL210301, LevelSys.Instance.GetCurLevelID());
         for (int i = 0; i < 40 && PlayerHost.Player.Find(Root + "Battle/sprMissionSuccess") == null; i++) player.Frames(10);
         player.Frames(120);
         Click(player, "LevelClearance/success/btns/exit");
