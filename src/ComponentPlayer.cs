@@ -122,7 +122,7 @@ public class ComponentPlayer : MonoBehaviour
             return;
         }
         AgentActionWeaponChange action = AgentActionFactory.Create(AgentActionFactory.Type.WeaponChange) as AgentActionWeaponChange;
-        action.weaponID = (int)gun.WeaponID;
+        action.weaponID = gun.WeaponID;
         Owner.BlackBoard.ActionAdd(action);
     }
 

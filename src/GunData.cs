@@ -116,7 +116,7 @@ public class GunData : ActorDataComp
 
     WeaponPromote GetAttr(int level, int grade)
     {
-        WeaponPromote row = DataCenter.Instance.WeaponPromoteDB[(int)WeaponID * 100 + grade];
+        WeaponPromote row = DataCenter.Instance.WeaponPromoteDB[WeaponID * 100 + grade];
         WeaponPromote attr = (WeaponPromote)row.Clone();
         attr.firePower = row.firePower + row.firePowerUp * (level - 1);
         return attr;

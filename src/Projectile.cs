@@ -207,7 +207,7 @@ public class Projectile : MonoBehaviour
     {
         ExplosionImpulse explosion = new ExplosionImpulse();
         explosion.Agent = Agent;
-        explosion.Damage = (float)Gundata.curAttr.firePower * CritDamage;
+        explosion.Damage = Gundata.curAttr.firePower * CritDamage;
         explosion.WeaponID = WeaponID;
         explosion.WeaponType = Gundata.WeaponConfig.weaponType;
         explosion.BuffID = BuffID;

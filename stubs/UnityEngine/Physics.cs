@@ -129,8 +129,7 @@ namespace UnityEngine
             isGrounded = motion.y <= 0f;
             if (motion.y < 0f)
             {
-                Bounds b = bounds;
-                Vector3 foot = new Vector3(pos.x, pos.y + b.min.y - transform.position.y + 0.01f, pos.z);
+                Vector3 foot = new Vector3(pos.x, pos.y + bounds.min.y - transform.position.y + 0.01f, pos.z);
                 RaycastHit hit;
                 bool below = Physics.Cast(foot, Vector3.zero, Vector3.down, Mathf.Infinity, -1, QueryTriggerInteraction.Ignore, this, out hit);
                 if (below) pos.y -= Math.Min(-motion.y, Math.Max(0f, hit.distance - 0.01f));
