@@ -20,8 +20,7 @@ public class HallTests
     [Fact]
     public void TheShopSellsAGunForTheGoldShownAndRefusesWhatTheGoldCannotPay()
     {
-        string data = GameRun.NewDataFolder();
-        var player = GameRun.ToMainMenu(data);
+        var player = GameRun.ToMainMenu(GameRun.NewDataFolder());
         Click(player, "MainMenu/base/btn_shop", 10);
         Click(player, "Shop/left_tool/btn_weapon");
         int price = int.Parse(Text("Shop/right_tab/scroll/Grid/4/price/lbl_num"));
