@@ -64,7 +64,7 @@ public class LevelBatchDataCenter
         }
     }
 
-    #region the GetPod method
+    #region Getters
     public GameObject GetEnemyRoot()
     {
         return m_SceneConnaturalRoot;
