@@ -220,7 +220,7 @@ public class TaskMgr
                 case TaskType.Active_4thDay:
                     // 七日挑战：未解锁的天不算
                     int day = entry.taskType - TaskType.Active_1thDay;
-                    if (startTime <= 0 || (DateTime.ParseExact(activeNetTime.ToString(), "yyyyMMdd", null) - DateTime.ParseExact(startTime.ToString(), "yyyyMMdd", null)).Days >= day)
+                    if (startTime <= 0 || UnGfx.DateDiffDay(activeNetTime, startTime) >= day)
                     {
                         activeCanGet[day]++;
                     }

@@ -446,16 +446,9 @@ public class UIActiveChallengeMgr
         var m = LocalStorageMgr.Instance.GetLocalData<StorageModel>(GoodsFactory.Types.TFire_SevenDayStartTime);
         var startTime = int.Parse(m.SaveValue);
         ui.lockGroup[0].SetActive(false);
-        ui.lockGroup[1].SetActive(DayDiff(netTime, startTime) < 1);
-        ui.lockGroup[2].SetActive(DayDiff(netTime, startTime) < 2);
-        ui.lockGroup[3].SetActive(DayDiff(netTime, startTime) < 3);
-    }
-
-    private static int DayDiff(int to, int from)
-    {
-        DateTime a = DateTime.ParseExact(to.ToString(), "yyyyMMdd", null);
-        DateTime b = DateTime.ParseExact(from.ToString(), "yyyyMMdd", null);
-        return (a - b).Days;
+        ui.lockGroup[1].SetActive(UnGfx.DateDiffDay(netTime, startTime) < 1);
+        ui.lockGroup[2].SetActive(UnGfx.DateDiffDay(netTime, startTime) < 2);
+        ui.lockGroup[3].SetActive(UnGfx.DateDiffDay(netTime, startTime) < 3);
     }
 
     void RefreshRedDot()
@@ -466,7 +459,7 @@ public class UIActiveChallengeMgr
         var startTime = int.Parse(m.SaveValue);
         for (int i = 0; i < ui.btnGroup.Length; i++)
         {
-            ui.btnGroup[i].transform.Find("Dot").gameObject.SetActive(TaskMgr.Instance.GetActiveCanGet(i) && !(DayDiff(netTime, startTime) < i));
+            ui.btnGroup[i].transform.Find("Dot").gameObject.SetActive(TaskMgr.Instance.GetActiveCanGet(i) && !(UnGfx.DateDiffDay(netTime, startTime) < i));
         }
         ui.btnLottery.transform.Find("Dot").gameObject.SetActive(ItemMgr.Instance.GetItemNum(5001) > 0);
     }

@@ -159,6 +159,14 @@ public static class UnGfx
     {
         return (from.Date - to.Date).Days;
     }
+
+    /// <summary>
+    /// 两个 yyyyMMdd 日期数相差的日历天数，from 晚于 to 时为正
+    /// </summary>
+    public static int DateDiffDay(int from, int to)
+    {
+        return DateDiffDay(DateTime.ParseExact(from.ToString(), "yyyyMMdd", null), DateTime.ParseExact(to.ToString(), "yyyyMMdd", null));
+    }
     #endregion
 
     #region 数学
