@@ -72,8 +72,7 @@ public class ActiveCheckinMode : IActiveMode
     {
         uint endTimeStamp = res.checkin_info.end_time_stamp > operateCenter.curTimeStamp
             ? res.checkin_info.end_time_stamp - operateCenter.curTimeStamp : 0;
-        TimeSpan remainSpan = TimeSpan.FromSeconds(endTimeStamp);
-        checkinWindow.lblTime.text = "活动剩余时间: " + string.Format("{0:D2}天{1:D2}时", remainSpan.Days, remainSpan.Hours);
+        checkinWindow.lblTime.text = "活动剩余时间: " + string.Format("{0:D2}天{1:D2}时", UnGfx.ConvertToDay(endTimeStamp), UnGfx.ConvertToHours(endTimeStamp));
         ShowCheckinItem(res.checkin_info.checkin_goods_info_list);      
     }
 
