@@ -67,7 +67,8 @@ public class ActivePVPRankMode : IActiveMode
             pvpWindow.scrollView.gameObject.SetActive(true);
             pvpWindow.RefreshUI(curPVPInfo.reward_info);
 
-            if (OperateCenter.Instance.curTimeStamp >= curPVPInfo.end_time_stamp && OperateCenter.Instance.GetDuringActive( rallario.EnmActiveType.EnmActiveTypePvpRank ) != null && OperateCenter.Instance.curTimeStamp <= OperateCenter.Instance.GetDuringActive( rallario.EnmActiveType.EnmActiveTypePvpRank ).end_timestamp)
+            var pvpRankActive = OperateCenter.Instance.GetDuringActive( rallario.EnmActiveType.EnmActiveTypePvpRank );
+            if (OperateCenter.Instance.curTimeStamp >= curPVPInfo.end_time_stamp && pvpRankActive != null && OperateCenter.Instance.curTimeStamp <= pvpRankActive.end_timestamp)
             {
                 pvpWindow.btnTurn.SetActive(false);
                 pvpWindow.lblRank.gameObject.SetActive(true);

@@ -175,8 +175,8 @@ public class UIBossChallengeMgr
             if (!LevelPatternMgr.Instance.IslevelSuccess(firstItem.config.unlockLevelId))//通关上一关卡解锁
             {
                 // Shows only the part of the level name before the first space.
-                string lastLevelName = LevelPatternMgr.Instance.GetConfigLevelAttr(firstItem.config.unlockLevelId).name.Split(' ')[0];
                 curBossLockLevel = LevelPatternMgr.Instance.GetConfigLevelAttr(firstItem.config.unlockLevelId);
+                string lastLevelName = curBossLockLevel.name.Split(' ')[0];
                 UILevelCommonMgr.Instance.ShowLockInfo("通关" + lastLevelName + "解锁");
             }
             else if (this.islevelSuccessWk(firstItem.bossType) != null)
@@ -285,8 +285,8 @@ public class UIBossChallengeMgr
 
         if (!LevelPatternMgr.Instance.IslevelSuccess(bossChallengeItem.config.unlockLevelId))
         {
-            string lastLevelName           = LevelPatternMgr.Instance.GetConfigLevelAttr(bossChallengeItem.config.unlockLevelId).name.Split(' ')[0];
             curBossLockLevel = LevelPatternMgr.Instance.GetConfigLevelAttr(bossChallengeItem.config.unlockLevelId);
+            string lastLevelName           = curBossLockLevel.name.Split(' ')[0];
             UILevelCommonMgr.Instance.ShowLockInfo("通关" + lastLevelName + "解锁");
         }
         else if (this.islevelSuccessWk(curBossId) != null)
