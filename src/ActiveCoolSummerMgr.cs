@@ -251,10 +251,6 @@ public class ActiveCoolSummerMgr
                 m_rankingInfo = res;
                 CallBack.Invoke();
             }
-            else if (res != null)
-            {
-                TipMgr.Instance.SetNetTipInfo(res.RetCode);
-            }
         }
         HttpHelper.HH.RemoveListener(CSCmdType.CS_QUERY_RANK_RES, OnGetMyRankList);
     }
