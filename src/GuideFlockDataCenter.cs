@@ -61,9 +61,8 @@ public class GuideFlockDataCenter
             if (condition.Contains(titile))
             {
                 int tirdex = condition.IndexOf(titile);
-                // The length passed to Substring reaches the string's end wherever the prefix
-                // starts, e.g. "boxcollider_3" gives 3.
-                int step = int.Parse(condition.Substring(tirdex + titile.Length, condition.Length - tirdex - titile.Length));
+                // The rest of the string after the prefix is the step, e.g. "boxcollider_3" gives 3.
+                int step = int.Parse(condition.Substring(tirdex + titile.Length));
                 CreateFlockTrigger(step, attr.guideStep, attr.guideSubStep);
             }
             // Read only when condition is non-empty, so a triggerFinish zone with an empty
@@ -74,13 +73,13 @@ public class GuideFlockDataCenter
                 if (triggerFinish.Contains("14"))
                 {
                     int index = triggerFinish.IndexOf(titile);
-                    int step = int.Parse(triggerFinish.Substring(index + titile.Length, triggerFinish.Length - index - titile.Length));
+                    int step = int.Parse(triggerFinish.Substring(index + titile.Length));
                     CreateFlockTrigger(step, attr.guideStep, attr.guideSubStep);
                 }
                 else
                 {
                     int index = triggerFinish.IndexOf(titile);
-                    int step = int.Parse(triggerFinish.Substring(index + titile.Length, triggerFinish.Length - index - titile.Length));
+                    int step = int.Parse(triggerFinish.Substring(index + titile.Length));
                     CreateFlockTrigger(step, attr.guideStep, attr.guideSubStep);
                 }
             }

@@ -597,7 +597,7 @@ public class GuideMgr
                 if (finish.Contains(triggerName))
                 {
                     int startIndex = finish.IndexOf(triggerName);
-                    string condition = finish.Substring(startIndex + triggerName.Length, finish.Length - startIndex - triggerName.Length);
+                    string condition = finish.Substring(startIndex + triggerName.Length);
                     int num = int.Parse(condition);
                     guideFlockDataCenter.CreateFlockTrigger(num, guideStep, 1);
                 }
@@ -607,7 +607,7 @@ public class GuideMgr
                 //此种情况下退出 BoxColider碰撞
                 string condition = attr.condition;
                 int startIndex = condition.IndexOf(triggerName);
-                string conditionStr = condition.Substring(startIndex + triggerName.Length, condition.Length - startIndex - triggerName.Length);
+                string conditionStr = condition.Substring(startIndex + triggerName.Length);
                 int num = int.Parse(conditionStr);
                 guideFlockDataCenter.CreateFlockTrigger(num,guideStep,1);  
             }else if (attr.condition.Contains("MSG_"))
@@ -617,7 +617,7 @@ public class GuideMgr
                 if(shows != null && shows.Contains(triggerName))
                 {
                     int startIndex = shows.IndexOf(triggerName);
-                    string conditionStr = shows.Substring(startIndex + triggerName.Length, shows.Length - startIndex - triggerName.Length);
+                    string conditionStr = shows.Substring(startIndex + triggerName.Length);
                     int num = int.Parse(conditionStr);
                     guideFlockDataCenter.CreateFlockTrigger(num, guideStep, 1);
                 }

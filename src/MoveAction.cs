@@ -99,7 +99,7 @@ public class MoveAction : GuideBaseAction
         int index = str1.IndexOf(str2);
         // triggerFinish must contain "boxcollider_" followed by a number. For example,
         // "boxcollider_3" gives 3, which selects flock index 2.
-        int index2 = int.Parse(str1.Substring(index + str2.Length, str1.Length - index - str2.Length));
+        int index2 = int.Parse(str1.Substring(index + str2.Length));
         GuideFlockDataCenter dataCenter = GuideMgr.Instance.GetGuideFlockDataCenter();
         LevelFlock flock = dataCenter.GetLevelGuideFlock(index2 - 1);
 
