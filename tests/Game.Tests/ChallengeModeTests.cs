@@ -84,12 +84,19 @@ public class ChallengeModeTests
         player.Frames(150);
         Click(player, "LevelClearance/success/btns/exit");
         player.Frames(30);
+        // The screen reopens on its first boss, the mech; the boss of the day is chosen again.
+        Click(player, item);
         Assert.Equal(mech ? "1100" : "1200", Label("BossChallenge/lblHonor"));
         Assert.Equal("1", Label("BossChallenge/lblRemainTimes"));
         Click(player, "StoryCommon/btnStart");
         player.Frames(30);
         Assert.Equal(3, (int)record.Difficulty);
         Assert.NotNull(BattleMgr.Ins.GetBoss());
+
+        // The boss calls its next soldier only when its call skill's 15 s cooldown is over.
+        for (int i = 0; i < 30 && LevelSys.Instance.GetAllAliveNPC().Count < 2; i++) player.Frames(10);
+        player.Frames(360);
+        Assert.Equal(2, LevelSys.Instance.GetAllAliveNPC().Count);
 
         // A loss: without fire the hero falls, the revive is declined, and the fight is one level easier.
         for (int i = 0; i < 200 && LevelSys.Instance.GetHero().IsAlive; i++) player.Frames(30);
