@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Skill
 {
     /// <summary>
-    /// Rebuilds cooldown data from the model's default skills and publishes the ready ones to the
+    /// Keeps cooldown data for the model's default skills and publishes the ready ones to the
     /// shared values.
     /// </summary>
     public class FirstCDAINode : SkillsAINode
@@ -18,12 +18,10 @@ namespace Skill
             base.Begin();
 
             Dictionary<int, SkillData> defaultSkills = Owner.BlackBoard.ModelData.defaultSkills;
-            // Cleared on every run, so each run creates fresh entries and the time set on chosen
-            // skills is not kept here.
+            // Kept between runs, so the time set on chosen skills holds their cooldown; only new
+            // skills get fresh entries.
             if (skillCDs == null)
                 skillCDs = new Dictionary<int, SkillsAIGraph.StRTInfo>();
-            else
-                skillCDs.Clear();
 
             Dictionary<int, SkillData>.Enumerator enm = defaultSkills.GetEnumerator();
             while(enm.MoveNext())
