@@ -189,9 +189,9 @@ namespace SkillSystem
                 {
                     var newGraph = Instantiate<SkillNodeGraph>(graph);
                     Resources.UnloadAsset(graph);
+                    newGraph.SkillConfig = sd;
                     skills[action] = newGraph;
                     skills[action].Execute(this);
-                    newGraph.SkillConfig = sd;
                     if (skillId >= 10000)
                     {
                         graphCache = new List<SkillNodeGraph>();
