@@ -80,6 +80,13 @@ public class AssetFileMgr
                 mb.StartCoroutine(GoReady(file, OnLoad));
             return file;
         }
+        // A new file needs the manifest for its dependencies, so until it has arrived the open
+        // waits and nothing is returned yet.
+        if (manifest == null)
+        {
+            mb.StartCoroutine(CoOpenAfterManifest(name, OnLoad));
+            return null;
+        }
         file = CreateAssetFile(name);
         mb.StartCoroutine(CoOpenFile(file, OnLoad));
         return file;
@@ -88,6 +95,15 @@ public class AssetFileMgr
     public AssetFile Open(string name)
     {
         return Open(name, null);
+    }
+
+    IEnumerator CoOpenAfterManifest(string name, Action<AssetFile> OnLoad)
+    {
+        while (manifest == null)
+        {
+            yield return null;
+        }
+        Open(name, OnLoad);
     }
 
     IEnumerator GoReady(AssetFile asset, Action<AssetFile> OnReady)
