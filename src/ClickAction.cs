@@ -66,6 +66,7 @@ public class ClickAction : GuideBaseAction
             if (clickObject == null)
             {
                 Debugger.Log("guideAttr--->" + guideAttr.guideStep + "   " + guideAttr.guideSubStep + "   " + param);
+                yield break;
             }
             if (clickObject != null)
             {
