@@ -109,12 +109,12 @@ using Type = System.Type;
             /// </summary>
             private void InitUI()
             {
-                // Reread because InitData may have just created the record.
-                active = activeModel.GetLocalData(res.gun_luck_draw_info.active_id);
                 if (res == null)
                 {
                     return;
                 }
+                // Reread because InitData may have just created the record.
+                active = activeModel.GetLocalData(res.gun_luck_draw_info.active_id);
                 // Both the collider and the button state are set: the collider stops clicks, and
                 // the Disabled state only changes the look.
                 if (active.State == GunLuckyDrawMgraAtiveState.Upload)
