@@ -66,9 +66,9 @@ public class UIMeleeRankMgr
 
     public void CloseSelf()
     {
-        RemoveEvent();
         if (cacheUI!=null)
         {
+            RemoveEvent();
             cacheUI.Close(20f);
             cacheUI = null;
             // Dropping the singleton makes the next Instance call build a fresh manager.

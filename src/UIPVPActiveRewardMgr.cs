@@ -161,9 +161,9 @@ public class UIPVPActiveRewardMgr
 
     public void CloseSelf()
     {
-        RemoveEvent();
         if (uiPVPActiveReward!=null)
         {
+            RemoveEvent();
             // The 20f argument is passed to UIBase.Close as is.
             uiPVPActiveReward.Close(20f);
             uiPVPActiveReward = null;
