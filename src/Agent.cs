@@ -710,8 +710,7 @@ public abstract class Agent : MonoBehaviour, IHitZoneOwner
         
         if (zone.HitBodyPart == BodyPart.Head)
         {
-            // The int cast drops any fraction of the headshot multiplier, so 2.5 acts as 2.
-            dMulty = (int)projectile.Gundata.curAttr.headshotDamage;
+            dMulty = projectile.Gundata.curAttr.headshotDamage;
             if (critMulty > 1f)
                 dType = DamageType.HeadCirt;
             else
